@@ -1,0 +1,18 @@
+using System.Text;
+
+namespace nsoftware.IPWorksBLE.Cryptography
+{
+	internal sealed class AesGcmAlgorithm : BCryptSymmetricAlgorithm
+	{
+		public AesGcmAlgorithm()
+		{
+			byte[] modeBytes = Encoding.Unicode.GetBytes(BCryptSymmetricAlgorithm.ChainingModeGcmName);
+			BCryptSymmetricAlgorithm.SetProperty(this.algorithmHandle, BCryptSymmetricAlgorithm.ChainingModeName, modeBytes);
+		}
+
+		public override void GenerateIV()
+		{
+			this.L(CryptoFactory.GenerateRandomBytes(12));
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace nsoftware.IPWorksBLE.Cryptography
+{
+	internal interface IPayloadTransform
+	{
+		byte[] Payload();
+		void Payload(byte[] payload);
+	}
+}

@@ -1,0 +1,323 @@
+using System;
+
+namespace nsoftware.IPWorksBLE.Cryptography
+{
+	internal class SecurityProviderBase : IDisposable
+	{
+		protected static bool IsMono = false;
+		public static byte[] EmptyByteArray = new byte[] {};
+		public static char[] EmptyCharArray = new char[] {};
+		public static byte[] CrByteValue = new byte[] {13};
+		public static byte[] LfByteValue = new byte[] {10};
+		public static byte[] CrLfByteValue = new byte[] {13, 10};
+		public static byte[] DoubleCrLfByteValue = new byte[] {13, 10, 13, 10};
+		public static string CrLfString = "\r\n";
+		public static byte[] NewLineBytes = ConstantTimeComparer.N(CrLfString);
+		public static string Backslash = "\\";
+		public static bool IsMonoRuntime()
+		{
+			return IsMono;
+		}
+
+		public static bool UsePlatformApi = true;
+		public static bool IsNonWindowsPlatform()
+		{
+			return !(Environment.OSVersion.Platform != PlatformID.Win32NT && Environment.OSVersion.Platform != PlatformID.Win32S && Environment.OSVersion.Platform != PlatformID.Win32Windows) || Environment.OSVersion.Platform == PlatformID.WinCE;
+		}
+
+		public static bool UseFipsApi = false;
+		public static void SetUsePlatformApi(bool enable)
+		{
+			string message;
+			if (enable)
+			{
+				message = "The 'UsePlatformSecurityAPI' functionality is unavailable in current platform.";
+				if (SecurityProviderBase.IsMonoRuntime() && !SecurityProviderBase.IsNonWindowsPlatform())
+				{
+					throw new BleException(702, message);
+				}
+
+			}
+
+			UsePlatformApi = enable;
+		}
+
+		static SecurityProviderBase()
+		{
+			try
+			{
+				System.Configuration.ConfigurationSettings.GetConfig("");
+			}
+			catch (Exception)
+			{
+			}
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				IsMono = true;
+				UsePlatformApi = SecurityProviderBase.IsNonWindowsPlatform();
+			}
+
+		}
+
+		public bool IsLocked = false;
+		protected internal object syncObject = null;
+		protected internal bool isInitialized = false;
+		protected internal SecurityProviderBase(object sync)
+		{
+			this.SetSyncObject(sync);
+			this.SetCharsetMode(this.GetCodePageMode());
+		}
+
+		~SecurityProviderBase()
+		{
+			try
+			{
+				this.Dispose();
+			}
+			catch
+			{
+			}
+
+		}
+
+		public void Dispose()
+		{
+			try
+			{
+				this.Release(!this.isDisposed);
+			}
+			finally
+			{
+				this.isDisposed = true;
+				GC.SuppressFinalize(this);
+			}
+		}
+
+		public virtual void Release(bool disposing)
+		{
+		}
+
+		public object GetSyncObject()
+		{
+			return this.syncObject;
+		}
+
+		public void SetSyncObject(object sync)
+		{
+			if (sync == null)
+			{
+				throw new BleException(202, "Synchronization object cannot be null.");
+			}
+
+			this.syncObject = sync;
+		}
+
+		protected internal virtual int GetCodePageMode()
+		{
+			if (ConstantTimeComparer.X().CodePage == 932)
+			{
+				return 1;
+			}
+
+			return 0;
+		}
+
+		public virtual void SetFlag(bool value)
+		{
+		}
+
+		public virtual bool IsOpen()
+		{
+			return false;
+		}
+
+		public virtual void SetCharsetMode(int mode)
+		{
+			this.propertyStore.B(mode);
+		}
+
+		public virtual int GetCharsetMode()
+		{
+			return this.propertyStore.B();
+		}
+
+		public virtual void SetCharset(string charset)
+		{
+			this.propertyStore.N(charset);
+		}
+
+		public virtual string GetCharset()
+		{
+			return this.propertyStore.N();
+		}
+
+		protected internal PropertyStore propertyStore = new PropertyStore(false);
+		public virtual void SetError(Exception error)
+		{
+			lock (this.syncObject)
+			{
+				if (error == null)
+				{
+					this.pendingError = null;
+				}
+				else
+				{
+					if (this.pendingError == null)
+					{
+						this.pendingError = error is BleException ? (BleException)error : new BleException(error);
+					}
+
+				}
+
+			}
+		}
+
+		protected internal void ThrowPendingErrors()
+		{
+			lock (this.syncObject)
+			{
+				if (this.pendingError != null)
+				{
+					try
+					{
+						throw this.pendingError;
+					}
+					finally
+					{
+						this.pendingError = null;
+					}
+				}
+
+				if (this.pendingCloseError != null)
+				{
+					try
+					{
+						throw this.pendingCloseError;
+					}
+					finally
+					{
+						this.pendingCloseError = null;
+					}
+				}
+
+			}
+		}
+
+		protected internal BleException pendingError = null;
+		protected internal BleException pendingCloseError = null;
+		protected internal virtual string ApplyConfig(ConfigReader config)
+		{
+			if (config.z("UsePlatformSecurityAPI"))
+			{
+				if (config.s())
+				{
+					return SecurityProviderBase.UsePlatformApi.ToString();
+				}
+				else
+				{
+					SecurityProviderBase.SetUsePlatformApi(config.I());
+				}
+
+			}
+			else if (config.z("UseInternalSecurityAPI") || config.z("UseManagedSecurityAPI"))
+			{
+				if (config.s())
+				{
+					return (!SecurityProviderBase.UsePlatformApi).ToString();
+				}
+
+				SecurityProviderBase.SetUsePlatformApi(!config.I());
+			}
+			else if (config.z("UseFIPSCompliantAPI"))
+			{
+				if (config.s())
+				{
+					return SecurityProviderBase.UseFipsApi.ToString();
+				}
+				else
+				{
+					SecurityProviderBase.UseFipsApi = config.I();
+					AlgorithmProviderBase.SetFipsMode(SecurityProviderBase.UseFipsApi);
+				}
+
+			}
+			else if (config.z("CryptoProvider"))
+			{
+				if (config.s())
+				{
+					return AlgorithmProviderBase.GetProvider().GetProviderName();
+				}
+				else
+				{
+					AlgorithmProviderBase.SetProvider(config.U());
+				}
+
+			}
+			else if (config.z("charset") || config.z("encoding"))
+			{
+				if (config.s())
+				{
+					return this.GetCharset();
+				}
+				else
+				{
+					this.SetCharset(config.d());
+				}
+
+			}
+			else if (config.z("charsetmode"))
+			{
+				if (config.s())
+				{
+					return this.GetCharsetMode().ToString();
+				}
+				else
+				{
+					this.SetCharsetMode(config.h());
+				}
+
+			}
+			else
+			{
+				throw new BleException(202, "Unknown config property name \"" + config.K() + "\".");
+			}
+
+			return "";
+		}
+
+		public string ApplyConfigString(string setting)
+		{
+			return this.ApplyConfig(new ConfigReader(setting));
+		}
+
+		public virtual void OnError(int code, string description)
+		{
+		}
+
+		protected internal bool isDisposed = false;
+		public virtual int CompareOrdinal(string first, string second)
+		{
+			return string.Compare(first, second, StringComparison.Ordinal);
+		}
+
+		public virtual int CompareIgnoreCase(string first, string second)
+		{
+			return this.CompareOrdinal(first.ToLower(), second.ToLower());
+		}
+
+		public virtual int CompareLengthIgnoreCase(string first, string second, int length)
+		{
+			int firstLength = Math.Min(first.Length, length);
+			int secondLength = Math.Min(second.Length, length);
+			return this.CompareOrdinal(ConstantTimeComparer.c(first.ToLower(), 0, firstLength), ConstantTimeComparer.c(second.ToLower(), 0, secondLength));
+		}
+
+		public virtual int CompareLength(string first, string second, int length)
+		{
+			int firstLength = Math.Min(first.Length, length);
+			int secondLength = Math.Min(second.Length, length);
+			return this.CompareOrdinal(ConstantTimeComparer.c(first, 0, firstLength), ConstantTimeComparer.c(second, 0, secondLength));
+		}
+
+	}
+}
