@@ -10,7 +10,7 @@ namespace nsoftware.Demos
     {
         private const string CUSTOM_FORMATS_FILE = "CustomFormats.txt";
 
-        public static string BytesToFormattedValue(byte[] bytes, DisplayType format, CustomFormat customFormat)
+        public static string BytesToFormattedValue(byte[] bytes, DisplayType format, CustomFormat customFormat = null)
         {
 			try
 			{
@@ -68,7 +68,7 @@ namespace nsoftware.Demos
 			}
         }
 
-        public static byte[] FormattedValueToBytes(string value, DisplayType format, CustomFormat customFormat)
+        public static byte[] FormattedValueToBytes(string value, DisplayType format, CustomFormat customFormat = null)
         {
 			
             switch (format)
