@@ -1,0 +1,9 @@
+using System;
+using System.Collections;
+
+namespace nsoftware.IPWorksBLE.Cryptography
+{
+	internal class NativeList : ArrayList
+	{
+	}
+}
