@@ -819,7 +819,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if (name.Equals("rijndael"))
 				return new RijndaelAlgorithm();
 			if (name.Equals("aes-gcm"))
-				return new global::AesGcmAlgorithm();
+				return new AesGcmAlgorithm();
 			if (name.Equals("chacha20"))
 				return new ChaCha20Algorithm();
 			if (name.Equals("chacha20-poly1305"))

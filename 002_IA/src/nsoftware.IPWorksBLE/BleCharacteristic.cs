@@ -43,6 +43,10 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return (access != null) ? (Byte[]) access.ReadValue(this) : (Byte[]) TextConstants.EmptyBytes;
 		}
 		
+		public string n() {
+			return (access is SecurityProviderBase) ? ((SecurityProviderBase) access).GetCharset() : null;
+		}
+		
 		public bool CanSubscribe() {
 			return CheckProperty(16) || CheckProperty(32);
 		}

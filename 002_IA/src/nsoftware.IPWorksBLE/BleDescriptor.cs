@@ -23,6 +23,10 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return (provider != null) ? (Byte[]) provider.GetBytes(this) : (Byte[]) TextConstants.EmptyBytes;
 		}
 		
+		public string n() {
+			return (provider is SecurityProviderBase) ? ((SecurityProviderBase) provider).GetCharset() : null;
+		}
+		
 		public string GetUuid() {
 			return uuid; 
 		}

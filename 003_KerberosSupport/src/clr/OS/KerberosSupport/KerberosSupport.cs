@@ -270,6 +270,11 @@ namespace KerberosSupport
 			if (credentialHandle == null || contextHandle == null)
 			{
 				SspiHelper.s(target, packageName, userName, domain, password, contextOption, ref credentialHandle, ref contextHandle);
+				if (useCache)
+				{
+					cachedEntry = cache.AddEntry(new CredentialEntry(CredentialEntry.BuildKey(userName, domain, targetName), credentialHandle, cacheLifetime));
+					cachedEntry.AddRef();
+				}
 			}
 		}
 
@@ -490,6 +495,10 @@ namespace KerberosSupport
 				}
 				} }
 		}
+		public CredentialEntry AddEntry(CredentialEntry entry)
+		{
+			lock (this) { this.entries.Add(entry); return entry; }
+		}
 		private System.Collections.ArrayList entries = new System.Collections.ArrayList();
 	}
 
@@ -501,6 +510,11 @@ namespace KerberosSupport
 		private bool valid;
 		private System.DateTime expires;
 		private object syncRoot;
+		public CredentialEntry(string key, nsoftware.Sys.Internal.Public.SecHandle credentialHandle, int lifetime)
+		{
+			this.key = key; this.credentialHandle = credentialHandle; this.valid = true;
+			this.expires = System.DateTime.Now.AddSeconds(lifetime); this.syncRoot = new object();
+		}
 		public string GetKey()
 		{
 			return this.key;

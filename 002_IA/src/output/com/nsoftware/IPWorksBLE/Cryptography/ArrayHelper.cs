@@ -1,0 +1,12 @@
+using System;
+
+namespace nsoftware.IPWorksBLE.Cryptography
+{
+	internal static class ArrayHelper
+	{
+		public static void C(byte[] source, int sourceOffset, byte[] destination, int destinationOffset, int count)
+		{
+			Buffer.BlockCopy(source, sourceOffset, destination, destinationOffset, count);
+		}
+	}
+}

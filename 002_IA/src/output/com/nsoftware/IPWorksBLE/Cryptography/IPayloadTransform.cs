@@ -1,8 +1,0 @@
-namespace nsoftware.IPWorksBLE.Cryptography
-{
-	internal interface IPayloadTransform
-	{
-		byte[] Payload();
-		void Payload(byte[] payload);
-	}
-}
