@@ -125,7 +125,7 @@ namespace Tests.Component
 
                 Assert.Equal(new[] { 3, 4, 7 }, new[] { 0, 1, 2 }.Select(t => found.Count(e => e.GattType == t)));
                 List<string> ids = found.Select(e => e.GattType == 0 ? e.ServiceId : e.GattType == 1 ? e.CharacteristicId : e.DescriptorId).ToList();
-                Assert.All(ids, id => Assert.Matches("^[0-9A-F]{4}$", id));
+                Assert.All(ids, id => Assert.Matches("^[0-9A-F]{12}$", id));
                 Assert.Equal(ids.Count, ids.Distinct().Count());
                 Assert.Equal(found.Where(e => e.GattType == 0).Select(e => e.ServiceId).OrderBy(id => id), ble.Services.Select(s => s.Id).OrderBy(id => id));
 

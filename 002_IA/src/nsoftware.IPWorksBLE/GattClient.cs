@@ -371,7 +371,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 
 		private BleService AddService(GattDeviceService gs, BleService parent) {
-			string label = Label(gs.AttributeHandle);
+			string label = Label("", gs.AttributeHandle);
 			lock (gate) {
 				BleService s = services.Find(x => x.Label == label);
 				if (s == null) {
@@ -389,7 +389,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 
 		private BleCharacteristic AddCharacteristic(BleService s, GattCharacteristic gc) {
-			string label = Label(gc.AttributeHandle);
+			string label = Label(s.Label.Substring(0, 4), gc.AttributeHandle);
 			lock (gate) {
 				List<BleCharacteristic> list = characteristics[s.Label];
 				BleCharacteristic c = list.Find(x => x.Label == label);
@@ -403,7 +403,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 
 		private BleDescriptor AddDescriptor(BleCharacteristic c, GattDescriptor gd) {
-			string label = Label(gd.AttributeHandle);
+			string label = Label(c.Label.Substring(0, 8), gd.AttributeHandle);
 			lock (gate) {
 				List<BleDescriptor> list = descriptors[c.Label];
 				BleDescriptor x = list.Find(y => y.Label == label);
@@ -583,7 +583,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			GattWriteResult w = Await(gd.WriteValueWithResultAsync(value.AsBuffer()));
 			ex = Failed("User description write", w.Status, w.ProtocolError, false);
 			if (ex != null) throw ex;
-			Store(Label(gd.AttributeHandle), value);
+			Store(Label(c.Label.Substring(0, 8), gd.AttributeHandle), value);
 			GattCharacteristicsResult fresh = Await(gc.Service.GetCharacteristicsAsync(BluetoothCacheMode.Uncached));
 			if (fresh.Status == GattCommunicationStatus.Success)
 				c.Characteristic = fresh.Characteristics.FirstOrDefault(f => f.AttributeHandle == gc.AttributeHandle) ?? gc;
@@ -683,8 +683,9 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return filter.Count == 0 || filter.Contains(uuid);
 		}
 
-		private static string Label(ushort handle) {
-			return handle.ToString("X4");
+		// the handles of the service, characteristic and descriptor, four hex digits each
+		private static string Label(string parent, ushort handle) {
+			return (parent + handle.ToString("X4")).PadRight(12, '0');
 		}
 
 		private static string Named(string name) {
