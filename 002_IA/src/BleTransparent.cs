@@ -77,7 +77,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 					this.engine.q(Key, IV, AD, null, tagLength, counter, true);
 					this.engine.e(option);
 				}
-				catch (System.Exception ) {}
+				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, int blockSize) 
@@ -122,7 +122,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 					this.engine.q(Key, IV, AD, Tag, 16, counter, false);
 					this.engine.e(option);
 				}
-				catch (System.Exception ) {}
+				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, byte[] inputTag, int blockSize)
@@ -321,7 +321,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			n = System.Math.Min(n, Data.Length - offset);
 
 			byte[] buffer = new byte[n];
-			value.GetNonZeroBytes(buffer);
+			value.GetBytes(buffer);
 			System.Array.Copy(buffer, 0, Data, offset, n);
 		}
 		public static byte[] ToUnsignedBytes(BigNum value)
@@ -818,7 +818,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				return new XxTeaAlgorithm();
 			if (name.Equals("rijndael"))
 				return new RijndaelAlgorithm();
-			if (name.Equals("aes-gcm"))
+			if (name.Equals("aes-gcm") || name.Equals("aesgcm"))
 				return new AesGcmAlgorithm();
 			if (name.Equals("chacha20"))
 				return new ChaCha20Algorithm();
@@ -886,12 +886,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			hashNames.Add("sha-512");
 
 			keyedHashNames.Add("hmacsha1");
-			hashNames.Add("hmacsha256");
-			hashNames.Add("hmacmd5");
-			hashNames.Add("hmacsha224");
-			hashNames.Add("hmacsha384");
-			hashNames.Add("hmacsha512");
-			hashNames.Add("hmacripemd160");
+			keyedHashNames.Add("hmacsha256");
+			keyedHashNames.Add("hmacmd5");
+			keyedHashNames.Add("hmacsha224");
+			keyedHashNames.Add("hmacsha384");
+			keyedHashNames.Add("hmacsha512");
+			keyedHashNames.Add("hmacripemd160");
 
 			randomGeneratorNames.Add("rng");
 

@@ -132,6 +132,10 @@ namespace Tests.Component
                 Service battery = ble.Services.First(s => s.Uuid == U("180F")), info = ble.Services.First(s => s.Uuid == U("180A"));
                 Assert.Equal(info.Id, battery.IncludedSvcIds);
                 Assert.Equal(battery.Id, info.ParentSvcIds);
+                ServiceList list = new ServiceList(new System.Collections.ArrayList(), false);
+                list.Add(battery);
+                Assert.True(list.Remove(battery));
+                Assert.Empty(list);
                 Characteristic level = Chara(ble, "180F", "2A19");
                 Assert.Single(ble.Characteristics);
                 ble.Select(battery.Id, level.Id);
@@ -162,6 +166,11 @@ namespace Tests.Component
                 Assert.Equal(new[] { "0 " + U("180F"), "0 " + U("180A"), "1 " + U("2A39"), "2 " + U("2900"), "2 " + U("2901"), "2 " + U("2904"), "2 " + U("2904") }, found);
                 ble.Service = battery;
                 Assert.Empty(ble.Characteristics);
+
+                ble.Disconnect();
+                ble.Connect(Sensor);
+                ble.DiscoverServices("", "");
+                Assert.Equal(Svc(ble, "180A"), ble.Services.First(s => s.Uuid == U("180F")).IncludedSvcIds);
             }
         }
 

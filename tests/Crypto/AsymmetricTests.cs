@@ -82,6 +82,11 @@ namespace Tests.Crypto
 				Assert.True(dsa.VerifyData(message, signature, HashAlgorithmName.SHA1));
 				message[0] ^= 1;
 				Assert.False(dsa.VerifyData(message, signature, HashAlgorithmName.SHA1));
+
+				message[0] ^= 1;
+				signature = dsa.SignData(message, HashAlgorithmName.SHA256);
+				Assert.Equal(40, signature.Length);
+				Assert.True(dsa.VerifyData(message, signature, HashAlgorithmName.SHA256));
 			}
 		}
 

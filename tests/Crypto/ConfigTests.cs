@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Security.Cryptography;
 using nsoftware.IPWorksBLE.Cryptography;
 using Xunit;
@@ -61,6 +62,40 @@ namespace Tests.Crypto
 				AlgorithmProviderBase.SetFipsMode(false);
 				SecurityProviderBase.UseFipsApi = false;
 			}
+		}
+
+		[Fact]
+		public void ProvidersListNamesUnderTheFamilyTheirFactoriesCreate()
+		{
+			try
+			{
+				this.provider.ApplyConfigString("UseFIPSCompliantAPI=True");
+				AlgorithmProviderBase fips = AlgorithmProviderBase.GetProvider();
+
+				Assert.DoesNotContain(fips.GetHashAlgorithmNames().Cast<string>(), name => name.StartsWith("hmac"));
+				Assert.Equal(new[] { "hmacsha1", "hmacsha256", "hmacmd5", "hmacsha224", "hmacsha384", "hmacsha512", "hmacripemd160" }, fips.GetKeyedHashNames().Cast<string>());
+
+				this.provider.ApplyConfigString("UseFIPSCompliantAPI=False");
+				AlgorithmProviderBase standard = AlgorithmProviderBase.GetProvider();
+				foreach (string name in standard.GetSymmetricAlgorithmNames())
+				{
+					Assert.IsNotType<CryptographicException>(Record.Exception(() => standard.CreateSymmetricAlgorithm(name)));
+				}
+			}
+			finally
+			{
+				AlgorithmProviderBase.SetFipsMode(false);
+				SecurityProviderBase.UseFipsApi = false;
+			}
+		}
+
+		[Fact]
+		public void RandomBytesTakeEveryValueAndRandomIntegersAreNonNegative()
+		{
+			SecureRandom random = new SecureRandom();
+
+			Assert.Contains((byte)0, CryptoFactory.GenerateRandomBytes(4096));
+			Assert.All(Enumerable.Range(0, 64).Select(i => random.Next()), value => Assert.InRange(value, 0, int.MaxValue - 1));
 		}
 
 		[Fact]

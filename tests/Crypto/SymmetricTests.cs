@@ -147,6 +147,9 @@ namespace Tests.Crypto
 			IPayloadTransform decryptor = aead.CreateDecryptor(key, nonce, Bytes("50"), null);
 			decryptor.Payload(Bytes(Tag));
 			Assert.Throws<BleException>(() => decryptor.TransformFinalBlock(sealedText, 0, sealedText.Length));
+
+			Assert.ThrowsAny<CryptographicException>(() => aead.CreateEncryptor(key, Range(0, 4), ad));
+			Assert.ThrowsAny<CryptographicException>(() => aead.CreateDecryptor(Range(0, 16), nonce, ad, Bytes(Tag)));
 		}
 	}
 }

@@ -336,8 +336,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (!visited.Add(s.Label)) return;
 			Log(2, "Discovered service " + s.Label + ".", "GATT");
 			raiser.FireDiscovered(ServiceType, s.Label, "", "", s.GetUuidText(), s.GetUuid());
-			if (characteristicUuids == null) return;
-			DiscoverCharacteristics(s, characteristicUuids, discoverDescriptors);
+			if (characteristicUuids != null) DiscoverCharacteristics(s, characteristicUuids, discoverDescriptors);
 			foreach (GattDeviceService included in ListServices(null, s))
 				if (Matches(filter, included.Uuid)) DiscoverService(included, s, filter, characteristicUuids, discoverDescriptors, visited);
 		}

@@ -29,7 +29,7 @@ namespace nsoftware.IPWorksBLE {
 
     public bool Remove(Service value) {
       if (readOnly) throw new System.NotSupportedException("Operation prohibited: list is read-only.");
-      bool result = m_List.Contains(value);
+      bool result = m_List.Contains(UnwrapHelper(value));
       m_List.Remove(UnwrapHelper(value));
       return result;
     }

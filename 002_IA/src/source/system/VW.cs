@@ -103,7 +103,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
                 {
                     // ASN.1 DER
                     // 30 len 02 r_len r 02 s_len s
-                    // in big endian order
+                    // in big endian order, a leading zero where the top bit is set
+                    sigR = r.t();
+                    sigS = s.t();
                     wss = new System.Byte[sigR.Length + sigS.Length + 2 + 2 + 2];
                     int wwIndex = 0;
                     wss[wwIndex++] = (byte)0x30;
@@ -301,13 +303,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
             // raw r||s
             else
             {
-                sigR = new byte[rgbHash.Length];
-                Array.Copy(rgbSignature, 0, sigR, 0, rgbHash.Length);
-                int wwLen = rgbSignature.Length - rgbHash.Length;
+                sigR = new byte[rgbSignature.Length / 2];
+                Array.Copy(rgbSignature, 0, sigR, 0, sigR.Length);
+                int wwLen = rgbSignature.Length - sigR.Length;
                 if (wwLen <= 0)
                     return false;
                 sigS = new byte[wwLen];
-                System.Array.Copy(rgbSignature, rgbHash.Length, sigS, 0, rgbSignature.Length - rgbHash.Length);
+                System.Array.Copy(rgbSignature, sigR.Length, sigS, 0, rgbSignature.Length - sigR.Length);
             }
 
             BigNum r = new BigNum(1, sigR);

@@ -400,16 +400,16 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		private void DestroyKeys()
 		{
-			if (this.keyObject != IntPtr.Zero)
-			{
-				Marshal.FreeHGlobal(this.keyObject);
-				this.keyObject = IntPtr.Zero;
-			}
-
 			if (this.keyHandle != IntPtr.Zero)
 			{
 				BCryptNative.DestroyKey(this.keyHandle);
 				this.keyHandle = IntPtr.Zero;
+			}
+
+			if (this.keyObject != IntPtr.Zero)
+			{
+				Marshal.FreeHGlobal(this.keyObject);
+				this.keyObject = IntPtr.Zero;
 			}
 
 		}

@@ -11,7 +11,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		public override int Next()
 		{
 			this.NextBytes(this.buffer);
-			return BitConverter.ToInt32(this.buffer, 0);
+			return (int)(BitConverter.ToUInt32(this.buffer, 0) % int.MaxValue);
 		}
 
 		public override int Next(int maxValue)
