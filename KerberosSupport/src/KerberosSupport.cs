@@ -47,7 +47,7 @@ namespace KerberosSupport
 			{
 				return String.Empty;
 			}
-			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.l);
+			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
 		}
 		static unsafe internal string GetCredentialUserName(nsoftware.Sys.Internal.Public.SecHandle credential)
 		{
@@ -59,16 +59,16 @@ namespace KerberosSupport
 			{
 				return String.Empty;
 			}
-			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.l);
+			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
 		}
 		static internal byte[] NextToken(string packageName, string target, string userName, string domain, string password, byte[] input, bool
 			 useTargetName, ref nsoftware.Sys.Internal.Public.SecHandle credential, ref nsoftware.Sys.Internal.Public.SecHandle context, ref nsoftware.Sys.Internal.Public.SecHandle auxHandle, bool extraFlag, int contextFlags)
 		{
 			if (credential == null || context == null)
 			{
-				s(useTargetName ? target : null, packageName, userName, domain, password, false, ref credential, ref context);
+				AcquireCredentials(useTargetName ? target : null, packageName, userName, domain, password, false, ref credential, ref context);
 			}
-			return input.Length == 0 ? CreateInitialToken(target, ref credential, ref context, (uint)contextFlags) : u(target, input, useTargetName, ref credential, ref context, 
+			return input.Length == 0 ? CreateInitialToken(target, ref credential, ref context, (uint)contextFlags) : CreateResponseToken(target, input, useTargetName, ref credential, ref context, 
 				ref auxHandle, extraFlag, (uint)contextFlags);
 		}
 		static unsafe byte[] CreateInitialToken(string target, ref nsoftware.Sys.Internal.Public.SecHandle credential, ref nsoftware.Sys.Internal.Public.SecHandle context, 
@@ -92,7 +92,7 @@ namespace KerberosSupport
 						ref expiry); if (status < 0)
 					{
 						string message = String.Format(
-							"Could not initialize security context ({0:X8}): {1}", status, ErrorMessages.a()); throw
+							"Could not initialize security context ({0:X8}): {1}", status, ErrorMessages.LastError()); throw
 							 new System.SystemException(message);
 					}
 					if ((status == 0 || status == 590610L) && buffer.cbBuffer != 0)
@@ -134,7 +134,7 @@ namespace KerberosSupport
 								 : 0), & bufferDesc, (uint)sequence);
 							if (status < 0)
 							{
-								string message = String.Format("Error Encrypting Data ({0:X8}): {1}", status, ErrorMessages.a()); throw
+								string message = String.Format("Error Encrypting Data ({0:X8}): {1}", status, ErrorMessages.LastError()); throw
 									 new System.SystemException(message);
 							}
 							byte[] result = new byte[buffers[0].cbBuffer + buffers[1].cbBuffer + buffers[2].cbBuffer];
@@ -163,7 +163,7 @@ namespace KerberosSupport
 					uint qualityOfProtection = 0; int status = nsoftware.Sys.Internal.Public.SecurityBase.DecryptMessage(context, &
 						 bufferDesc, (uint)sequence, ref qualityOfProtection); if (status < 0)
 					{
-						string message = String.Format("Error decrypting message data ({0:X8}): {1}", status, ErrorMessages.a()); 
+						string message = String.Format("Error decrypting message data ({0:X8}): {1}", status, ErrorMessages.LastError()); 
 							throw new System.SystemException(message);
 					}
 					wasNotEncrypted = !((qualityOfProtection & 2147483649) == 0); byte[] result = new byte[buffers[1].cbBuffer]; System.Runtime.InteropServices.
@@ -212,14 +212,14 @@ namespace KerberosSupport
 				status = DsGetDcName(null, null, System.IntPtr.Zero, null, 1073741824, out infoPointer); if (status != 0)
 				{
 					message = String.Format("Could not query for the Domain Controller information ({0:X8}): {1}"
-						, status, ErrorMessages.x((int)status)); throw new System.SystemException(message);
+						, status, ErrorMessages.ForCode((int)status)); throw new System.SystemException(message);
 				}
 				info = (DomainControllerInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(infoPointer, typeof(DomainControllerInfo));
 				if (domainName != null && domainName.Length > 0)
 				{
-					domainName[0] = info.S.Trim('\\');
+					domainName[0] = info.DomainName.Trim('\\');
 				}
-				return info.w;
+				return info.DomainControllerName;
 			}
 			finally
 			{
@@ -269,7 +269,7 @@ namespace KerberosSupport
 			}
 			if (credentialHandle == null || contextHandle == null)
 			{
-				SspiHelper.s(target, packageName, userName, domain, password, contextOption, ref credentialHandle, ref contextHandle);
+				SspiHelper.AcquireCredentials(target, packageName, userName, domain, password, contextOption, ref credentialHandle, ref contextHandle);
 				if (useCache)
 				{
 					cachedEntry = cache.AddEntry(new CredentialEntry(CredentialEntry.BuildKey(userName, domain, targetName), credentialHandle, cacheLifetime));
@@ -297,7 +297,7 @@ namespace KerberosSupport
 			status = nsoftware.Sys.Internal.Public.SecurityBase.QuerySecurityContextToken(contextHandle, out token); if (status !=
 				 0)
 			{
-				message = String.Format("Error consuming security token ({0:X8}): {1}", status, ErrorMessages.a()); throw 
+				message = String.Format("Error consuming security token ({0:X8}): {1}", status, ErrorMessages.LastError()); throw 
 					new System.SystemException(message);
 			}
 			return token;
@@ -314,7 +314,7 @@ namespace KerberosSupport
 			{
 				EstablishContext(target, contextOption);
 			}
-			return J(packageName, target, messageOption, input, contextOption, ref credentialHandle, ref contextHandle, out output);
+			return AdvanceContext(packageName, target, messageOption, input, contextOption, ref credentialHandle, ref contextHandle, out output);
 		}
 		public byte[] SignData(byte[] data)
 		{
@@ -335,10 +335,10 @@ namespace KerberosSupport
 				if (status != 0)
 				{
 					message = String.Format("Could not query for the Domain Controller information ({0:X8}): {1}"
-						, status, ErrorMessages.x((int)status)); throw new System.SystemException(message);
+						, status, ErrorMessages.ForCode((int)status)); throw new System.SystemException(message);
 				}
 				info = (DomainControllerInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(infoPointer, typeof(DomainControllerInfo));
-				return info.w;
+				return info.DomainControllerName;
 			}
 			finally
 			{
@@ -367,7 +367,7 @@ namespace KerberosSupport
 							bufferDesc.ulVersion = 0; int status = nsoftware.Sys.Internal.Public.SecurityBase.MakeSignature(contextHandle, 
 							0, & bufferDesc, sequence); if (status < 0)
 						{
-							string message = String.Format("Error Signing Data ({0:X8}): {1}", status, ErrorMessages.a()); throw new 
+							string message = String.Format("Error Signing Data ({0:X8}): {1}", status, ErrorMessages.LastError()); throw new 
 								System.SystemException(message);
 						}
 						signature = new byte[buffers[1].cbBuffer]; System.Array.Copy(signatureBuffer, 0, signature, 0, signature.Length); return signature;
@@ -392,7 +392,7 @@ namespace KerberosSupport
 							bufferDesc.ulVersion = 0; uint qualityOfProtection = 0; int status = nsoftware.Sys.Internal.Public.SecurityBase.
 							VerifySignature(contextHandle, & bufferDesc, sequence, ref qualityOfProtection); if (status < 0)
 						{
-							string message = String.Format("Error Verifying Signature ({0:X8}): {1}", status, ErrorMessages.a()); throw new 
+							string message = String.Format("Error Verifying Signature ({0:X8}): {1}", status, ErrorMessages.LastError()); throw new 
 								System.SystemException(message);
 						}
 					}
@@ -403,14 +403,14 @@ namespace KerberosSupport
 		{
 			fixed (NegotiateInfo* infoPointer = & info)
 			{
-				return nsoftware.Sys.Internal.Public.SecurityBase.QueryContextAttributes(context, attribute, (void*)infoPointer);
+				return nsoftware.Sys.Internal.Public.SecurityBase.QueryContextAttributes(context, attribute, infoPointer);
 			}
 		}
 		unsafe int QueryNames(nsoftware.Sys.Internal.Public.SecHandle context, uint attribute, ref SecPkgNames names)
 		{
 			fixed (SecPkgNames* namesPointer = & names)
 			{
-				return nsoftware.Sys.Internal.Public.SecurityBase.QueryContextAttributes(context, attribute, (void*)namesPointer);
+				return nsoftware.Sys.Internal.Public.SecurityBase.QueryContextAttributes(context, attribute, namesPointer);
 			}
 		}
 		unsafe string GetNegotiatedUserName()
@@ -419,19 +419,19 @@ namespace KerberosSupport
 			int status = QueryNegotiationInfo(contextHandle, 13u, ref info); string message; if (status != 0)
 			{
 				message = String.Format("Could not query for authenticated user name ({0:X8}): {1}", status, ErrorMessages.
-					x(status)); throw new System.SystemException(message);
+					ForCode(status)); throw new System.SystemException(message);
 			}
 			try
 			{
-				if (info.i != System.IntPtr.Zero)
+				if (info.ClientName != System.IntPtr.Zero)
 				{
-					return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(info.i);
+					return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(info.ClientName);
 				}
 			}
 			finally
 			{
-				if (info.i != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(((System.IntPtr)info.i).ToPointer());
-				if (info.o != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(((System.IntPtr)info.o).ToPointer());
+				if (info.ClientName != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(info.ClientName.ToPointer());
+				if (info.ServerName != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(info.ServerName.ToPointer());
 			}
 			return "";
 		}
@@ -441,18 +441,18 @@ namespace KerberosSupport
 			int status = QueryNames(contextHandle, 1u, ref names); string message; if (status != 0)
 			{
 				message = String.Format("Could not query for authenticated user name ({0:X8}): {1}", status, ErrorMessages.
-					x(status)); throw new System.SystemException(message);
+					ForCode(status)); throw new System.SystemException(message);
 			}
 			try
 			{
-				if (names.l != System.IntPtr.Zero)
+				if (names.UserName != System.IntPtr.Zero)
 				{
-					return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.l);
+					return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
 				}
 			}
 			finally
 			{
-				if (names.l != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(((System.IntPtr)names.l).ToPointer());
+				if (names.UserName != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(names.UserName.ToPointer());
 			}
 			return "";
 		}

@@ -4,7 +4,7 @@ namespace KerberosSupport
 {
 	internal partial class SspiHelper
 	{
-		static internal void s(string target, string packageName, string userName, string domain, string password, bool option, 
+		static internal void AcquireCredentials(string target, string packageName, string userName, string domain, string password, bool option, 
 			ref nsoftware.Sys.Internal.Public.SecHandle credential, ref nsoftware.Sys.Internal.Public.SecHandle context)
 		{
 			nsoftware.Sys.Internal.Public.AuthIdentity identity = null;
@@ -18,18 +18,18 @@ namespace KerberosSupport
 			int status = nsoftware.Sys.Internal.Public.SecurityBase.AcquireCredentialsHandle(null, packageName, 2, IntPtr.Zero, identity, 
 				IntPtr.Zero, IntPtr.Zero, credential, ref expiry); if (status < 0)
 			{
-				string message = String.Format("Could not acquire credentials ({0:X8}): {1}", status, ErrorMessages.a()); throw 
+				string message = String.Format("Could not acquire credentials ({0:X8}): {1}", status, ErrorMessages.LastError()); throw 
 					new System.SystemException(message);
 			}
 		}
-		static internal byte[] u(string target, byte[] input, bool useTargetName, ref nsoftware.Sys.Internal.Public.SecHandle credential, 
+		static internal byte[] CreateResponseToken(string target, byte[] input, bool useTargetName, ref nsoftware.Sys.Internal.Public.SecHandle credential, 
 			ref nsoftware.Sys.Internal.Public.SecHandle context, ref nsoftware.Sys.Internal.Public.SecHandle auxHandle, bool extraFlag, uint contextFlags)
 		{
 			byte[] output;
 			ContinueContext(useTargetName ? target : null, input, credential, context, contextFlags, out output);
 			return output;
 		}
-		static internal bool J(string packageName, string target, bool messageOption, byte[] input, bool contextOption, 
+		static internal bool AdvanceContext(string packageName, string target, bool messageOption, byte[] input, bool contextOption, 
 			ref nsoftware.Sys.Internal.Public.SecHandle credential, ref nsoftware.Sys.Internal.Public.SecHandle context, out byte[] output)
 		{
 			uint contextFlags = (messageOption ? 65552u : 0u) | (contextOption ? 2u : 0u);
@@ -57,7 +57,7 @@ namespace KerberosSupport
 						target, contextFlags, 0, 16, input.Length == 0 ? null : & inputDesc, 0, context, & outputDesc, ref attributes, ref expiry); if (status < 0)
 					{
 						string message = String.Format(
-							"Could not initialize security context ({0:X8}): {1}", status, ErrorMessages.a()); throw
+							"Could not initialize security context ({0:X8}): {1}", status, ErrorMessages.LastError()); throw
 							 new System.SystemException(message);
 					}
 					if (outputBuffer.cbBuffer != 0)

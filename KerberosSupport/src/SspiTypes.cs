@@ -6,22 +6,22 @@ namespace KerberosSupport
 {
 	[StructLayout(LayoutKind.Sequential)] internal struct SecPkgNames
 	{
-		public IntPtr l;
+		public IntPtr UserName;
 	}
 
 	[StructLayout(LayoutKind.Sequential)] internal struct NegotiateInfo
 	{
-		public IntPtr i;
-		public IntPtr o;
+		public IntPtr ClientName;
+		public IntPtr ServerName;
 	}
 
 	[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Unicode)] internal struct DomainControllerInfo
 	{
-		public string w;
+		public string DomainControllerName;
 		public string DomainControllerAddress;
 		public uint DomainControllerAddressType;
 		public Guid DomainGuid;
-		public string S;
+		public string DomainName;
 		public string DnsForestName;
 		public uint Flags;
 		public string DcSiteName;
@@ -30,11 +30,11 @@ namespace KerberosSupport
 
 	internal static class ErrorMessages
 	{
-		static public string a()
+		static public string LastError()
 		{
 			return new Win32Exception().Message;
 		}
-		static public string x(int code)
+		static public string ForCode(int code)
 		{
 			return new Win32Exception(code).Message;
 		}
