@@ -202,7 +202,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 						if (remainder > 0)
 						{
 							count -= remainder;
-							this.pendingBytes = ConstantTimeComparer.h(data, offset + count, remainder);
+							this.pendingBytes = ConstantTimeComparer.CopyRange(data, offset + count, remainder);
 						}
 					}
 

@@ -28,7 +28,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			while (index < words)
 			{
 				CryptoFactory.FillRandomBytes(rng, data);
-				bi.Words[index] = (uint)ConstantTimeComparer.B(data);
+				bi.Words[index] = (uint)ConstantTimeComparer.ToInt32BigEndian(data);
 				index++;
 			}
 			bi.WordCount = words;

@@ -21,51 +21,51 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			}
 		}
 
-		public bool z(string name)
+		public bool HasName(string name)
 		{
-			return ConstantTimeComparer.e(this.name, name);
+			return ConstantTimeComparer.EqualsIgnoreCase(this.name, name);
 		}
 
-		public bool s()
+		public bool IsQuery()
 		{
 			return this.value == null;
 		}
 
-		public string K()
+		public string GetName()
 		{
 			return this.name;
 		}
 
-		public string U()
+		public string GetValue()
 		{
 			return this.value;
 		}
 
-		public string d()
+		public string GetTrimmedValue()
 		{
 			return this.value.Trim();
 		}
 
-		public bool I()
+		public bool GetBool()
 		{
-			string text = this.d();
-			if (ConstantTimeComparer.e(text, "true"))
+			string text = this.GetTrimmedValue();
+			if (ConstantTimeComparer.EqualsIgnoreCase(text, "true"))
 			{
 				return true;
 			}
 
-			if (ConstantTimeComparer.e(text, "false"))
+			if (ConstantTimeComparer.EqualsIgnoreCase(text, "false"))
 			{
 				return false;
 			}
 
-			return this.h() != 0;
+			return this.GetInt() != 0;
 		}
 
-		public int h()
+		public int GetInt()
 		{
 			int result;
-			if (!int.TryParse(this.d(), out result))
+			if (!int.TryParse(this.GetTrimmedValue(), out result))
 			{
 				throw new BleException(202, "Invalid value \"" + this.value + "\" for config property \"" + this.name + "\".");
 			}

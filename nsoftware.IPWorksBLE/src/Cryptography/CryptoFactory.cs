@@ -524,10 +524,10 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			{
 				string name = (string) value;
 				// Default provider.
-				if (name == null || name.Length == 0 || ConstantTimeComparer.e(name, DefaultCryptoProvider.DefaultProviderName))
+				if (name == null || name.Length == 0 || ConstantTimeComparer.EqualsIgnoreCase(name, DefaultCryptoProvider.DefaultProviderName))
 					currentProvider = new DefaultCryptoProvider();
 				// FIPS-Compliant provider.
-				else if (ConstantTimeComparer.e(name, "/n software Default FIPS-Compliant Crypto Provider"))
+				else if (ConstantTimeComparer.EqualsIgnoreCase(name, "/n software Default FIPS-Compliant Crypto Provider"))
 					currentProvider = new FipsCryptoProvider();
 				// Non-FIPS-Compliant provider.
 				else
@@ -1070,7 +1070,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if (name.Equals("3des") || name.Equals("tripledes"))
 	return new TripleDESCryptoServiceProvider();
 
-			if (ConstantTimeComparer.e(Name, "aes-gcm"))
+			if (ConstantTimeComparer.EqualsIgnoreCase(Name, "aes-gcm"))
 			{
 				return new AesGcmAlgorithm();
 			}

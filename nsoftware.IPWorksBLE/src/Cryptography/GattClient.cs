@@ -105,12 +105,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 
 		protected internal override string ApplyConfig(ConfigReader config) {
-			if (config.z("LogLevel")) {
-				if (config.s()) return logLevel.ToString();
-				logLevel = config.h();
+			if (config.HasName("LogLevel")) {
+				if (config.IsQuery()) return logLevel.ToString();
+				logLevel = config.GetInt();
 				return "";
 			}
-			if (config.z("GattObjTreeInfo")) return GetGattObjTreeInfo();
+			if (config.HasName("GattObjTreeInfo")) return GetGattObjTreeInfo();
 			return base.ApplyConfig(config);
 		}
 

@@ -36,25 +36,25 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		public void SetBlockSize(string algorithm)
 		{
-			if (ConstantTimeComparer.e(algorithm, "SHA1")) {
+			if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "SHA1")) {
 				this.blockSize = 64;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "SHA224")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "SHA224")) {
 				this.blockSize = 64;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "SHA256")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "SHA256")) {
 				this.blockSize = 64;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "SHA384")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "SHA384")) {
 				this.blockSize = 128;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "SHA512")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "SHA512")) {
 				this.blockSize = 128;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "MD5")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "MD5")) {
 				this.blockSize = 64;
 			}
-			else if (ConstantTimeComparer.e(algorithm, "RIPEMD160")) {
+			else if (ConstantTimeComparer.EqualsIgnoreCase(algorithm, "RIPEMD160")) {
 				this.blockSize = 64;
 			}
 			else {

@@ -542,13 +542,13 @@ internal sealed class EdDsaKeyOps
                 {
                     derived = new byte[32];
                     GenerateEd25519PublicKey(privateKey, derived);
-                    valid = ConstantTimeComparer.u(publicKey, derived);
+                    valid = ConstantTimeComparer.ConstantTimeEquals(publicKey, derived);
                 }
                 else if (publicKey.Length == 57)
                 {
                     derived = new byte[57];
                     GenerateEd448PublicKey(privateKey, derived);
-                    valid = ConstantTimeComparer.u(publicKey, derived);
+                    valid = ConstantTimeComparer.ConstantTimeEquals(publicKey, derived);
                 }
                 else
                 {

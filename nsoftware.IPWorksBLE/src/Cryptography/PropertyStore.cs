@@ -9,25 +9,25 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public PropertyStore(bool useUtf8)
 		{
-			this.charset = useUtf8 ? "UTF-8" : ConstantTimeComparer.X().WebName;
+			this.charset = useUtf8 ? "UTF-8" : ConstantTimeComparer.GetDefaultEncoding().WebName;
 		}
 
-		public int B()
+		public int GetCharsetMode()
 		{
 			return this.charsetMode;
 		}
 
-		public void B(int mode)
+		public void SetCharsetMode(int mode)
 		{
 			this.charsetMode = mode;
 		}
 
-		public string N()
+		public string GetCharset()
 		{
 			return this.charset;
 		}
 
-		public void N(string charset)
+		public void SetCharset(string charset)
 		{
 			this.charset = charset;
 		}

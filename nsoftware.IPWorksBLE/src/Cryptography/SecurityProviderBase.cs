@@ -12,7 +12,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		public static byte[] CrLfByteValue = new byte[] {13, 10};
 		public static byte[] DoubleCrLfByteValue = new byte[] {13, 10, 13, 10};
 		public static string CrLfString = "\r\n";
-		public static byte[] NewLineBytes = ConstantTimeComparer.N(CrLfString);
+		public static byte[] NewLineBytes = ConstantTimeComparer.GetBytes(CrLfString);
 		public static string Backslash = "\\";
 		public static bool IsMonoRuntime()
 		{
@@ -114,7 +114,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		protected internal virtual int GetCodePageMode()
 		{
-			if (ConstantTimeComparer.X().CodePage == 932)
+			if (ConstantTimeComparer.GetDefaultEncoding().CodePage == 932)
 			{
 				return 1;
 			}
@@ -133,22 +133,22 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public virtual void SetCharsetMode(int mode)
 		{
-			this.propertyStore.B(mode);
+			this.propertyStore.SetCharsetMode(mode);
 		}
 
 		public virtual int GetCharsetMode()
 		{
-			return this.propertyStore.B();
+			return this.propertyStore.GetCharsetMode();
 		}
 
 		public virtual void SetCharset(string charset)
 		{
-			this.propertyStore.N(charset);
+			this.propertyStore.SetCharset(charset);
 		}
 
 		public virtual string GetCharset()
 		{
-			return this.propertyStore.N();
+			return this.propertyStore.GetCharset();
 		}
 
 		protected internal PropertyStore propertyStore = new PropertyStore(false);
@@ -207,79 +207,79 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		protected internal BleException pendingCloseError = null;
 		protected internal virtual string ApplyConfig(ConfigReader config)
 		{
-			if (config.z("UsePlatformSecurityAPI"))
+			if (config.HasName("UsePlatformSecurityAPI"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return SecurityProviderBase.UsePlatformApi.ToString();
 				}
 				else
 				{
-					SecurityProviderBase.SetUsePlatformApi(config.I());
+					SecurityProviderBase.SetUsePlatformApi(config.GetBool());
 				}
 
 			}
-			else if (config.z("UseInternalSecurityAPI") || config.z("UseManagedSecurityAPI"))
+			else if (config.HasName("UseInternalSecurityAPI") || config.HasName("UseManagedSecurityAPI"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return (!SecurityProviderBase.UsePlatformApi).ToString();
 				}
 
-				SecurityProviderBase.SetUsePlatformApi(!config.I());
+				SecurityProviderBase.SetUsePlatformApi(!config.GetBool());
 			}
-			else if (config.z("UseFIPSCompliantAPI"))
+			else if (config.HasName("UseFIPSCompliantAPI"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return SecurityProviderBase.UseFipsApi.ToString();
 				}
 				else
 				{
-					SecurityProviderBase.UseFipsApi = config.I();
+					SecurityProviderBase.UseFipsApi = config.GetBool();
 					AlgorithmProviderBase.SetFipsMode(SecurityProviderBase.UseFipsApi);
 				}
 
 			}
-			else if (config.z("CryptoProvider"))
+			else if (config.HasName("CryptoProvider"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return AlgorithmProviderBase.GetProvider().GetProviderName();
 				}
 				else
 				{
-					AlgorithmProviderBase.SetProvider(config.U());
+					AlgorithmProviderBase.SetProvider(config.GetValue());
 				}
 
 			}
-			else if (config.z("charset") || config.z("encoding"))
+			else if (config.HasName("charset") || config.HasName("encoding"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return this.GetCharset();
 				}
 				else
 				{
-					this.SetCharset(config.d());
+					this.SetCharset(config.GetTrimmedValue());
 				}
 
 			}
-			else if (config.z("charsetmode"))
+			else if (config.HasName("charsetmode"))
 			{
-				if (config.s())
+				if (config.IsQuery())
 				{
 					return this.GetCharsetMode().ToString();
 				}
 				else
 				{
-					this.SetCharsetMode(config.h());
+					this.SetCharsetMode(config.GetInt());
 				}
 
 			}
 			else
 			{
-				throw new BleException(202, "Unknown config property name \"" + config.K() + "\".");
+				throw new BleException(202, "Unknown config property name \"" + config.GetName() + "\".");
 			}
 
 			return "";
@@ -309,14 +309,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			int firstLength = Math.Min(first.Length, length);
 			int secondLength = Math.Min(second.Length, length);
-			return this.CompareOrdinal(ConstantTimeComparer.c(first.ToLower(), 0, firstLength), ConstantTimeComparer.c(second.ToLower(), 0, secondLength));
+			return this.CompareOrdinal(ConstantTimeComparer.Substring(first.ToLower(), 0, firstLength), ConstantTimeComparer.Substring(second.ToLower(), 0, secondLength));
 		}
 
 		public virtual int CompareLength(string first, string second, int length)
 		{
 			int firstLength = Math.Min(first.Length, length);
 			int secondLength = Math.Min(second.Length, length);
-			return this.CompareOrdinal(ConstantTimeComparer.c(first, 0, firstLength), ConstantTimeComparer.c(second, 0, secondLength));
+			return this.CompareOrdinal(ConstantTimeComparer.Substring(first, 0, firstLength), ConstantTimeComparer.Substring(second, 0, secondLength));
 		}
 
 	}

@@ -175,12 +175,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
     public static byte[] EncodeText(string str, string codeBase)
     {
-      return ConstantTimeComparer.n(str, codeBase);
+      return ConstantTimeComparer.GetBytes(str, codeBase);
     }
 
     public static String DecodeText(byte[] bytes, String codeBase)
     {
-      return ConstantTimeComparer.D(bytes, codeBase);
+      return ConstantTimeComparer.GetString(bytes, codeBase);
     }
 
 
@@ -255,7 +255,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
         public TextBuilder AppendRange(byte[] value, int index, int count)
         {
-            builder.Append(ConstantTimeComparer.X().GetChars(value, index, count));
+            builder.Append(ConstantTimeComparer.GetDefaultEncoding().GetChars(value, index, count));
             return this;
         }
 
@@ -285,7 +285,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
         public byte[] ToBytes()
         {
-            return ConstantTimeComparer.N(ToText());
+            return ConstantTimeComparer.GetBytes(ToText());
         }
 
         public String ToText()

@@ -17,7 +17,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		public static byte[] CrLfBytes = new byte[] {13, 10};
 		public static byte[] DoubleCrLfBytes = new byte[] {13, 10, 13, 10};
 		public static string LineSeparator = GetNewLine();
-		public static byte[] LineSeparatorBytes = ConstantTimeComparer.N(LineSeparator);
+		public static byte[] LineSeparatorBytes = ConstantTimeComparer.GetBytes(LineSeparator);
 		public static string VersionName = GetVersionName();
 		static TextConstants()
 		{
