@@ -5,7 +5,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 {
   internal class ByteStreamBase : IBufferStream
   {
-    protected internal Stream J;
+    protected internal Stream stream;
 
     #region Constructors
 
@@ -15,34 +15,34 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
     internal ByteStreamBase(Stream stream)
     {
-      this.J = stream;
+      this.stream = stream;
     }
 
     #endregion
 
-    internal byte[] m()
+    internal byte[] ToArray()
     {
-      MemoryStream ms = J as MemoryStream;
+      MemoryStream ms = stream as MemoryStream;
       if (ms != null) return ms.ToArray();
-      long position = J.Position;
-      J.Position = 0;
+      long position = stream.Position;
+      stream.Position = 0;
       byte[] contents = ReadBuffer();
-      J.Position = position;
+      stream.Position = position;
       return contents;
     }
 
     public void Write(byte[] buffer, int offset, int count)
     {
-      J.Write(buffer, offset, count);
+      stream.Write(buffer, offset, count);
     }
 
     public byte[] ReadBuffer()
     {
-      byte[] buffer = new byte[J.Length - J.Position];
+      byte[] buffer = new byte[stream.Length - stream.Position];
       int read = 0;
       while (read < buffer.Length)
       {
-        int n = J.Read(buffer, read, buffer.Length - read);
+        int n = stream.Read(buffer, read, buffer.Length - read);
         if (n <= 0) break;
         read += n;
       }
@@ -52,7 +52,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
     public long Length()
     {
-      return J.Length;
+      return stream.Length;
     }
   }
 }

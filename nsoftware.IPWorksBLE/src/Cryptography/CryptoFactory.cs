@@ -537,7 +537,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	}
 					catch (System.Exception E)
 					{
-						throw new EngineException(E, 202, "Could not set default crypto provider: " + EngineException.F(E));
+						throw new EngineException(E, 202, "Could not set default crypto provider: " + EngineException.GetMessage(E));
 	}
 			}
 		}

@@ -8,21 +8,21 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		private int code;
 		private string description;
 
-		public EngineException(Exception inner, int code, string m) : base(m, inner)
+		public EngineException(Exception inner, int code, string message) : base(message, inner)
 		{
 			this.code = code;
-			this.description = m;
+			this.description = message;
 		}
 
-		public EngineException(int code, string m) : this(null, code, m)
+		public EngineException(int code, string message) : this(null, code, message)
 		{
 		}
 
-		public EngineException(string m) : this(null, -1, m)
+		public EngineException(string message) : this(null, -1, message)
 		{
 		}
 
-		public static string F(Exception e)
+		public static string GetMessage(Exception e)
 		{
 			while (e is TargetInvocationException && e.InnerException != null)
 			{

@@ -630,7 +630,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		private void Report(string operation, Exception ex) {
 			EngineException e = ex as EngineException;
-			OnError(e != null ? e.GetCode() : -1, operation + " failed: " + EngineException.F(ex));
+			OnError(e != null ? e.GetCode() : -1, operation + " failed: " + EngineException.GetMessage(ex));
 		}
 
 		private void Log(int level, string message, string type) {

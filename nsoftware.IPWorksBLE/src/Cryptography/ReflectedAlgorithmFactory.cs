@@ -36,7 +36,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
                 parts[2] = " \"";
                 parts[3] = name;
                 parts[4] = "\": ";
-                parts[5] = EngineException.F(ex);
+                parts[5] = EngineException.GetMessage(ex);
                 throw new System.Security.Cryptography.CryptographicException(string.Concat(parts));
             }
         }

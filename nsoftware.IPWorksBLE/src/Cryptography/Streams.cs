@@ -300,13 +300,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
     public byte[] GetContents()
     {
-      return m();
+      return ToArray();
     }
 
     public void Clear()
     {
-      J.Position = 0;
-      J.SetLength(0);
+      stream.Position = 0;
+      stream.SetLength(0);
     }
   }
 
@@ -334,7 +334,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
     {
       try
       {
-        this.J = LocalFile.OpenStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+        this.stream = LocalFile.OpenStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
       }
       catch (IOException)
       {
@@ -365,7 +365,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
     {
       try
       {
-        this.J = LocalFile.OpenStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write, share);
+        this.stream = LocalFile.OpenStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write, share);
       }
       catch (Exception x)
       {
