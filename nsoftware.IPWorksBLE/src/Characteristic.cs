@@ -28,7 +28,7 @@ namespace nsoftware.IPWorksBLE{
 		public string CachedValue
 		{
 			get {
-				try { return Cryptography.TextCodec.DecodeText(obj.ReadValue(), obj.n()); }
+				try { return Cryptography.TextCodec.DecodeText(obj.ReadValue(), obj.GetCharset()); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -46,7 +46,7 @@ namespace nsoftware.IPWorksBLE{
 		public string Description
 		{
 			get {
-				try { return obj.GetUuid(); }
+				try { return obj.GetDescription(); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -73,7 +73,7 @@ namespace nsoftware.IPWorksBLE{
 		public bool Subscribed
 		{
 			get {
-				try { return obj.CanRead(); }
+				try { return obj.IsSubscribed(); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 			set {
@@ -161,7 +161,7 @@ namespace nsoftware.IPWorksBLE{
 		}
 
 		public object Clone()
-		{ return new Characteristic((Cryptography.BleCharacteristic)obj.Clone4()); }
+		{ return new Characteristic((Cryptography.BleCharacteristic)obj.CloneUnsupported()); }
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public string[] GetDescriptiveProps()

@@ -28,7 +28,7 @@ namespace nsoftware.IPWorksBLE{
 		public string CachedValue
 		{
 			get {
-				try { return Cryptography.TextCodec.DecodeText(obj.ReadValue(), obj.n()); }
+				try { return Cryptography.TextCodec.DecodeText(obj.ReadValue(), obj.GetCharset()); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -37,7 +37,7 @@ namespace nsoftware.IPWorksBLE{
 		public string Description
 		{
 			get {
-				try { return obj.GetUuid(); }
+				try { return obj.GetDescription(); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -68,7 +68,7 @@ namespace nsoftware.IPWorksBLE{
 		}
 
 		public object Clone()
-		{ return new Descriptor((Cryptography.BleDescriptor)obj.Clone2()); }
+		{ return new Descriptor((Cryptography.BleDescriptor)obj.CloneUnsupported()); }
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public string[] GetDescriptiveProps()

@@ -21,7 +21,7 @@ namespace nsoftware.IPWorksBLE{
 		public string Description
 		{
 			get {
-				try { return obj.GetUuid(); }
+				try { return obj.GetDescription(); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -48,7 +48,7 @@ namespace nsoftware.IPWorksBLE{
 		public string ParentSvcIds
 		{
 			get {
-				try { return obj.GetCharacteristicIds(); }
+				try { return obj.GetParentServices(); }
 				catch (Cryptography.EngineException ex) { throw new IPWorksBLEException(ex); }
 			}
 		}
@@ -70,7 +70,7 @@ namespace nsoftware.IPWorksBLE{
 		}
 
 		public object Clone()
-		{ return new Service((Cryptography.BleService)obj.Clone3()); }
+		{ return new Service((Cryptography.BleService)obj.CloneUnsupported()); }
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public string[] GetDescriptiveProps()

@@ -5,12 +5,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 	internal sealed class BleCharacteristic : CloneableBase {
 		private ICharacteristicAccess access; 
 		internal Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristic Characteristic;
-		private string uuid; 
+		private string description; 
 		internal string Label; 
 		private int properties; 
 		private int formatIndex; 
 		internal bool IsLoaded;
-		internal bool ClientConfigLoaded;
+		internal bool ExtendedPropertiesLoaded;
 		internal bool UserDescriptionLoaded; 
 		internal bool FormatLoaded; 
 		private bool propertiesLoaded; 
@@ -19,31 +19,31 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		public BleCharacteristic() : this(null, null, null) {
 		}
 		
-		public BleCharacteristic(ICharacteristicAccess b, Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristic d, string f){
+		public BleCharacteristic(ICharacteristicAccess owner, Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristic gattCharacteristic, string label){
 			IsLoaded = false;
-			ClientConfigLoaded = false;
+			ExtendedPropertiesLoaded = false;
 			UserDescriptionLoaded = false;
 			FormatLoaded = false;
 			propertiesLoaded = false;
 			formatIndexLoaded = false;
 
-			access = b;
-			Characteristic = d;
-			uuid = (d != null) ? GattUuids.FormatCharacteristicUuid(d.Uuid) : "";
-			Label = f;
+			access = owner;
+			Characteristic = gattCharacteristic;
+			description = (gattCharacteristic != null) ? GattUuids.GetCharacteristicName(gattCharacteristic.Uuid) : "";
+			Label = label;
 			properties = 0;
 			formatIndex = -1;
 
-			if (d != null)
-				d.ValueChanged += OnValueChanged;
+			if (gattCharacteristic != null)
+				gattCharacteristic.ValueChanged += OnValueChanged;
 
 		}
 		
 		public Byte[] ReadValue() {
-			return (access != null) ? (Byte[]) access.ReadValue(this) : (Byte[]) TextConstants.EmptyBytes;
+			return (access != null) ? access.ReadValue(this) : TextConstants.EmptyBytes;
 		}
 		
-		public string n() {
+		public string GetCharset() {
 			return (access is SecurityProviderBase) ? ((SecurityProviderBase) access).GetCharset() : null;
 		}
 		
@@ -51,8 +51,8 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return CheckProperty(16) || CheckProperty(32);
 		}
 		
-		public string GetUuid() { 
-			return uuid;
+		public string GetDescription() { 
+			return description;
 		}
 		
 		public string GetLabel() {
@@ -64,12 +64,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return properties;
 		}
 		
-		public bool CanRead() { 
-			return (access != null) ? access.HasValue(this) : false;
+		public bool IsSubscribed() { 
+			return (access != null) ? access.IsSubscribed(this) : false;
 		}
 		
-		public void SetSubscribed(bool b) { 
-			if (access != null) access.SetNotify(this, b);
+		public void SetSubscribed(bool subscribed) { 
+			if (access != null) access.SetSubscribed(this, subscribed);
 		}
 
 		public string GetUserDescription() { 
@@ -77,17 +77,13 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return (Characteristic != null) ? Characteristic.UserDescription : "";
 		}
 		
-		public void SetUserDescription(string b) { 
-			bool d = CheckProperty(256);
-			
-			if (!d) throw (new EngineException(602, "A characteristic's user description cannot be changed unless it has the 'Writable Auxiliaries' flag set."));
+		public void SetUserDescription(string text) { 
+			if (!CheckProperty(256)) throw (new EngineException(602, "A characteristic's user description cannot be changed unless it has the 'Writable Auxiliaries' flag set."));
 				
 			LoadUserDescription();
 			
-			d = access == null;
-			
-			if (!d) 
-				access.WriteFormat(this, b);
+			if (access != null) 
+				access.WriteUserDescription(this, text);
 		}
 		
 		public string GetUuidText() {
@@ -134,15 +130,15 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		public string GetUnit() {
 			LoadFormats(); 
 			
-			return formatIndex > -1 ? GattUuids.ToUnitUuid(Characteristic.PresentationFormats[formatIndex].Unit).ToString().ToUpper() : "";
+			return formatIndex > -1 ? GattUuids.ToFullUuid(Characteristic.PresentationFormats[formatIndex].Unit).ToString().ToUpper() : "";
 		}
 
-		private void OnValueChanged(Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristic b, Windows.Devices.Bluetooth.GenericAttributeProfile.GattValueChangedEventArgs d) {
-			if (access != null) access.WriteBuffer(this, d.CharacteristicValue);
+		private void OnValueChanged(Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristic sender, Windows.Devices.Bluetooth.GenericAttributeProfile.GattValueChangedEventArgs args) {
+			if (access != null) access.DeliverNotification(this, args.CharacteristicValue);
 		}
 
-		internal void ResetLoadState() { 
-			IsLoaded = UserDescriptionLoaded = FormatLoaded = ClientConfigLoaded = true;
+		internal void MarkLoaded() { 
+			IsLoaded = UserDescriptionLoaded = FormatLoaded = ExtendedPropertiesLoaded = true;
 		}
 		
 		internal bool CheckProperty(int b) { 
@@ -208,11 +204,11 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 			if (!d) return;
 			
-			d = ClientConfigLoaded;
+			d = ExtendedPropertiesLoaded;
 			
 			if (!d) {
-				access.WriteString(this, "00002900-0000-1000-8000-00805F9B34FB");			
-				ClientConfigLoaded = true;
+				access.LoadDescriptors(this, "00002900-0000-1000-8000-00805F9B34FB");			
+				ExtendedPropertiesLoaded = true;
 			}
 						
 			d = !propertiesLoaded;
@@ -264,7 +260,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		private void LoadUserDescription() {
 			if ((UserDescriptionLoaded == true) || (Characteristic == null) || (access == null)) return; 
 			
-			access.WriteString(this, "00002901-0000-1000-8000-00805F9B34FB");
+			access.LoadDescriptors(this, "00002901-0000-1000-8000-00805F9B34FB");
 			
 			UserDescriptionLoaded = true; 
 		}
@@ -277,8 +273,8 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			b = FormatLoaded;
 			
 			if (!b) {
-				access.WriteString(this, "00002905-0000-1000-8000-00805F9B34FB");
-				access.WriteString(this, "00002904-0000-1000-8000-00805F9B34FB");
+				access.LoadDescriptors(this, "00002905-0000-1000-8000-00805F9B34FB");
+				access.LoadDescriptors(this, "00002904-0000-1000-8000-00805F9B34FB");
 				FormatLoaded = true;
 			}
 
@@ -409,7 +405,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return (d != null) ? Label.Equals(d.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(b);
 		}
 
-		public object Clone4() {
+		public object CloneUnsupported() {
 			throw new EngineException(702, "Clone is not supported by Characteristic."); 
 		}
 	}

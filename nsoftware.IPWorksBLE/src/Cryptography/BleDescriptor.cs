@@ -6,29 +6,29 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 	internal sealed class BleDescriptor : CloneableBase {
 		private IBytesProvider provider; 
 		internal Windows.Devices.Bluetooth.GenericAttributeProfile.GattDescriptor Descriptor; 
-		private string uuid; 
+		private string description; 
 		internal string Label; 
 
 		public BleDescriptor() : this(null, null, null) {
 		}
 		
-		public BleDescriptor(IBytesProvider c, Windows.Devices.Bluetooth.GenericAttributeProfile.GattDescriptor d, string f){
-			provider = c; 
-			Descriptor = d; 
-			uuid = (d != null) ? GattUuids.FormatDescriptorUuid(d.Uuid) : ""; 
-			Label = f;
+		public BleDescriptor(IBytesProvider owner, Windows.Devices.Bluetooth.GenericAttributeProfile.GattDescriptor gattDescriptor, string label){
+			provider = owner; 
+			Descriptor = gattDescriptor; 
+			description = (gattDescriptor != null) ? GattUuids.GetDescriptorName(gattDescriptor.Uuid) : ""; 
+			Label = label;
 		}
 		
 		public Byte[] ReadValue() { 
-			return (provider != null) ? (Byte[]) provider.GetBytes(this) : (Byte[]) TextConstants.EmptyBytes;
+			return (provider != null) ? provider.GetBytes(this) : TextConstants.EmptyBytes;
 		}
 		
-		public string n() {
+		public string GetCharset() {
 			return (provider is SecurityProviderBase) ? ((SecurityProviderBase) provider).GetCharset() : null;
 		}
 		
-		public string GetUuid() {
-			return uuid; 
+		public string GetDescription() {
+			return description; 
 		}
 		
 		public string GetLabel() {
@@ -39,12 +39,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return (Descriptor != null) ? Descriptor.Uuid.ToString().ToUpper() : "";
 		}
 		
-		public override bool Equals(object c){
-			BleDescriptor d = c as BleDescriptor;
-			return (d != null) ? Label.Equals(d.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(c); 
+		public override bool Equals(object other){
+			BleDescriptor descriptor = other as BleDescriptor;
+			return (descriptor != null) ? Label.Equals(descriptor.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other); 
 		}
 
-		public object Clone2() {
+		public object CloneUnsupported() {
 			throw new EngineException(702, "Clone is not supported by Descriptor."); 
 		}
 	}

@@ -6,24 +6,24 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 	internal sealed class BleService : CloneableBase {
 		internal Windows.Devices.Bluetooth.GenericAttributeProfile.GattDeviceService Service; 
 		internal string Label; 
-		private string uuid; 
-		internal List<String> Characteristics; 
+		private string description; 
+		internal List<String> ParentServices; 
 		internal List<String> IncludedServices; 
 		internal static char[] Delimiters;
 		
 		public BleService() : this(null, null) {
 		}
 		
-		public BleService(Windows.Devices.Bluetooth.GenericAttributeProfile.GattDeviceService b, string c) {
-			Label = c;
-			Service = b;
-			uuid = (b != null) ? GattUuids.FormatServiceUuid(b.Uuid) : "";
-			Characteristics = new List<String>();
+		public BleService(Windows.Devices.Bluetooth.GenericAttributeProfile.GattDeviceService gattService, string label) {
+			Label = label;
+			Service = gattService;
+			description = (gattService != null) ? GattUuids.GetServiceName(gattService.Uuid) : "";
+			ParentServices = new List<String>();
 			IncludedServices = new List<String>();
 		}
 		
-		public string GetUuid() { 
-			return uuid;
+		public string GetDescription() { 
+			return description;
 		}
 		
 		public string GetLabel() { 
@@ -34,21 +34,21 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return String.Join(",", IncludedServices);
 		}
 		
-		public string GetCharacteristicIds() { 
-			return String.Join(",", Characteristics); 
+		public string GetParentServices() { 
+			return String.Join(",", ParentServices); 
 		}
 		
 		public string GetUuidText() {
 			return (Service != null) ? Service.Uuid.ToString().ToUpper() : "";
 		}
 		
-		public override bool Equals(object b) {
-			BleService d = b as BleService;
+		public override bool Equals(object other) {
+			BleService service = other as BleService;
 			
-			return (d != null) ? Label.Equals(d.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(b);
+			return (service != null) ? Label.Equals(service.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other);
 		}
 
-		public object Clone3() {
+		public object CloneUnsupported() {
 			throw new EngineException(702, "Clone is not supported by Service."); 
 		}
 	}

@@ -335,7 +335,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			BleService s = AddService(gs, parent);
 			if (!visited.Add(s.Label)) return;
 			Log(2, "Discovered service " + s.Label + ".", "GATT");
-			raiser.FireDiscovered(ServiceType, s.Label, "", "", s.GetUuidText(), s.GetUuid());
+			raiser.FireDiscovered(ServiceType, s.Label, "", "", s.GetUuidText(), s.GetDescription());
 			if (characteristicUuids != null) DiscoverCharacteristics(s, characteristicUuids, discoverDescriptors);
 			foreach (GattDeviceService included in ListServices(null, s))
 				if (Matches(filter, included.Uuid)) DiscoverService(included, s, filter, characteristicUuids, discoverDescriptors, visited);
@@ -348,7 +348,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				if (!Matches(filter, gc.Uuid)) continue;
 				BleCharacteristic c = AddCharacteristic(s, gc);
 				Log(2, "Discovered characteristic " + c.Label + ".", "GATT");
-				raiser.FireDiscovered(CharacteristicType, s.Label, c.Label, "", c.GetUuidText(), c.GetUuid());
+				raiser.FireDiscovered(CharacteristicType, s.Label, c.Label, "", c.GetUuidText(), c.GetDescription());
 				if (discoverDescriptors) DiscoverDescriptors(s, c);
 			}
 		}
@@ -359,7 +359,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			foreach (GattDescriptor gd in r.Descriptors) {
 				BleDescriptor x = AddDescriptor(c, gd);
 				Log(2, "Discovered descriptor " + x.Label + ".", "GATT");
-				raiser.FireDiscovered(DescriptorType, s.Label, c.Label, x.Label, x.GetUuidText(), x.GetUuid());
+				raiser.FireDiscovered(DescriptorType, s.Label, c.Label, x.Label, x.GetUuidText(), x.GetDescription());
 			}
 		}
 
@@ -381,7 +381,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				if (parent != null && !parent.IncludedServices.Contains(label)) {
 					parent.IncludedServices.Add(label);
 					// the ids of the including services, read back as Service.ParentSvcIds
-					s.Characteristics.Add(parent.Label);
+					s.ParentServices.Add(parent.Label);
 				}
 				return s;
 			}
@@ -417,15 +417,15 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		private string GetGattObjTreeInfo() {
 			StringBuilder tree = new StringBuilder();
 			foreach (BleService s in GetServices()) {
-				tree.Append("Service ").Append(s.Label).Append(": ").Append(s.GetUuidText()).Append(Named(s.GetUuid()));
+				tree.Append("Service ").Append(s.Label).Append(": ").Append(s.GetUuidText()).Append(Named(s.GetDescription()));
 				if (s.IncludedServices.Count > 0) tree.Append(", includes ").Append(s.GetIncludedServices());
 				tree.AppendLine();
 				foreach (BleCharacteristic c in Snapshot(characteristics, s.Label)) {
 					c.GetProperties();
-					tree.Append("  Characteristic ").Append(c.Label).Append(": ").Append(c.GetUuidText()).Append(Named(c.GetUuid()))
+					tree.Append("  Characteristic ").Append(c.Label).Append(": ").Append(c.GetUuidText()).Append(Named(c.GetDescription()))
 						.Append(" [").Append(c.GetPropertyNames()).AppendLine("]");
 					foreach (BleDescriptor x in Snapshot(descriptors, c.Label))
-						tree.Append("    Descriptor ").Append(x.Label).Append(": ").Append(x.GetUuidText()).AppendLine(Named(x.GetUuid()));
+						tree.Append("    Descriptor ").Append(x.Label).Append(": ").Append(x.GetUuidText()).AppendLine(Named(x.GetDescription()));
 				}
 			}
 			return tree.ToString();
@@ -445,7 +445,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			byte[] value = r.Value.ToArray();
 			Store(x == null ? c.Label : x.Label, value);
 			Log(2, "Read " + value.Length + " bytes from " + (x == null ? c.Label : x.Label) + ".", "GATT");
-			raiser.FireValue(s.Label, c.Label, x == null ? "" : x.Label, x == null ? c.GetUuidText() : x.GetUuidText(), x == null ? c.GetUuid() : x.GetUuid(), value);
+			raiser.FireValue(s.Label, c.Label, x == null ? "" : x.Label, x == null ? c.GetUuidText() : x.GetUuidText(), x == null ? c.GetDescription() : x.GetDescription(), value);
 			ThrowPendingErrors();
 			return value;
 		}
@@ -461,7 +461,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (ex != null) throw ex;
 			Store(x == null ? c.Label : x.Label, value);
 			Log(2, "Wrote " + value.Length + " bytes to " + (x == null ? c.Label : x.Label) + ".", "GATT");
-			raiser.FireWriteResponse(s.Label, c.Label, x == null ? "" : x.Label, x == null ? c.GetUuidText() : x.GetUuidText(), x == null ? c.GetUuid() : x.GetUuid());
+			raiser.FireWriteResponse(s.Label, c.Label, x == null ? "" : x.Label, x == null ? c.GetUuidText() : x.GetUuidText(), x == null ? c.GetDescription() : x.GetDescription());
 			ThrowPendingErrors();
 		}
 
@@ -475,7 +475,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (Failed("Write", r.Status, r.ProtocolError, true) == null) {
 				Store(c.Label, value);
 				Log(2, "Posted " + value.Length + " bytes to " + c.Label + ".", "GATT");
-				if (acknowledged) raiser.FireWriteResponse(s.Label, c.Label, "", c.GetUuidText(), c.GetUuid());
+				if (acknowledged) raiser.FireWriteResponse(s.Label, c.Label, "", c.GetUuidText(), c.GetDescription());
 			}
 			ThrowPendingErrors();
 		}
@@ -485,7 +485,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			BleCharacteristic c = FindCharacteristic(s, cid);
 			Configure(c, Has(c, GattCharacteristicProperties.Notify) ? GattClientCharacteristicConfigurationDescriptorValue.Notify
 				: GattClientCharacteristicConfigurationDescriptorValue.Indicate);
-			raiser.FireSubscribed(s.Label, c.Label, c.GetUuidText(), c.GetUuid());
+			raiser.FireSubscribed(s.Label, c.Label, c.GetUuidText(), c.GetDescription());
 			ThrowPendingErrors();
 		}
 
@@ -493,7 +493,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			BleService s = FindService(sid);
 			BleCharacteristic c = FindCharacteristic(s, cid);
 			Configure(c, GattClientCharacteristicConfigurationDescriptorValue.None);
-			raiser.FireUnsubscribed(s.Label, c.Label, c.GetUuidText(), c.GetUuid());
+			raiser.FireUnsubscribed(s.Label, c.Label, c.GetUuidText(), c.GetDescription());
 			ThrowPendingErrors();
 		}
 
@@ -522,14 +522,14 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		#region ICharacteristicAccess, IBytesProvider
 
-		public void WriteBuffer(BleCharacteristic c, IBuffer value) {
+		public void DeliverNotification(BleCharacteristic c, IBuffer value) {
 			try {
 				string sid = ServiceOf(c);
 				if (sid == null) return;
 				byte[] data = value.ToArray();
 				Store(c.Label, data);
 				Log(3, "Notification of " + data.Length + " bytes from " + c.Label + ".", "GATT");
-				raiser.FireValue(sid, c.Label, "", c.GetUuidText(), c.GetUuid(), data);
+				raiser.FireValue(sid, c.Label, "", c.GetUuidText(), c.GetDescription(), data);
 			}
 			catch (Exception ex) {
 				Report("Notification", ex);
@@ -544,11 +544,11 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return Cached(descriptor.Label);
 		}
 
-		public bool HasValue(BleCharacteristic c) {
+		public bool IsSubscribed(BleCharacteristic c) {
 			lock (gate) return subscriptions.Contains(c.Label) && ServiceOf(c) != null;
 		}
 
-		public void SetNotify(BleCharacteristic c, bool enable) {
+		public void SetSubscribed(BleCharacteristic c, bool enable) {
 			string sid = ServiceOf(c);
 			if (sid == null) throw new BleException(202, "Unknown characteristic id \"" + c.Label + "\".");
 			if (enable) Subscribe(sid, c.Label);
@@ -556,7 +556,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 
 		// loads the values of the characteristic's discovered descriptors of the given UUID
-		public void WriteString(BleCharacteristic c, string uuid) {
+		public void LoadDescriptors(BleCharacteristic c, string uuid) {
 			Guid id = new Guid(uuid);
 			foreach (BleDescriptor x in Snapshot(descriptors, c.Label)) {
 				if (x.Descriptor.Uuid != id) continue;
@@ -570,8 +570,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			}
 		}
 
-		// writes the characteristic's user description
-		public void WriteFormat(BleCharacteristic c, string text) {
+		public void WriteUserDescription(BleCharacteristic c, string text) {
 			GattCharacteristic gc = c.Characteristic;
 			GattDescriptorsResult r = Await(gc.GetDescriptorsAsync(BluetoothCacheMode.Uncached));
 			EngineException ex = Failed("User description write", r.Status, r.ProtocolError, false);

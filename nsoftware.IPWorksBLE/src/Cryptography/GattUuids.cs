@@ -29,29 +29,29 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		private static Dictionary<Guid, string> Table(params object[] entries) {
 			Dictionary<Guid, string> table = new Dictionary<Guid, string>();
 			for (int i = 0; i < entries.Length; i += 2)
-				table[ToUnitUuid((ushort)(int)entries[i])] = (string)entries[i + 1];
+				table[ToFullUuid((ushort)(int)entries[i])] = (string)entries[i + 1];
 			return table;
 		}
 
-		private static string Lookup(Dictionary<Guid, string> table, Guid g) {
+		private static string Lookup(Dictionary<Guid, string> table, Guid uuid) {
 			string name;
-			return table.TryGetValue(g, out name) ? name : "";
+			return table.TryGetValue(uuid, out name) ? name : "";
 		}
 
-		public static string FormatServiceUuid(Guid g) {
-			return Lookup(services, g);
+		public static string GetServiceName(Guid uuid) {
+			return Lookup(services, uuid);
 		}
 
-		public static string FormatCharacteristicUuid(Guid g) {
-			return Lookup(characteristics, g);
+		public static string GetCharacteristicName(Guid uuid) {
+			return Lookup(characteristics, uuid);
 		}
 
-		public static string FormatDescriptorUuid(Guid g) {
-			return Lookup(descriptors, g);
+		public static string GetDescriptorName(Guid uuid) {
+			return Lookup(descriptors, uuid);
 		}
 
-		public static Guid ToUnitUuid(ushort unit) {
-			return new Guid(unit, 0x0000, 0x1000, 0x80, 0x00, 0x00, 0x80, 0x5F, 0x9B, 0x34, 0xFB);
+		public static Guid ToFullUuid(ushort shortUuid) {
+			return new Guid(shortUuid, 0x0000, 0x1000, 0x80, 0x00, 0x00, 0x80, 0x5F, 0x9B, 0x34, 0xFB);
 		}
 	}
 }

@@ -14,20 +14,20 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
   internal interface IEventRaiser
   {
-    void FireAdvertisement(string peerId, string name, int rssi, int manufacturer, string fmtmdata, string uuids, string services, int flags,
-      byte[] manufacturerdata, bool connectable, bool scanResponse);
-    void FireConnected(int ecode, string deviceID);
-    void FireDisconnected(int ecode, string deviceID);
-    void FireDiscovered(int ecode, string peerService, string peerRef, string peerProperties, string peerUuid, string peerName);
-    void FireError(int errorcode, string description);
+    void FireAdvertisement(string serverId, string name, int RSSI, int txPower, string serviceUuids, string servicesWithData, string solicitedServiceUuids, int manufacturerCompanyId,
+      byte[] manufacturerData, bool isConnectable, bool isScanResponse);
+    void FireConnected(int statusCode, string description);
+    void FireDisconnected(int statusCode, string description);
+    void FireDiscovered(int gattType, string serviceId, string characteristicId, string descriptorId, string uuid, string description);
+    void FireError(int errorCode, string description);
     void FireLog(int logLevel, string message, string logType);
-    void FireServerUpdate(string peerRef, string deviceId);
-    void FireStartScan(string deviceId);
-    void FireStopScan(int ecode, string deviceId);
-    void FireSubscribed(string peerService, string peerRef, string peerUuid, string deviceId);
-    void FireUnsubscribed(string peerService, string peerRef, string peerUuid, string deviceId);
-    void FireValue(string peerService, string peerRef, string peerUuid, string fmtValue, string deviceId, byte[] value);
-    void FireWriteResponse(string peerService, string peerRef, string peerUuid, string fmtValue, string deviceId);
+    void FireServerUpdate(string name, string changedServices);
+    void FireStartScan(string serviceUuids);
+    void FireStopScan(int errorCode, string errorDescription);
+    void FireSubscribed(string serviceId, string characteristicId, string uuid, string description);
+    void FireUnsubscribed(string serviceId, string characteristicId, string uuid, string description);
+    void FireValue(string serviceId, string characteristicId, string descriptorId, string uuid, string description, byte[] value);
+    void FireWriteResponse(string serviceId, string characteristicId, string descriptorId, string uuid, string description);
   }
 
   internal interface IDescribable
@@ -45,12 +45,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
   internal interface ICharacteristicAccess
   {
-    void WriteBuffer(BleCharacteristic peerRef, IBuffer value);
-    byte[] ReadValue(BleCharacteristic peerRef);
-    bool HasValue(BleCharacteristic peerRef);
-    void SetNotify(BleCharacteristic peerRef, bool enable);
-    void WriteString(BleCharacteristic peerRef, string deviceId);
-    void WriteFormat(BleCharacteristic peerRef, string deviceId);
+    void DeliverNotification(BleCharacteristic characteristic, IBuffer value);
+    byte[] ReadValue(BleCharacteristic characteristic);
+    bool IsSubscribed(BleCharacteristic characteristic);
+    void SetSubscribed(BleCharacteristic characteristic, bool enable);
+    void LoadDescriptors(BleCharacteristic characteristic, string uuid);
+    void WriteUserDescription(BleCharacteristic characteristic, string text);
   }
 
   internal interface IStatusSink
