@@ -167,7 +167,7 @@ namespace nsoftware.Demos
                 this.RefreshDisplayedValueForCharacteristic(e.CharacteristicId, e.Uuid, e.ValueB);
 
                 string file = @"c:\WiiGraphData\DataChannel1";
-                Byte[] data = (byte[])e.ValueB;
+                Byte[] data = e.ValueB;
 
                 int dataLength = data.Length;
 
