@@ -64,7 +64,7 @@ namespace nsoftware.Demos
             {
                 var subBytes = new byte[part.Length];
                 // If length is 0, then (1) this is the remaining part of the value and (2) this is the last value part.
-                if (part.Length == 0)
+                if (part.Length == CustomFormatPart.REMAINING_LENGTH)
                     subBytes = new byte[Math.Max(0, bytes.Length - pos)];
 
                 if (pos + subBytes.Length > bytes.Length)
@@ -111,7 +111,7 @@ namespace nsoftware.Demos
                     }
 
                     var length = Parts[i].Length;
-                    if (length == 0)
+                    if (length == CustomFormatPart.REMAINING_LENGTH)
                         length = bytes.Length;
 
                     if (length > bytes.Length)
@@ -144,7 +144,7 @@ namespace nsoftware.Demos
                     break;
                 }
 
-                if (part.Length == 0 && i != Parts.Count - 1)
+                if (part.Length == CustomFormatPart.REMAINING_LENGTH && i != Parts.Count - 1)
                 {
                     result = "Only the last custom format part can have a length of 0 (\"remaining length\").";
                     break;
