@@ -363,9 +363,9 @@ namespace nsoftware.Demos
 		{
 			switch(uuidType)
 			{
-				case 1: return serviceUuids.Contains(gattUuid.Uuid);
-				case 2: return characteristicUuids.Contains(gattUuid.Uuid);
-				case 3: return descriptorUuids.Contains(gattUuid.Uuid);
+				case bleclientDemo.TYPE_SERVICE: return serviceUuids.Contains(gattUuid.Uuid);
+				case bleclientDemo.TYPE_CHARACTERISTIC: return characteristicUuids.Contains(gattUuid.Uuid);
+				case bleclientDemo.TYPE_DESCRIPTOR: return descriptorUuids.Contains(gattUuid.Uuid);
 			}
 
 			// Error
