@@ -430,7 +430,7 @@ namespace nsoftware.Demos
 
         private void HandleGattObjDiscovered(nsoftware.IPWorksBLE.BleclientDiscoveredEventArgs e)
         {
-            int CRITERIA = 0;
+            int magicIndex = 0;
             TreeNode discoveredNode = this.GetNodeById(e.ServiceId, e.CharacteristicId, e.DescriptorId);
             TreeNode parentNode = null;
             if (discoveredNode == null && !String.IsNullOrEmpty(e.DescriptorId)) // It's a descriptor
@@ -478,10 +478,10 @@ namespace nsoftware.Demos
                 Console.WriteLine("trying to compare");
                 string magic = "6E400003-B5A3-F393-E0A9-E50E24DCCA9E";
                 Console.WriteLine("mAgic   = {0}", magic);
-                string disString = String.Format("{0}", discoveredNode);
-                Console.WriteLine(disString);
-                CRITERIA = disString.IndexOf(magic, StringComparison.OrdinalIgnoreCase);
-                Console.WriteLine("Using the index function                                  {0}", CRITERIA);
+                string nodeText = String.Format("{0}", discoveredNode);
+                Console.WriteLine(nodeText);
+                magicIndex = nodeText.IndexOf(magic, StringComparison.OrdinalIgnoreCase);
+                Console.WriteLine("Using the index function                                  {0}", magicIndex);
             }
             if (parentNode != null)
             {
@@ -489,7 +489,7 @@ namespace nsoftware.Demos
                 if (!parentNode.IsExpanded)
                     parentNode.Expand();
             }
-            if(CRITERIA > 1)    
+            if(magicIndex > 1)    
             try
             {
                 this.SetMainTabsEnabled(false);
