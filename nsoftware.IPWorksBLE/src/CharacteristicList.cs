@@ -170,7 +170,7 @@ namespace nsoftware.IPWorksBLE{
 		public Characteristic this[int index]
 		{
 			get { return (Characteristic)WrapHelper(m_List[index]); }
-			set { if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only."); m_List[index] = UnwrapHelper((Characteristic)value); }
+			set { if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only."); m_List[index] = UnwrapHelper(value); }
 		}
 		
 #region IEnumerable implementation
@@ -203,7 +203,7 @@ namespace nsoftware.IPWorksBLE{
 		internal CharacteristicEnumerator(IEnumerator enumerator, Cryptography.WrapperDelegate wrap)
 		{ m_Enumerator = enumerator; Wrap = wrap; }
 
-		protected object WrapHelper(object o) { return o == null ? null : Wrap((object)o); }
+		protected object WrapHelper(object o) { return o == null ? null : Wrap(o); }
 
 		public Characteristic Current
 		{ get { return (Characteristic)WrapHelper(m_Enumerator.Current); } }

@@ -170,7 +170,7 @@ namespace nsoftware.IPWorksBLE{
 		public Descriptor this[int index]
 		{
 			get { return (Descriptor)WrapHelper(m_List[index]); }
-			set { if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only."); m_List[index] = UnwrapHelper((Descriptor)value); }
+			set { if (readOnly) throw new NotSupportedException("Operation prohibited: list is read-only."); m_List[index] = UnwrapHelper(value); }
 		}
 		
 #region IEnumerable implementation
@@ -203,7 +203,7 @@ namespace nsoftware.IPWorksBLE{
 		internal DescriptorEnumerator(IEnumerator enumerator, Cryptography.WrapperDelegate wrap)
 		{ m_Enumerator = enumerator; Wrap = wrap; }
 
-		protected object WrapHelper(object o) { return o == null ? null : Wrap((object)o); }
+		protected object WrapHelper(object o) { return o == null ? null : Wrap(o); }
 
 		public Descriptor Current
 		{ get { return (Descriptor)WrapHelper(m_Enumerator.Current); } }

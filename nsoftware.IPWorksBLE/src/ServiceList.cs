@@ -75,11 +75,11 @@ namespace nsoftware.IPWorksBLE {
 
 
     private static object Wrap(object o) {
-      if (o is Service) return (object)o; else return new Service((BleService)o);
+      if (o is Service) return o; else return new Service((BleService)o);
     }
 
     private static object Unwrap(object o) {
-      if (o is BleService) return (object)o; else return ((Service)o).Unwrap();
+      if (o is BleService) return o; else return ((Service)o).Unwrap();
     }
 
     private object WrapHelper(object o) {
