@@ -113,18 +113,14 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			return formatIndex; 
 		}
 		
-		public void SetFormatIndex(int b) {   
-			int d = this.GetFormatCount();
+		public void SetFormatIndex(int index) {   
+			int count = this.GetFormatCount();
 			
-			bool f = (d != 0) || ((b != -1) != false); 
+			if ((count == 0) && (index == -1)) return;
 			
-			if (!f) return;
+			if ((index < 0) || (index >= count)) throw (new EngineException(202, "Invalid value format index."));
 			
-			f = (b >= 0) && (b < d);
-			
-			if (!f) throw (new EngineException(202, "Invalid value format index."));
-			
-			formatIndex = b;
+			formatIndex = index;
 		}
 		
 		public string GetUnit() {
@@ -141,14 +137,14 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			IsLoaded = UserDescriptionLoaded = FormatLoaded = ExtendedPropertiesLoaded = true;
 		}
 		
-		internal bool CheckProperty(int b) { 
+		internal bool CheckProperty(int flag) { 
 			LoadProperties(); 
 			
-			return this.HasFlag(b);
+			return this.HasFlag(flag);
 		}
 		
-		private bool HasFlag(int b) {
-			return (properties & b) == b; 
+		private bool HasFlag(int flag) {
+			return (properties & flag) == flag; 
 		}
 		
 		internal int GetRawFlags() { 
@@ -156,103 +152,61 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 		
 		internal string GetPropertyNames() {
-			string b = "";
+			string names = "";
 			
-			bool d = !this.HasFlag(1);
-
-			if (!d) b += "B"; 
+			if (this.HasFlag(1)) names += "B";
 			
-			d = !this.HasFlag(2);
+			if (this.HasFlag(2)) names += ",R";
 			
-			if (!d) b += ",R"; 
+			if (this.HasFlag(4)) names += ",WWR";
 			
-			d = !this.HasFlag(4);
+			if (this.HasFlag(8)) names += ",W";
 			
-			if (!d) b += ",WWR";
+			if (this.HasFlag(16)) names += ",N";
 			
-			d = !this.HasFlag(8);
+			if (this.HasFlag(32)) names += ",I";
 			
-			if (!d) b += ",W"; 
+			if (this.HasFlag(64)) names += ",ASR";
 			
-			d = !this.HasFlag(16);	
-				
-			if (!d) b += ",N"; 
+			if (this.HasFlag(128)) names += ",RW";
 			
-			d = !this.HasFlag(32);
+			if (this.HasFlag(256)) names += ",WA";
 			
-			if (!d) b += ",I"; 
-			
-			d = !this.HasFlag(64);
-			
-			if (!d) b += ",ASR"; 
-			
-			d = !this.HasFlag(128);
-			
-			if (!d) b += ",RW";
-			
-			d = !this.HasFlag(256); 
-						
-			if (!d) b += ",WA"; 
-			
-			return b.TrimStart(new char[]{','});
+			return names.TrimStart(new char[]{','});
 		}
 
 		private void LoadProperties() {            
-			Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties b;
+			Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties gattProperties;
 
-			bool d = (Characteristic != null) && (access != null);
-
-			if (!d) return;
+			if ((Characteristic == null) || (access == null)) return;
 			
-			d = ExtendedPropertiesLoaded;
-			
-			if (!d) {
+			if (!ExtendedPropertiesLoaded) {
 				access.LoadDescriptors(this, "00002900-0000-1000-8000-00805F9B34FB");			
 				ExtendedPropertiesLoaded = true;
 			}
 						
-			d = !propertiesLoaded;
-
-			if (!d) return;
+			if (propertiesLoaded) return;
 			
-			b = Characteristic.CharacteristicProperties;
+			gattProperties = Characteristic.CharacteristicProperties;
 			properties = 0;
 			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Broadcast) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Broadcast);
-
-			if (!d) properties |= 1; 
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Broadcast) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Broadcast) properties |= 1;
 			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Read) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Read);
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Read) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Read) properties |= 2;
 			
-			if (!d) properties |= 2; 
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WriteWithoutResponse) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WriteWithoutResponse) properties |= 4;
 			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WriteWithoutResponse) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WriteWithoutResponse);
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Write) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Write) properties |= 8;
 			
-			if (!d) properties |= 4; 
-
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Write) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Write);
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Notify) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Notify) properties |= 16;
 			
-			if (!d) properties |= 8;
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Indicate) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Indicate) properties |= 32;
 			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Notify) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Notify);
-
-			if (!d) properties |= 16;
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.AuthenticatedSignedWrites) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.AuthenticatedSignedWrites) properties |= 64;
 			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Indicate) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.Indicate);
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.ReliableWrites) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.ReliableWrites) properties |= 128;
 			
-			if (!d) properties |= 32;
-			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.AuthenticatedSignedWrites) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.AuthenticatedSignedWrites);
-
-			if (!d) properties |= 64;
-			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.ReliableWrites) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.ReliableWrites);
-			
-			if (!d) properties |= 128; 
-			
-			d = !((b & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WritableAuxiliaries) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WritableAuxiliaries);
-			
-			if (!d) properties |= 256; 
+			if ((gattProperties & Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WritableAuxiliaries) == Windows.Devices.Bluetooth.GenericAttributeProfile.GattCharacteristicProperties.WritableAuxiliaries) properties |= 256;
 			
 			propertiesLoaded = true;
 		}
@@ -266,137 +220,77 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		}
 		
 		private void LoadFormats() {
-			bool b = (Characteristic != null) && (access != null);
+			if ((Characteristic == null) || (access == null)) return;
 			
-			if (!b) return;
-			
-			b = FormatLoaded;
-			
-			if (!b) {
+			if (!FormatLoaded) {
 				access.LoadDescriptors(this, "00002905-0000-1000-8000-00805F9B34FB");
 				access.LoadDescriptors(this, "00002904-0000-1000-8000-00805F9B34FB");
 				FormatLoaded = true;
 			}
 
-			b = !formatIndexLoaded;
-
-			if (!b) return;
+			if (formatIndexLoaded) return;
 			
 			formatIndex = (Characteristic.PresentationFormats.Count > 0) ? 0 : -1;
 
 			formatIndexLoaded = true;
 		}
 		
-		private static int MapFormatType(byte b) {
-			bool d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Boolean);
+		private static int MapFormatType(byte formatType) {
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Boolean) return (int)ValueFormats.vfBoolean;
 			
-			if (!d) return 1;
-						
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Bit2);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Bit2) return (int)ValueFormats.vf2Bit;
 			
-			if (!d) return 2; 
-					
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Nibble);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Nibble) return (int)ValueFormats.vfNibble;
 			
-			if (!d) return 3; 
-						
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt8);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt8) return (int)ValueFormats.vfUInt8;
 			
-			if (!d) return 4;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt12) return (int)ValueFormats.vfUInt12;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt12);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt16) return (int)ValueFormats.vfUInt16;
 			
-			if (!d) return 5; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt24) return (int)ValueFormats.vfUInt24;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt16);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt32) return (int)ValueFormats.vfUInt32;
 			
-			if (!d) return 6;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt48) return (int)ValueFormats.vfUInt48;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt24);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt64) return (int)ValueFormats.vfUInt64;
 			
-			if (!d) return 7; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt128) return (int)ValueFormats.vfUInt128;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt32);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt8) return (int)ValueFormats.vfSInt8;
 			
-			if (!d) return 8;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt12) return (int)ValueFormats.vfSInt12;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt48);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt16) return (int)ValueFormats.vfSInt16;
 			
-			if (!d) return 9; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt24) return (int)ValueFormats.vfSInt24;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt64);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt32) return (int)ValueFormats.vfSInt32;
 			
-			if (!d) return 10;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt48) return (int)ValueFormats.vfSInt48;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.UInt128);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt64) return (int)ValueFormats.vfSInt64;
 			
-			if (!d) return 11; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt128) return (int)ValueFormats.vfSInt128;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt8);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float32) return (int)ValueFormats.vfFloat32;
 			
-			if (!d) return 12;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float64) return (int)ValueFormats.vfFloat64;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt12);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SFloat) return (int)ValueFormats.vfSFloat;
 			
-			if (!d) return 13; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float) return (int)ValueFormats.vfFloat;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt16);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.DUInt16) return (int)ValueFormats.vfDUInt16;
 			
-			if (!d) return 14;
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Utf8) return (int)ValueFormats.vfUtf8Str;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt24);
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Utf16) return (int)ValueFormats.vfUtf16Str;
 			
-			if (!d) return 15; 
+			if (formatType == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Struct) return (int)ValueFormats.vfStruct;
 			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt32);
-			
-			if (!d) return 16;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt48);
-			
-			if (!d) return 17; 
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt64);
-			
-			if (!d) return 18;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SInt128);
-			
-			if (!d) return 19; 
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float32);
-			
-			if (!d) return 20;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float64);
-			
-			if (!d) return 21; 
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.SFloat);
-			
-			if (!d) return 22;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Float);
-			
-			if (!d) return 23; 
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.DUInt16);
-			
-			if (!d) return 24;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Utf8);
-			
-			if (!d) return 25; 
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Utf16);
-			
-			if (!d) return 26;
-			
-			d = !(b == Windows.Devices.Bluetooth.GenericAttributeProfile.GattPresentationFormatTypes.Struct);
-			
-			if (!d) return 27;
-			
-			return 0;
+			return (int)ValueFormats.vfUndefined;
 		}
 		
 		public override bool Equals(object b) {
