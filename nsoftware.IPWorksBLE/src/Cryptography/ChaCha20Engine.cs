@@ -14,7 +14,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		private IStreamCipher cipher;
 
 		// Starts the key stream at block number counter; an IV longer than 12 bytes gives its first 12 as the nonce.
-		public void i(byte[] key, byte[] iv, long counter)
+		public void Init(byte[] key, byte[] iv, long counter)
 		{
 			byte[] nonce = iv;
 			if (iv.Length == 8)
@@ -41,15 +41,15 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Encrypts the block in place.
-		public void s(byte[] block)
+		public void Encrypt(byte[] block)
 		{
 			this.cipher.ProcessBytes(block, 0, block.Length, block, 0);
 		}
 
 		// Decrypts the block in place.
-		public void c(byte[] block)
+		public void Decrypt(byte[] block)
 		{
-			this.s(block);
+			this.Encrypt(block);
 		}
 	}
 }

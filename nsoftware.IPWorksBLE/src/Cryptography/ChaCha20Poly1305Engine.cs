@@ -23,11 +23,11 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		// Keys the cipher and the MAC; the Poly1305 key is key stream block number counter, the data starts at the next block.
 		// The tag is always 16 bytes: tagLen states it (the callers pass 128 bits or 16 bytes).
-		public void q(byte[] key, byte[] iv, byte[] ad, byte[] tag, int tagLen, long counter, bool encrypt)
+		public void Init(byte[] key, byte[] iv, byte[] ad, byte[] tag, int tagLen, long counter, bool encrypt)
 		{
-			this.cipher.i(key, iv, counter);
+			this.cipher.Init(key, iv, counter);
 			byte[] block = new byte[64];
-			this.cipher.s(block);
+			this.cipher.Encrypt(block);
 			this.mac.Init(new KeyParameter(block, 0, 32));
 			Array.Clear(block, 0, block.Length);
 			this.associatedData = ad == null ? new byte[0] : (byte[])ad.Clone();
@@ -38,29 +38,29 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			this.tag = null;
 		}
 
-		public void e(bool legacy)
+		public void SetLegacy(bool legacy)
 		{
 			this.legacy = legacy;
 		}
 
 		// Sets the expected tag.
-		public void X(byte[] tag)
+		public void SetExpectedTag(byte[] tag)
 		{
 			this.expectedTag = (byte[])tag.Clone();
 		}
 
 		// The tag computed by the final block.
-		public byte[] C()
+		public byte[] GetTag()
 		{
 			return this.tag == null ? null : (byte[])this.tag.Clone();
 		}
 
 		// Processes the first count bytes of input into output.
-		public void F(byte[] input, byte[] output, byte[] tag, int count)
+		public void ProcessBytes(byte[] input, byte[] output, byte[] tag, int count)
 		{
 			if (tag != null)
 			{
-				this.X(tag);
+				this.SetExpectedTag(tag);
 			}
 
 			byte[] data = new byte[count];
@@ -70,7 +70,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Encrypts the last bytes and computes the tag.
-		public byte[] g(byte[] rest)
+		public byte[] EncryptFinal(byte[] rest)
 		{
 			byte[] data = (byte[])rest.Clone();
 			this.Process(data);
@@ -79,7 +79,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Decrypts the last bytes and checks the tag.
-		public byte[] p(byte[] rest)
+		public byte[] DecryptFinal(byte[] rest)
 		{
 			byte[] data = (byte[])rest.Clone();
 			this.Process(data);
@@ -93,11 +93,11 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			return data;
 		}
 
-		public byte[] g(byte[] input, int offset, int count)
+		public byte[] DoFinal(byte[] input, int offset, int count)
 		{
 			byte[] rest = new byte[count];
 			Array.Copy(input, offset, rest, 0, count);
-			return this.encrypting ? this.g(rest) : this.p(rest);
+			return this.encrypting ? this.EncryptFinal(rest) : this.DecryptFinal(rest);
 		}
 
 		private void Process(byte[] data)
@@ -114,7 +114,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				this.mac.BlockUpdate(data, 0, data.Length);
 			}
 
-			this.cipher.s(data);
+			this.cipher.Encrypt(data);
 			if (this.encrypting)
 			{
 				this.mac.BlockUpdate(data, 0, data.Length);

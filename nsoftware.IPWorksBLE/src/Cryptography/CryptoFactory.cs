@@ -8,7 +8,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		private long initialCounter = 0;
 
-		private bool engineOption = false;
+		private bool legacyMode = false;
 
 		public ChaCha20Poly1305Algorithm()
 		{
@@ -20,7 +20,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			BlockSizeValue = 128;
 			FeedbackSizeValue = BlockSizeValue;
 
-			engineOption = false;
+			legacyMode = false;
 
 			try {
 				n(128);
@@ -52,14 +52,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
       // Returns an encryptor.
       public override IPayloadTransform CreateAeadEncryptor(byte[] Key, byte[] IV, byte[] AD)
       {
-         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(Key, IV, AD, M(), initialCounter, engineOption);
+         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(Key, IV, AD, M(), initialCounter, legacyMode);
       }
 
 
       // Returns a decryptor.
       public override IPayloadTransform CreateAeadDecryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag)
       {
-         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Decryptor(Key, IV, AD, Tag, initialCounter, engineOption);
+         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Decryptor(Key, IV, AD, Tag, initialCounter, legacyMode);
       }
 
 
@@ -67,37 +67,37 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			private ChaCha20Poly1305Engine engine = new ChaCha20Poly1305Engine();
 
-			internal ChaCha20Poly1305Encryptor(byte[] Key, byte[] IV, byte[] AD, int tagLength, long counter, bool option) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, System.Security.Cryptography.PaddingMode.None)
+			internal ChaCha20Poly1305Encryptor(byte[] Key, byte[] IV, byte[] AD, int tagLength, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, System.Security.Cryptography.PaddingMode.None)
 			{
 				ah = true;
 				B = true;
 				this.N = true;
 				try
 				{
-					this.engine.q(Key, IV, AD, null, tagLength, counter, true);
-					this.engine.e(option);
+					this.engine.Init(Key, IV, AD, null, tagLength, counter, true);
+					this.engine.SetLegacy(legacy);
 				}
 				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, int blockSize) 
 			{
-				engine.F(inputBuffer, outputBuffer, null, blockSize);
+				engine.ProcessBytes(inputBuffer, outputBuffer, null, blockSize);
 			}
 
 			protected override void FlushBuffer() 
 			{
-				ak = engine.g(ak);
+				ak = engine.EncryptFinal(ak);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
 			{
-				return engine.g(inputBuffer, inputOffset, inputCount);
+				return engine.DoFinal(inputBuffer, inputOffset, inputCount);
 			}
 
 			public byte[] Payload()
 			{
-				return engine.C();
+				return engine.GetTag();
 			}
 
 			public void Payload(byte[] Tag)
@@ -112,42 +112,42 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		internal sealed class ChaCha20Poly1305Decryptor : DecryptorBase, IPayloadTransform
 		{
 			private ChaCha20Poly1305Engine engine = new ChaCha20Poly1305Engine();
-			internal ChaCha20Poly1305Decryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag, long counter, bool option) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, PaddingMode.None)
+			internal ChaCha20Poly1305Decryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, PaddingMode.None)
 			{
 				ah = true;
 				B = true;
 				this.N = true;
 				try
 				{
-					this.engine.q(Key, IV, AD, Tag, 16, counter, false);
-					this.engine.e(option);
+					this.engine.Init(Key, IV, AD, Tag, 16, counter, false);
+					this.engine.SetLegacy(legacy);
 				}
 				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, byte[] inputTag, int blockSize)
 			{
-				engine.F(inputBuffer, outputBuffer, inputTag, blockSize);
+				engine.ProcessBytes(inputBuffer, outputBuffer, inputTag, blockSize);
 			}
 
 			protected override void FlushBufferDecrypt() 
 			{
-				ak = engine.p(ak);
+				ak = engine.DecryptFinal(ak);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
 			{
-				return engine.g(inputBuffer, inputOffset, inputCount);
+				return engine.DoFinal(inputBuffer, inputOffset, inputCount);
 			}
 
 			public byte[] Payload()
 			{
-				return engine.C();
+				return engine.GetTag();
 			}
 
 			public void Payload(byte[] Tag)
 			{
-				engine.X(Tag);
+				engine.SetExpectedTag(Tag);
 			}
 		} // ChaCha20Poly1305Decryptor
 	}
@@ -226,7 +226,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		// Constructor.
 		internal ChaCha20Encryptor(byte[] Key, byte[] IV, CipherMode Mode, PaddingMode padding, long counter) : base(IV, 64, 64, Mode, padding)
 		{
-			engine.i(Key, IV, counter);
+			engine.Init(Key, IV, counter);
 
 			this.N = true;
 			ah = true;
@@ -235,7 +235,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		protected override void ProcessFinal() 
 		{
-			engine.s(ak);
+			engine.Encrypt(ak);
 		}
 	} // ChaCha20Encryptor
 
@@ -246,7 +246,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		internal ChaCha20Decryptor(byte[] Key, byte[] IV, CipherMode mode, PaddingMode padding, long counter) : base(IV, 64, 64, mode, padding)
 		{
-			this.engine.i(Key, IV, counter);
+			this.engine.Init(Key, IV, counter);
 
 			this.N = true;
 			ah = true;
@@ -255,7 +255,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		protected override void ProcessFinal() 
 		{
-			engine.c(ak);
+			engine.Decrypt(ak);
 		}
 	} // ChaCha20Decryptor
 
