@@ -11,20 +11,20 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	internal abstract class AeadCipherBase : SymmetricBase
 	{
 		// Legal tag sizes in bits.
-		protected KeySizes[] ar;
+		protected KeySizes[] legalTagSizes;
 		private int tagBits;
 		private byte[] associatedData;
 		private byte[] tag;
 
 		// Tag size in bits.
-		public int M()
+		public int GetTagSize()
 		{
 			return this.tagBits;
 		}
 
-		public void n(int bits)
+		public void SetTagSize(int bits)
 		{
-			if (this.ar == null || !CryptoFactory.IsValidKeySize(this.ar, bits))
+			if (this.legalTagSizes == null || !CryptoFactory.IsValidKeySize(this.legalTagSizes, bits))
 			{
 				throw new CryptographicException("Invalid tag size: " + bits + " bits.");
 			}
@@ -33,23 +33,23 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Associated data.
-		public byte[] c()
+		public byte[] GetAssociatedData()
 		{
 			return this.associatedData;
 		}
 
-		public void c(byte[] value)
+		public void SetAssociatedData(byte[] value)
 		{
 			this.associatedData = value == null ? null : (byte[])value.Clone();
 		}
 
 		// Tag expected by decryption.
-		public byte[] v()
+		public byte[] GetExpectedTag()
 		{
 			return this.tag;
 		}
 
-		public void v(byte[] value)
+		public void SetExpectedTag(byte[] value)
 		{
 			this.tag = value == null ? null : (byte[])value.Clone();
 		}
@@ -76,12 +76,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override ICryptoTransform CreateEncryptor(byte[] key, byte[] iv)
 		{
-			return this.CreateEncryptor(key, iv, this.c());
+			return this.CreateEncryptor(key, iv, this.GetAssociatedData());
 		}
 
 		public override ICryptoTransform CreateDecryptor(byte[] key, byte[] iv)
 		{
-			return this.CreateDecryptor(key, iv, this.c(), this.v());
+			return this.CreateDecryptor(key, iv, this.GetAssociatedData(), this.GetExpectedTag());
 		}
 
 		public virtual IPayloadTransform CreateEncryptor(byte[] key, byte[] iv, byte[] ad)

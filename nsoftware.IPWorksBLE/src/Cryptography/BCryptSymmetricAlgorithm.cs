@@ -48,11 +48,11 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				this.encrypting = encrypt;
 				if (encrypt)
 				{
-					this.Initialize(owner.IV, owner.c(), SecurityProviderBase.EmptyByteArray, owner.M());
+					this.Initialize(owner.IV, owner.GetAssociatedData(), SecurityProviderBase.EmptyByteArray, owner.GetTagSize());
 				}
 				else
 				{
-					this.Initialize(owner.IV, owner.c(), owner.v(), owner.M());
+					this.Initialize(owner.IV, owner.GetAssociatedData(), owner.GetExpectedTag(), owner.GetTagSize());
 				}
 
 			}
@@ -159,7 +159,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 						if (this.algorithm.chainingMode == BCryptSymmetricAlgorithm.ChainingModeGcmName)
 						{
 							message = "Failed to decrypt: invalid cipher/tag.";
-							if (this.algorithm.M() / 8 != this.Payload().Length)
+							if (this.algorithm.GetTagSize() / 8 != this.Payload().Length)
 							{
 								throw new BleException(2001, message);
 							}
@@ -254,7 +254,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			{
 				this.finalized = false;
 				this.Initialize(nonce, authData, tag, tagSize);
-				this.algorithm.n(tagSize);
+				this.algorithm.SetTagSize(tagSize);
 			}
 		}
 
@@ -345,13 +345,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			this.LegalKeySizesValue = sizes;
 			sizes = new KeySizes[1];
 			sizes[0] = new KeySizes(96, 128, 8);
-			this.ar = sizes;
+			this.legalTagSizes = sizes;
 			this.BlockSizeValue = 128;
 			this.KeySizeValue = 128;
 			this.FeedbackSizeValue = 128;
 			try
 			{
-				this.n(96);
+				this.SetTagSize(96);
 			}
 			catch (CryptographicException)
 			{

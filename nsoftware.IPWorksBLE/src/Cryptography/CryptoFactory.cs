@@ -14,7 +14,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			LegalBlockSizesValue = new KeySizes[]{new KeySizes(2 << 6, 2 << 6, 0)};
 			LegalKeySizesValue = new KeySizes[]{new KeySizes(256, 256, 0)};
-			ar = new KeySizes[]{new KeySizes(2 << 6, 2 << 6, 2 << 5)};
+			legalTagSizes = new KeySizes[]{new KeySizes(2 << 6, 2 << 6, 2 << 5)};
 
 			KeySizeValue = 256;
 			BlockSizeValue = 128;
@@ -23,7 +23,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			legacyMode = false;
 
 			try {
-				n(128);
+				SetTagSize(128);
 			}
 			catch (CryptographicException ) {
 			}
@@ -52,7 +52,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
       // Returns an encryptor.
       public override IPayloadTransform CreateAeadEncryptor(byte[] Key, byte[] IV, byte[] AD)
       {
-         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(Key, IV, AD, M(), initialCounter, legacyMode);
+         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(Key, IV, AD, GetTagSize(), initialCounter, legacyMode);
       }
 
 
