@@ -12,7 +12,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override void GenerateIV()
 		{
-			this.L(CryptoFactory.GenerateRandomBytes(12));
+			this.UpdateIV(CryptoFactory.GenerateRandomBytes(12));
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		// RC4 takes no IV; one is kept only for the SymmetricAlgorithm contract.
 		public override void GenerateIV()
 		{
-			this.L(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
+			this.UpdateIV(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
 		}
 
 		private sealed class Rc4Transform : EncryptorBase

@@ -41,7 +41,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override void GenerateIV()
 		{
-			this.L(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
+			this.UpdateIV(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
 		}
 
 		private IBlockCipher InitEngine(byte[] key, bool encrypting)

@@ -38,14 +38,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
       // Generates a new random key and sets it to the current Key property.
       public override void GenerateKey()
       {
-         f(CryptoFactory.GenerateRandomBytes(KeySizeValue / 8));
+         UpdateKey(CryptoFactory.GenerateRandomBytes(KeySizeValue / 8));
       }
 
 
       // Generates a new random nonce and sets it to the current IV property.
       public override void GenerateIV()
       {
-         L(CryptoFactory.GenerateRandomBytes(12));
+         UpdateIV(CryptoFactory.GenerateRandomBytes(12));
       }
 
 
@@ -193,7 +193,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
       // Generates a new random key and sets it to the current Key property.
       public override void GenerateKey()
       {
-         f(CryptoFactory.GenerateRandomBytes(KeySizeValue / 8));
+         UpdateKey(CryptoFactory.GenerateRandomBytes(KeySizeValue / 8));
       }
 
 

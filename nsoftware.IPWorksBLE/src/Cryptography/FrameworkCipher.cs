@@ -39,7 +39,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override void GenerateIV()
 		{
-			this.L(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
+			this.UpdateIV(CryptoFactory.GenerateRandomBytes(this.BlockSizeValue / 8));
 		}
 
 		protected override void Dispose(bool disposing)

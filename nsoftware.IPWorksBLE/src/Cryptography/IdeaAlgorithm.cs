@@ -38,7 +38,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		public override void GenerateIV()
 		{
-			this.L(nsoftware.IPWorksBLE.Cryptography.CryptoFactory.GenerateRandomBytes(this.FeedbackSizeValue / 8));
+			this.UpdateIV(nsoftware.IPWorksBLE.Cryptography.CryptoFactory.GenerateRandomBytes(this.FeedbackSizeValue / 8));
 		}
 
 		public override void SetKey(byte[] key)

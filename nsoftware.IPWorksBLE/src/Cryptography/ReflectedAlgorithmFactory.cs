@@ -120,7 +120,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
             SetKey(CryptoFactory.GenerateRandomBytes(KeySizeValue / 8));
         }
         public override void GenerateIV() {
-            L(CryptoFactory.GenerateRandomBytes(FeedbackSizeValue / 8));
+            UpdateIV(CryptoFactory.GenerateRandomBytes(FeedbackSizeValue / 8));
         }
         public override void SetKey(byte[] key) {
             ValidateKey(key, 0);

@@ -49,12 +49,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			base.IV = value;
 		}
 
-		public void f(byte[] key)
+		public void UpdateKey(byte[] key)
 		{
 			this.SetKey(key);
 		}
 
-		public void L(byte[] iv)
+		public void UpdateIV(byte[] iv)
 		{
 			this.SetIvBytes(iv);
 		}
