@@ -39,7 +39,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Key schedule of the 8 key bytes at offset.
-		internal static void y(byte[] key, int offset, uint[] subKeys)
+		internal static void ExpandKey(byte[] key, int offset, uint[] subKeys)
 		{
 			ulong halves = Permute(ReadBlock(key, offset), KeyPermutation1, 64);
 			uint c = (uint)(halves >> 28);
@@ -56,13 +56,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Encrypts an 8-byte block in place.
-		internal static void J(byte[] block, uint[] subKeys)
+		internal static void EncryptBlock(byte[] block, uint[] subKeys)
 		{
 			Crypt(block, subKeys, false);
 		}
 
 		// Decrypts an 8-byte block in place.
-		internal static void i(byte[] block, uint[] subKeys)
+		internal static void DecryptBlock(byte[] block, uint[] subKeys)
 		{
 			Crypt(block, subKeys, true);
 		}

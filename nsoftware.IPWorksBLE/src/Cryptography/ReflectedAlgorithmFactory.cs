@@ -181,26 +181,26 @@ namespace nsoftware.IPWorksBLE.Cryptography {
     internal sealed class DesEncryptTransform : EncryptorBase {
         private uint[] subKeys = new uint[32];
         internal DesEncryptTransform(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding) {
-            DesAlgorithm.y(key, 0, this.subKeys);
+            DesAlgorithm.ExpandKey(key, 0, this.subKeys);
             ah = true;
             B = true;
         }
         protected override void EncryptBlock() {
-            DesAlgorithm.J(ak, this.subKeys);
+            DesAlgorithm.EncryptBlock(ak, this.subKeys);
         }
     }
     internal sealed class DesDecryptTransform : DecryptorBase {
         private uint[] subKeys = new uint[32];
         internal DesDecryptTransform(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding) {
-            DesAlgorithm.y(key, 0, this.subKeys);
+            DesAlgorithm.ExpandKey(key, 0, this.subKeys);
             ah = true;
             B = true;
         }
         protected override void DecryptBlock() {
             if (am == System.Security.Cryptography.CipherMode.CFB || am == System.Security.Cryptography.CipherMode.OFB) {
-                DesAlgorithm.J(ak, this.subKeys);
+                DesAlgorithm.EncryptBlock(ak, this.subKeys);
             } else {
-                DesAlgorithm.i(ak, this.subKeys);
+                DesAlgorithm.DecryptBlock(ak, this.subKeys);
             }
         }
     }
