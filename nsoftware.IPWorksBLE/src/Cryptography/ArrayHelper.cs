@@ -4,7 +4,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 {
 	internal static class ArrayHelper
 	{
-		public static void C(byte[] source, int sourceOffset, byte[] destination, int destinationOffset, int count)
+		public static void Copy(byte[] source, int sourceOffset, byte[] destination, int destinationOffset, int count)
 		{
 			Buffer.BlockCopy(source, sourceOffset, destination, destinationOffset, count);
 		}

@@ -182,8 +182,8 @@ namespace nsoftware.IPWorksBLE.Cryptography
 					if (this.pendingBytes != null && this.pendingBytes.Length > 0)
 					{
 						combined = new byte[this.pendingBytes.Length + count];
-						ArrayHelper.C(this.pendingBytes, 0, combined, 0, this.pendingBytes.Length);
-						ArrayHelper.C(input, offset, combined, this.pendingBytes.Length, count);
+						ArrayHelper.Copy(this.pendingBytes, 0, combined, 0, this.pendingBytes.Length);
+						ArrayHelper.Copy(input, offset, combined, this.pendingBytes.Length, count);
 						this.pendingBytes = null;
 						input = combined;
 						offset = 0;
@@ -435,14 +435,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			int lengthSize = 4;
 			byte[] blob = new byte[KeyBlobMagic.Length + versionSize + lengthSize + this.Key.Length];
 			int position = 0;
-			ArrayHelper.C(KeyBlobMagic, 0, blob, position, KeyBlobMagic.Length);
+			ArrayHelper.Copy(KeyBlobMagic, 0, blob, position, KeyBlobMagic.Length);
 			position += KeyBlobMagic.Length;
 			blob[position] = 1;
 			position += versionSize;
 			byte[] keyLengthBytes = BitConverter.GetBytes(this.Key.Length);
-			ArrayHelper.C(keyLengthBytes, 0, blob, position, lengthSize);
+			ArrayHelper.Copy(keyLengthBytes, 0, blob, position, lengthSize);
 			position += lengthSize;
-			ArrayHelper.C(this.Key, 0, blob, position, this.Key.Length);
+			ArrayHelper.Copy(this.Key, 0, blob, position, this.Key.Length);
 			uint status = BCryptNative.ImportKey(this.algorithmHandle, IntPtr.Zero, KeyDataBlobName, out this.keyHandle, this.keyObject, objectLength, blob, blob.Length, 0u);
 			if (status != 0u)
 			{

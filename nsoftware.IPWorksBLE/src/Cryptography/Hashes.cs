@@ -125,7 +125,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		/// <summary>
 		/// Sets the output length in bits.
 		/// </summary>
-		public void i(int bits)
+		public void SetOutputLength(int bits)
 		{
 			this.HashSizeValue = bits;
 		}

@@ -494,7 +494,7 @@ internal sealed class EdDsaKeyOps
 
             byte[] hashKey;
             Shake256 digest = new Shake256();
-			digest.i(912);
+			digest.SetOutputLength(912);
 			hashKey = digest.ComputeHash(secretKey, 0, 57);
 			hashKey[0] &= 0xfc;
 			hashKey[55] |= 0x80;
