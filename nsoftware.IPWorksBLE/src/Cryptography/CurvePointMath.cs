@@ -9,14 +9,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	/// </summary>
 	internal static class CurvePointMath
 	{
-		public static void k(BigNumber x, BigNumber y, BigNumber field, BigNumber a, BigNumber scalar, int cofactor, ref BigNumber rx, ref BigNumber ry)
+		public static void MultiplyFp(BigNumber x, BigNumber y, BigNumber field, BigNumber a, BigNumber scalar, int cofactor, ref BigNumber rx, ref BigNumber ry)
 		{
 			BigInteger p = Export(field), gx = Export(x), gy = Export(y), ca = Export(a);
 			BigInteger cb = gy.Multiply(gy).Subtract(gx.Multiply(gx).Add(ca).Multiply(gx)).Mod(p);
 			Multiply(new FpCurve(p, ca, cb, null, BigInteger.ValueOf(cofactor)), gx, gy, scalar, ref rx, ref ry);
 		}
 
-		public static void O(BigNumber x, BigNumber y, BigNumber a, BigNumber b, BigNumber polynomial, BigNumber scalar, int cofactor, ref BigNumber rx, ref BigNumber ry)
+		public static void MultiplyF2m(BigNumber x, BigNumber y, BigNumber a, BigNumber b, BigNumber polynomial, BigNumber scalar, int cofactor, ref BigNumber rx, ref BigNumber ry)
 		{
 			BigInteger poly = Export(polynomial);
 			int m = poly.BitLength - 1;
@@ -34,7 +34,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			Multiply(curve, Export(x), Export(y), scalar, ref rx, ref ry);
 		}
 
-		public static byte[] O(BigNumber value, int length)
+		public static byte[] ToBytes(BigNumber value, int length)
 		{
 			byte[] result = new byte[length];
 			for (int i = 0; i < length && (i >> 2) < value.WordCount; i++)
@@ -54,7 +54,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		private static BigInteger Export(BigNumber value)
 		{
-			return new BigInteger(value.IsPositive ? 1 : -1, O(value, value.WordCount * 4));
+			return new BigInteger(value.IsPositive ? 1 : -1, ToBytes(value, value.WordCount * 4));
 		}
 
 		private static BigNumber Import(BigInteger value)

@@ -11,30 +11,30 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	internal sealed class EccCurve
 	{
 		/// <summary>Field modulus (prime) or reduction polynomial (binary).</summary>
-		public byte[] f;
+		public byte[] Field;
 		/// <summary>Group order.</summary>
-		public byte[] dd;
+		public byte[] Order;
 		/// <summary>Base point x.</summary>
-		public byte[] h;
+		public byte[] BaseX;
 		/// <summary>Base point y.</summary>
-		public byte[] dc;
+		public byte[] BaseY;
 		/// <summary>Coefficient a.</summary>
-		public byte[] v;
+		public byte[] A;
 		/// <summary>Coefficient b.</summary>
-		public byte[] X;
+		public byte[] B;
 		/// <summary>Field type: 24577 prime, 24578 binary.</summary>
-		public int dh;
+		public int FieldType;
 		/// <summary>Cofactor.</summary>
-		public int Q;
+		public int Cofactor;
 
 		private int kind = -1;
 
-		public int P()
+		public int GetKind()
 		{
 			return this.kind;
 		}
 
-		public void y(int kind)
+		public void SetKind(int kind)
 		{
 			string name;
 			if (kind == 0)
@@ -55,18 +55,18 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			}
 
 			X9ECParameters parameters = NistNamedCurves.GetByName(name);
-			this.f = parameters.Curve.Field.Characteristic.ToByteArrayUnsigned();
-			this.dd = parameters.N.ToByteArrayUnsigned();
-			this.h = parameters.G.AffineXCoord.ToBigInteger().ToByteArrayUnsigned();
-			this.dc = parameters.G.AffineYCoord.ToBigInteger().ToByteArrayUnsigned();
-			this.v = parameters.Curve.A.ToBigInteger().ToByteArrayUnsigned();
-			this.X = parameters.Curve.B.ToBigInteger().ToByteArrayUnsigned();
-			this.dh = 24577;
-			this.Q = parameters.H.IntValue;
+			this.Field = parameters.Curve.Field.Characteristic.ToByteArrayUnsigned();
+			this.Order = parameters.N.ToByteArrayUnsigned();
+			this.BaseX = parameters.G.AffineXCoord.ToBigInteger().ToByteArrayUnsigned();
+			this.BaseY = parameters.G.AffineYCoord.ToBigInteger().ToByteArrayUnsigned();
+			this.A = parameters.Curve.A.ToBigInteger().ToByteArrayUnsigned();
+			this.B = parameters.Curve.B.ToBigInteger().ToByteArrayUnsigned();
+			this.FieldType = 24577;
+			this.Cofactor = parameters.H.IntValue;
 			this.kind = kind;
 		}
 
-		public static int j(byte[] value)
+		public static int BitLength(byte[] value)
 		{
 			int index = 0;
 			while (index < value.Length && value[index] == 0)
@@ -88,7 +88,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			return bits;
 		}
 
-		public static void J(byte[] value, BigNumber field, ref BigNumber result)
+		public static void ToFieldElement(byte[] value, BigNumber field, ref BigNumber result)
 		{
 			BigNumber number = new BigNumber();
 			BigNumber.ImportBytes(value, number);

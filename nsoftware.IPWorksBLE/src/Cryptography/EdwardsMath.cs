@@ -31,7 +31,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		private static readonly int[] Offsets25519 = { 0, 26, 51, 77, 102, 128, 153, 179, 204, 230, 255 };
 
-		public static void O(ref IntBlockQuad point, byte[] scalar)
+		public static void MultiplyBase25519(ref IntBlockQuad point, byte[] scalar)
 		{
 			BigInteger k = FromLittleEndian(scalar, 32);
 			BigInteger[] pre = Precompute(Ed25519, Base25519);
@@ -56,23 +56,23 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			SetBlock(point.Quad3, r[3] * r[4]);
 		}
 
-		public static void f(byte[] output, IntBlockQuad point)
+		public static void Encode25519(byte[] output, IntBlockQuad point)
 		{
 			Encode(Ed25519, output, 32, GetBlock(point.Quad0), GetBlock(point.Quad1), GetBlock(point.Quad2));
 		}
 
-		public static void y(UIntPair point)
+		public static void SetBase448(UIntPair point)
 		{
 			SetBlock(point.First, Base448X);
 			SetBlock(point.Second, Base448Y);
 		}
 
-		public static void k(ref UIntGroup result, UIntPair point)
+		public static void FromAffine(ref UIntGroup result, UIntPair point)
 		{
 			SetGroup(ref result, Extended(GetBlock(point.First), GetBlock(point.Second)));
 		}
 
-		public static void BJ(ref UIntBand result, UIntGroup point)
+		public static void ToAdditionForm(ref UIntBand result, UIntGroup point)
 		{
 			BigInteger[] pre = Precompute(Ed448, GetGroup(point));
 			if (result == null)
@@ -87,17 +87,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			SetBlock(result.Band4, pre[4]);
 		}
 
-		public static void I(ref UIntGroup result, UIntGroup point)
+		public static void Copy(ref UIntGroup result, UIntGroup point)
 		{
 			SetGroup(ref result, GetGroup(point));
 		}
 
-		public static void Q(UIntGroup point)
+		public static void DoubleInPlace(UIntGroup point)
 		{
 			SetGroup(ref point, Double(Ed448, GetGroup(point)));
 		}
 
-		public static void BB(ref uint[] scalar, byte[] bytes)
+		public static void ReadScalar448(ref uint[] scalar, byte[] bytes)
 		{
 			if (scalar == null || scalar.Length != 14)
 			{
@@ -113,7 +113,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		/// <summary>
 		/// Sets point to scalar * B as the sum of the tables' 2^i * B.
 		/// </summary>
-		public static void BN(UIntGroup point, uint[] scalar)
+		public static void MultiplyBase448(UIntGroup point, uint[] scalar)
 		{
 			TableCache.InitializeTables();
 			TableCache.EnsureTables();
@@ -123,7 +123,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			{
 				if (((scalar[bit >> 5] >> (bit & 31)) & 1) != 0)
 				{
-					BJ(ref band, TableCache.Tables[bit]);
+					ToAdditionForm(ref band, TableCache.Tables[bit]);
 					r = Add(Ed448, r, new BigInteger[] { GetBlock(band.Band0), GetBlock(band.Band1), GetBlock(band.Band2), GetBlock(band.Band3), GetBlock(band.Band4) });
 				}
 			}
@@ -131,7 +131,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			SetGroup(ref point, r);
 		}
 
-		public static void d(byte[] output, UIntGroup point)
+		public static void Encode448(byte[] output, UIntGroup point)
 		{
 			Encode(Ed448, output, 57, GetBlock(point.Set0), GetBlock(point.Set1), GetBlock(point.Set2));
 		}

@@ -466,8 +466,8 @@ internal sealed class EdDsaKeyOps
             hashKey[0] = (byte)(hashKey[0] & 0xf8);
             hashKey[31] = (byte)((hashKey[31] & 0x3f) | 0x40);
 
-            EdwardsMath.O(ref A, hashKey);
-            EdwardsMath.f(publicKey, A);
+            EdwardsMath.MultiplyBase25519(ref A, hashKey);
+            EdwardsMath.Encode25519(publicKey, A);
         }
 
         public static void GenerateEd25519KeyPair(byte[] publicKey, byte[] privateKey)
@@ -499,9 +499,9 @@ internal sealed class EdDsaKeyOps
 			hashKey[0] &= 0xfc;
 			hashKey[55] |= 0x80;
 
-            EdwardsMath.BB(ref T, hashKey);
-            EdwardsMath.BN(A, T);
-            EdwardsMath.d(publicKey, A);
+            EdwardsMath.ReadScalar448(ref T, hashKey);
+            EdwardsMath.MultiplyBase448(A, T);
+            EdwardsMath.Encode448(publicKey, A);
         }
 
         public static void GenerateEd448KeyPair(byte[] publicKey, byte[] privateKey)
@@ -1029,31 +1029,31 @@ internal sealed class CngEccKey : EccKeyBase
       {
          ecparams.CurveDefinition = new EccCurve();
       }
-      EccCurve d = ecparams.CurveDefinition;
+      EccCurve curve = ecparams.CurveDefinition;
 
       // validate or set the curve
-      if (d.P() != ecparams.AlgorithmKind)
+      if (curve.GetKind() != ecparams.AlgorithmKind)
       {
-         d.y(ecparams.AlgorithmKind);
+         curve.SetKind(ecparams.AlgorithmKind);
       }
 
       BigNumber x = new BigNumber();
       BigNumber y = new BigNumber();
-      BigNumber aff0 = new BigNumber();
-      BigNumber aff1 = new BigNumber();
+      BigNumber a = new BigNumber();
+      BigNumber b = new BigNumber();
       BigNumber order = new BigNumber();
       BigNumber field = new BigNumber();
       BigNumber k = new BigNumber();
-      BigNumber k0 = new BigNumber();
-      BigNumber k1 = new BigNumber();
+      BigNumber publicX = new BigNumber();
+      BigNumber publicY = new BigNumber();
       BigNumber t = new BigNumber();
 
-      BigNumber.ImportBytesRange(d.f, 0, d.f.Length, field);
-      BigNumber.ImportBytesRange(d.dd, 0, d.dd.Length, order);
-      EccCurve.J(d.h, field, ref x);
-      EccCurve.J(d.dc, field, ref y);
-      EccCurve.J(d.v, field, ref aff0);
-      EccCurve.J(d.X, field, ref aff1);
+      BigNumber.ImportBytesRange(curve.Field, 0, curve.Field.Length, field);
+      BigNumber.ImportBytesRange(curve.Order, 0, curve.Order.Length, order);
+      EccCurve.ToFieldElement(curve.BaseX, field, ref x);
+      EccCurve.ToFieldElement(curve.BaseY, field, ref y);
+      EccCurve.ToFieldElement(curve.A, field, ref a);
+      EccCurve.ToFieldElement(curve.B, field, ref b);
 
       do
       {
@@ -1064,18 +1064,18 @@ internal sealed class CngEccKey : EccKeyBase
       while (BigNumber.IsZero(k));
 
       // get the field type (prime or binary)
-      int size = (EccCurve.j(d.dd) + 7) >> 3;
+      int size = (EccCurve.BitLength(curve.Order) + 7) >> 3;
       int eccsize;
 
-      if (d.dh == PrimeFieldType)
+      if (curve.FieldType == PrimeFieldType)
       {
-         eccsize = ((EccCurve.j(d.f) + 7) >> 3);
-         CurvePointMath.k(x, y, field, aff0, k, d.Q, ref k0, ref k1);
+         eccsize = ((EccCurve.BitLength(curve.Field) + 7) >> 3);
+         CurvePointMath.MultiplyFp(x, y, field, a, k, curve.Cofactor, ref publicX, ref publicY);
       }
-      else if (d.dh == BinaryFieldType)
+      else if (curve.FieldType == BinaryFieldType)
       {
-         eccsize = (((EccCurve.j(d.f) + 7) - 1) >> 3);
-         CurvePointMath.O(x, y, aff0, aff1, field, k, d.Q, ref k0, ref k1);
+         eccsize = (((EccCurve.BitLength(curve.Field) + 7) - 1) >> 3);
+         CurvePointMath.MultiplyF2m(x, y, a, b, field, k, curve.Cofactor, ref publicX, ref publicY);
       }
       else
       {
@@ -1083,13 +1083,13 @@ internal sealed class CngEccKey : EccKeyBase
       }
 
       // set the private key
-      ecparams.PrivateKey = CurvePointMath.O(k, size);
+      ecparams.PrivateKey = CurvePointMath.ToBytes(k, size);
 
       // set the public point x coordinate
-      ecparams.PublicX = CurvePointMath.O(k0, eccsize);
+      ecparams.PublicX = CurvePointMath.ToBytes(publicX, eccsize);
 
       // set the public point y coordinate
-      ecparams.PublicY = CurvePointMath.O(k1, eccsize);
+      ecparams.PublicY = CurvePointMath.ToBytes(publicY, eccsize);
    }
 
    #region CNG Definitions

@@ -42,9 +42,9 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (!nsoftware.IPWorksBLE.Cryptography.TableCache.initialized) {
 				lock(nsoftware.IPWorksBLE.Cryptography.TableCache.initializeLock) {
 					if (!nsoftware.IPWorksBLE.Cryptography.TableCache.initialized) {
-						EdwardsMath.y(nsoftware.IPWorksBLE.Cryptography.TableCache.seedPoint);
-						EdwardsMath.k(ref nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint, nsoftware.IPWorksBLE.Cryptography.TableCache.seedPoint);
-						EdwardsMath.BJ(ref nsoftware.IPWorksBLE.Cryptography.TableCache.basePointBand, nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint);
+						EdwardsMath.SetBase448(nsoftware.IPWorksBLE.Cryptography.TableCache.seedPoint);
+						EdwardsMath.FromAffine(ref nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint, nsoftware.IPWorksBLE.Cryptography.TableCache.seedPoint);
+						EdwardsMath.ToAdditionForm(ref nsoftware.IPWorksBLE.Cryptography.TableCache.basePointBand, nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint);
 						nsoftware.IPWorksBLE.Cryptography.TableCache.initialized = true;
 					}
 				}
@@ -68,15 +68,15 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				return nsoftware.IPWorksBLE.Cryptography.TableCache.Tables;
 			}
 			nsoftware.IPWorksBLE.Cryptography.UIntGroup point = new nsoftware.IPWorksBLE.Cryptography.UIntGroup();
-			EdwardsMath.I(ref point, nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint);
+			EdwardsMath.Copy(ref point, nsoftware.IPWorksBLE.Cryptography.TableCache.basePoint);
 			nsoftware.IPWorksBLE.Cryptography.UIntGroup[] tables = new nsoftware.IPWorksBLE.Cryptography.UIntGroup[448];
 			for (int index = 0; index < tables.Length; index++) {
 				tables[index] = new nsoftware.IPWorksBLE.Cryptography.UIntGroup();
 			}
-			EdwardsMath.I(ref tables[0], point);
+			EdwardsMath.Copy(ref tables[0], point);
 			for (int index = 1; index <= (tables.Length - 1); index++) {
-				EdwardsMath.Q(point);
-				EdwardsMath.I(ref tables[index], point);
+				EdwardsMath.DoubleInPlace(point);
+				EdwardsMath.Copy(ref tables[index], point);
 			}
 			return tables;
 		}
