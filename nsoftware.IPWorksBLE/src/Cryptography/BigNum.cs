@@ -9,8 +9,8 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	/// </summary>
 	internal sealed class BigNum
 	{
-		public static readonly BigNum mr = new BigNum(BigInteger.Zero);
-		public static readonly BigNum ms = new BigNum(BigInteger.One);
+		public static readonly BigNum Zero = new BigNum(BigInteger.Zero);
+		public static readonly BigNum One = new BigNum(BigInteger.One);
 
 		private static readonly int[] SmallPrimes = { 3, 5, 7, 11, 13, 17, 19, 23, 29, 31, 37, 41, 43, 47, 53, 59, 61, 67, 71, 73, 79, 83, 89, 97 };
 		private static readonly RandomNumberGenerator Rng = RandomNumberGenerator.Create();
@@ -49,47 +49,47 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			this.value = candidate;
 		}
 
-		public static BigNum C(long value)
+		public static BigNum ValueOf(long value)
 		{
 			return new BigNum(new BigInteger(value));
 		}
 
-		public BigNum W(BigNum other)
+		public BigNum Add(BigNum other)
 		{
 			return new BigNum(this.value + other.value);
 		}
 
-		public BigNum V(BigNum other)
+		public BigNum Subtract(BigNum other)
 		{
 			return new BigNum(this.value - other.value);
 		}
 
-		public BigNum K(BigNum other)
+		public BigNum Multiply(BigNum other)
 		{
 			return new BigNum(this.value * other.value);
 		}
 
-		public BigNum A(BigNum other)
+		public BigNum Divide(BigNum other)
 		{
 			return new BigNum(BigInteger.Divide(this.value, other.value));
 		}
 
-		public BigNum b(BigNum modulus)
+		public BigNum Mod(BigNum modulus)
 		{
 			return new BigNum(Mod(this.value, modulus.value));
 		}
 
-		public BigNum p(int exponent)
+		public BigNum Pow(int exponent)
 		{
 			return new BigNum(BigInteger.Pow(this.value, exponent));
 		}
 
-		public BigNum S(BigNum exponent, BigNum modulus)
+		public BigNum ModPow(BigNum exponent, BigNum modulus)
 		{
 			return new BigNum(Mod(BigInteger.ModPow(this.value, exponent.value, modulus.value), modulus.value));
 		}
 
-		public BigNum R(BigNum modulus)
+		public BigNum ModInverse(BigNum modulus)
 		{
 			BigInteger a = Mod(this.value, modulus.value), m = modulus.value;
 			BigInteger x = BigInteger.Zero, lastX = BigInteger.One;
@@ -112,17 +112,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			return new BigNum(Mod(lastX, modulus.value));
 		}
 
-		public BigNum l(BigNum other)
+		public BigNum Gcd(BigNum other)
 		{
 			return new BigNum(BigInteger.GreatestCommonDivisor(this.value, other.value));
 		}
 
-		public int CC(BigNum other)
+		public int CompareTo(BigNum other)
 		{
 			return this.value.CompareTo(other.value);
 		}
 
-		public bool CT(int certainty)
+		public bool IsProbablePrime(int certainty)
 		{
 			return IsProbablePrime(BigInteger.Abs(this.value), certainty);
 		}
@@ -130,17 +130,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		/// <summary>
 		/// The low 32 bits as an int: zero for zero, one for one.
 		/// </summary>
-		public int d()
+		public int LowInt32()
 		{
 			return unchecked((int)(uint)(this.value & uint.MaxValue));
 		}
 
-		public bool h(int bit)
+		public bool TestBit(int bit)
 		{
 			return !((this.value >> bit) & BigInteger.One).IsZero;
 		}
 
-		public int O()
+		public int BitLength()
 		{
 			BigInteger magnitude = this.value.Sign < 0 ? -(this.value + BigInteger.One) : this.value;
 			byte[] bytes = magnitude.ToByteArray();
@@ -159,7 +159,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			return bits;
 		}
 
-		public byte[] t()
+		public byte[] ToByteArray()
 		{
 			byte[] bytes = this.value.ToByteArray();
 			Array.Reverse(bytes);
@@ -221,7 +221,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				}
 			}
 
-			int bits = new BigNum(n).O();
+			int bits = new BigNum(n).BitLength();
 			int rounds = bits < 100 ? 50 : bits < 256 ? 27 : bits < 512 ? 15 : bits < 768 ? 8 : bits < 1024 ? 4 : 2;
 			rounds = Math.Min(rounds, (certainty + 1) / 2);
 

@@ -326,7 +326,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 		public static byte[] ToUnsignedBytes(BigNum value)
 		{
-			return StripLeadingZero(value.t());
+			return StripLeadingZero(value.ToByteArray());
 		}
 		public static byte[] StripLeadingZero(byte[] data)
 		{
@@ -390,27 +390,27 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 		private static BigNum SearchCandidate(BigNum lower, BigNum upper, BigNum value, BigNum modulus)
 		{
-			BigNum D = value.l(modulus);
-			BigNum C = BigNum.C((long) 2);
-			if (!D.Equals(BigNum.ms))
+			BigNum D = value.Gcd(modulus);
+			BigNum C = BigNum.ValueOf(2);
+			if (!D.Equals(BigNum.One))
 			{
-				if (lower.CC(D) > 0 || D.CC(upper) > 0)
+				if (lower.CompareTo(D) > 0 || D.CompareTo(upper) > 0)
 					return null;
 				return D;
 			}
-			if (modulus.h((int) 0))
-				return SearchCandidate(lower, upper, BigNum.ms.V(value).K(modulus).b(C).W(value), modulus.K(C));
-			lower = value.V(lower).b(modulus).W(lower);
-			if (lower.CC(upper) == 1)
+			if (modulus.TestBit(0))
+				return SearchCandidate(lower, upper, BigNum.One.Subtract(value).Multiply(modulus).Mod(C).Add(value), modulus.Multiply(C));
+			lower = value.Subtract(lower).Mod(modulus).Add(lower);
+			if (lower.CompareTo(upper) == 1)
 				return null;
 
-			MillerRabinTester tester = new MillerRabinTester(lower, upper, modulus);
-			lower = tester.k();
+			CandidateSequence candidates = new CandidateSequence(lower, upper, modulus);
+			lower = candidates.Next();
 			while (lower != null)
 			{
-				if (lower.CT(20))
+				if (lower.IsProbablePrime(20))
 					return lower;
-				lower = tester.k();
+				lower = candidates.Next();
 			}
 			return null;
 		}
@@ -428,16 +428,16 @@ namespace nsoftware.IPWorksBLE.Cryptography
 					if (SearchCandidate(candidate, upper, value, modulus) == null)
 						return candidate;
 				}
-				BigNum range = upper.V(lower);
+				BigNum range = upper.Subtract(lower);
 				BigNum c;
 				do
 				{
-					c = new BigNum(range.O(), random);
+					c = new BigNum(range.BitLength(), random);
 				}
-				while (c.CC(range) > 0);
-				c = c.W(lower);
-				BigNum bound = c.W(modulus.K(BigNum.C((long) upper.O())));
-				if (bound.CC(upper) > 0)
+				while (c.CompareTo(range) > 0);
+				c = c.Add(lower);
+				BigNum bound = c.Add(modulus.Multiply(BigNum.ValueOf(upper.BitLength())));
+				if (bound.CompareTo(upper) > 0)
 					bound = upper;
 				c = SearchCandidate(c, bound, value, modulus);
 				if (c != null)

@@ -64,13 +64,13 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		public override void ImportParameters(nsoftware.IPWorksBLE.Cryptography.ElGamalParameters parameters)
 		{
 			BigNum modulus = null;
-			if (parameters.Prime == null || (((modulus = new BigNum(1, parameters.Prime)).d() == 0) || (parameters.Generator == null || parameters.PublicKey == null))) {
+			if (parameters.Prime == null || (((modulus = new BigNum(1, parameters.Prime)).LowInt32() == 0) || (parameters.Generator == null || parameters.PublicKey == null))) {
 				throw new System.Security.Cryptography.CryptographicException("Specified ElGamal parameters are invalid.");
 			}
-			if (this.strictKeySize && !nsoftware.IPWorksBLE.Cryptography.CryptoFactory.IsValidKeySize(this.LegalKeySizesValue, modulus.O())) {
+			if (this.strictKeySize && !nsoftware.IPWorksBLE.Cryptography.CryptoFactory.IsValidKeySize(this.LegalKeySizesValue, modulus.BitLength())) {
 				nsoftware.IPWorksBLE.Cryptography.CryptoFactory.ThrowInvalidKeySize(this.LegalKeySizesValue);
 			}
-			this.KeySizeValue = modulus.O();
+			this.KeySizeValue = modulus.BitLength();
 			this.prime = modulus;
 			this.generator = new BigNum(1, parameters.Generator);
 			if (parameters.PublicKey != null) {
@@ -116,12 +116,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (this.privateKey == null) {
 				throw new System.Security.Cryptography.CryptographicException("Cannot decrypt without a private key.");
 			}
-			int length = (this.prime.O() + 7) / 8;
+			int length = (this.prime.BitLength() + 7) / 8;
 			BigNum first = new BigNum(1, data[0]);
 			BigNum second = new BigNum(1, data[1]);
-			BigNum result = first.S(this.prime.V(BigNum.ms).V(this.privateKey), this.prime);
-			result = result.K(second).b(this.prime);
-			byte[] padded = result.t();
+			BigNum result = first.ModPow(this.prime.Subtract(BigNum.One).Subtract(this.privateKey), this.prime);
+			result = result.Multiply(second).Mod(this.prime);
+			byte[] padded = result.ToByteArray();
 			if (padded.Length > length) {
 				throw new System.Security.Cryptography.CryptographicException("Invalid cipher text length.");
 			}
@@ -152,7 +152,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (this.generator == null) {
 				throw new System.Security.Cryptography.CryptographicException("ElGamal parameters not set.");
 			}
-			int length = (this.prime.O() + 7) / 8;
+			int length = (this.prime.BitLength() + 7) / 8;
 			if (data.Length > (length - 11)) {
 				throw new System.Security.Cryptography.CryptographicException("Message too long.");
 			}
@@ -167,13 +167,13 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			System.Array.Copy(((System.Array)(data)), 0, ((System.Array)(padded)), length - data.Length, data.Length);
 			BigNum message = new BigNum(1, padded);
 			BigNum ephemeral = new BigNum(1, nsoftware.IPWorksBLE.Cryptography.CryptoFactory.GenerateRandomBytes(this.KeySizeValue - 1));
-			if (ephemeral.CC(this.prime.V(BigNum.ms)) > 0) {
+			if (ephemeral.CompareTo(this.prime.Subtract(BigNum.One)) > 0) {
 				ephemeral = new BigNum(1, nsoftware.IPWorksBLE.Cryptography.CryptoFactory.GenerateRandomBytes(this.KeySizeValue - 1));
 			}
 			byte[][] result = new byte[2][];
-			result[0] = this.generator.S(ephemeral, this.prime).t();
-			BigNum shared = this.publicKey.S(ephemeral, this.prime);
-			result[1] = message.K(shared).b(this.prime).t();
+			result[0] = this.generator.ModPow(ephemeral, this.prime).ToByteArray();
+			BigNum shared = this.publicKey.ModPow(ephemeral, this.prime);
+			result[1] = message.Multiply(shared).Mod(this.prime).ToByteArray();
 			return result;
 		}
 
@@ -190,13 +190,13 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			BigNum orderCheck = null;
 			do {
 				this.generator = new BigNum((this.KeySizeValue / 2), random);
-				squareCheck = this.generator.S(new BigNum(2, random), this.prime);
-				orderCheck = this.generator.S(exponent, this.prime);
-			} while ((squareCheck.d() == 1 || orderCheck.d() == 1));
+				squareCheck = this.generator.ModPow(new BigNum(2, random), this.prime);
+				orderCheck = this.generator.ModPow(exponent, this.prime);
+			} while ((squareCheck.LowInt32() == 1 || orderCheck.LowInt32() == 1));
 			do {
 				this.privateKey = new BigNum(this.KeySizeValue, random);
-			} while (this.privateKey.CC(this.prime.V(BigNum.ms)) >= 0);
-			this.publicKey = this.generator.S(this.privateKey, this.prime);
+			} while (this.privateKey.CompareTo(this.prime.Subtract(BigNum.One)) >= 0);
+			this.publicKey = this.generator.ModPow(this.privateKey, this.prime);
 		}
 
 		private int GetExponentBits(int keySize)

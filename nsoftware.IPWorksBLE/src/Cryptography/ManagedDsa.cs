@@ -57,7 +57,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
                 throw new System.Security.Cryptography.CryptographicException("Cannot sign without a private key.");
             }
 
-            int wwySize = Q.O() / 8;
+            int wwySize = Q.BitLength() / 8;
 
             System.Byte[] rndBytes, sigR, sigS;
             BigNum k, r, s;
@@ -69,17 +69,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
                     rndBytes = CryptoFactory.GenerateRandomBytes(wwySize);
 
                     k = new BigNum(1, rndBytes);
-                } while (k.Equals(BigNum.mr) || k.CC(Q) >= 0);
+                } while (k.Equals(BigNum.Zero) || k.CompareTo(Q) >= 0);
 
                 BigNum m = new BigNum(1, rgbHash);
 
-                r = G.S(k, Prime).b(Q);
+                r = G.ModPow(k, Prime).Mod(Q);
 
-                BigNum inv = k.R(Q);
+                BigNum inv = k.ModInverse(Q);
 
-                BigNum x = m.W(X.K(r));
+                BigNum x = m.Add(X.Multiply(r));
 
-                s = inv.K(x).b(Q);
+                s = inv.Multiply(x).Mod(Q);
 
                 sigR = CryptoFactory.ToUnsignedBytes(r);
                 sigS = CryptoFactory.ToUnsignedBytes(s);
@@ -104,8 +104,8 @@ namespace nsoftware.IPWorksBLE.Cryptography
                     // ASN.1 DER
                     // 30 len 02 r_len r 02 s_len s
                     // in big endian order, a leading zero where the top bit is set
-                    sigR = r.t();
-                    sigS = s.t();
+                    sigR = r.ToByteArray();
+                    sigS = s.ToByteArray();
                     wss = new System.Byte[sigR.Length + sigS.Length + 2 + 2 + 2];
                     int wwIndex = 0;
                     wss[wwIndex++] = (byte)0x30;
@@ -150,38 +150,38 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				}
 			}
 
-			BigNum minQ = Two.p(N - 1);
-			BigNum maxQ = Two.p(N).V(BigNum.ms);
-			BigNum minP = Two.p(KeySizeValue - 1);
-			BigNum maxP = Two.p(KeySizeValue).V(BigNum.ms);
+			BigNum minQ = Two.Pow(N - 1);
+			BigNum maxQ = Two.Pow(N).Subtract(BigNum.One);
+			BigNum minP = Two.Pow(KeySizeValue - 1);
+			BigNum maxP = Two.Pow(KeySizeValue).Subtract(BigNum.One);
 
 			//generate q and p
 			do {
-				Q = CryptoFactory.FindModularSqrt(minQ, maxQ, BigNum.mr, BigNum.ms, rnd);
-				Prime = CryptoFactory.FindModularSqrt(minP, maxP, BigNum.ms, Q, rnd);
+				Q = CryptoFactory.FindModularSqrt(minQ, maxQ, BigNum.Zero, BigNum.One, rnd);
+				Prime = CryptoFactory.FindModularSqrt(minP, maxP, BigNum.One, Q, rnd);
 			} while (Prime == null);
 
 			BigNum h = Two;
-			BigNum e = Prime.V(BigNum.ms).A(Q);
+			BigNum e = Prime.Subtract(BigNum.One).Divide(Q);
 
 			//compute g
-			while (h.CC(Prime.V(BigNum.ms)) < 0)
+			while (h.CompareTo(Prime.Subtract(BigNum.One)) < 0)
 			{
-				G = h.S(e, Prime);
-				if (G.CC(BigNum.ms) > 0)
+				G = h.ModPow(e, Prime);
+				if (G.CompareTo(BigNum.One) > 0)
 					break;
-				h = h.W(BigNum.ms);
+				h = h.Add(BigNum.One);
 			}
 
 			//generate x
 			do
 			{
 				X = new BigNum(1, CryptoFactory.GenerateRandomBytes(N / 8));
-			} while (X.CC(BigNum.mr) <= 0 ||
-                     X.CC(Q) >= 0);
+			} while (X.CompareTo(BigNum.Zero) <= 0 ||
+                     X.CompareTo(Q) >= 0);
 
 			//assign the public key
-			Y = G.S(X, Prime);
+			Y = G.ModPow(X, Prime);
 		}
 
 		public override DSAParameters ExportParameters(bool includePrivateParameters)
@@ -217,9 +217,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
         {
 			BigNum P = null, Q = null;
 			bool ok = parameters.P != null &&
-						(P = new BigNum(1, parameters.P)).d() != 0 &&
+						(P = new BigNum(1, parameters.P)).LowInt32() != 0 &&
 						parameters.Q != null &&
-						(Q = new BigNum(1, parameters.Q)).d() != 0 &&
+						(Q = new BigNum(1, parameters.Q)).LowInt32() != 0 &&
 						parameters.G != null &&
 						(parameters.Y != null || parameters.X != null);
 
@@ -228,12 +228,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			}
 
 			if (EnforceFipsConstraints &&   // do FIPS check?
-                  !CryptoFactory.IsValidKeySize(LegalKeySizesValue, P.O())) // failed to match one of the legal sizes?
+                  !CryptoFactory.IsValidKeySize(LegalKeySizesValue, P.BitLength())) // failed to match one of the legal sizes?
               {
                   CryptoFactory.ThrowInvalidKeySize(LegalKeySizesValue);
               }
 
-			KeySizeValue = P.O();
+			KeySizeValue = P.BitLength();
 			this.Prime = P;
 			this.Q = Q;
 			this.G = new BigNum(1, parameters.G);
@@ -315,20 +315,20 @@ namespace nsoftware.IPWorksBLE.Cryptography
             BigNum r = new BigNum(1, sigR);
             BigNum s = new BigNum(1, sigS);
 
-            if(!(BigNum.mr.CC(r) < 0 &&
-                    Q.CC(r) > 0) ||
-                    !(BigNum.mr.CC(s) < 0 &&
-                    Q.CC(s) > 0))
+            if(!(BigNum.Zero.CompareTo(r) < 0 &&
+                    Q.CompareTo(r) > 0) ||
+                    !(BigNum.Zero.CompareTo(s) < 0 &&
+                    Q.CompareTo(s) > 0))
                     return false;
 
             BigNum hash = new BigNum(1, rgbHash);
 
-            BigNum winv = s.R(Q);
-            BigNum u1 = hash.K(winv).b(Q);
-            BigNum u2 = r.K(winv).b(Q);
-            BigNum v1 = G.S(u1, Prime);
-            BigNum v2 = Y.S(u2, Prime);
-            BigNum v = v1.K(v2).b(Prime).b(Q);
+            BigNum winv = s.ModInverse(Q);
+            BigNum u1 = hash.Multiply(winv).Mod(Q);
+            BigNum u2 = r.Multiply(winv).Mod(Q);
+            BigNum v1 = G.ModPow(u1, Prime);
+            BigNum v2 = Y.ModPow(u2, Prime);
+            BigNum v = v1.Multiply(v2).Mod(Prime).Mod(Q);
 
             return v.Equals(r);
         }
@@ -397,9 +397,9 @@ private static bool IsDerSignature(byte[] signature)
     return true;
 }
 
-	private static BigNum Two = BigNum.C(2L);
+	private static BigNum Two = BigNum.ValueOf(2L);
 
-	private static BigNum TwoPow160 = Two.p(160);
+	private static BigNum TwoPow160 = Two.Pow(160);
 }
 
 internal abstract class EccKeyBase : AsymmetricAlgorithm
@@ -723,8 +723,8 @@ internal sealed class CngEccKey : EccKeyBase
       }
 
       // verify the parameters
-      bool ok = (parameters.PublicX != null && new BigNum(1, parameters.PublicX).d() != 0 &&
-                 parameters.PublicY != null && new BigNum(1, parameters.PublicY).d() != 0);
+      bool ok = (parameters.PublicX != null && new BigNum(1, parameters.PublicX).LowInt32() != 0 &&
+                 parameters.PublicY != null && new BigNum(1, parameters.PublicY).LowInt32() != 0);
       if (!ok)
       {
          throw new System.Security.Cryptography.CryptographicException("Specified ECC parameters are invalid.");
