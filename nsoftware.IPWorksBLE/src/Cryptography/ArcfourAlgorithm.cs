@@ -50,9 +50,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			internal Rc4Transform(byte[] key) : base(null, 1, 1, CipherMode.CBC, PaddingMode.None)
 			{
 				this.engine.Init(true, new KeyParameter(key));
-				this.N = true;
-				this.ah = true;
-				this.B = true;
+				this.isStream = true;
+				this.multipleBlocks = true;
+				this.reusable = true;
 			}
 
 			public override void ProcessBlocks(byte[] input, byte[] output, int count)

@@ -264,7 +264,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			public EncryptorTransform(BCryptSymmetricAlgorithm owner) : base(owner.IV, owner.BlockSize, owner.BlockSize, CipherMode.CBC, PaddingMode.None)
 			{
 				this.transform = new CipherTransform(owner, true);
-				this.N = true;
+				this.isStream = true;
 				this.transform.SetBuffering(owner.IsAuthenticated());
 			}
 
@@ -275,7 +275,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			protected override void ProcessPending()
 			{
-				this.transform.TransformBlock(this.ak, 0, this.ak.Length, this.ak, 0);
+				this.transform.TransformBlock(this.buffer, 0, this.buffer.Length, this.buffer, 0);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] input, int offset, int count)
@@ -299,7 +299,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			public DecryptorTransform(BCryptSymmetricAlgorithm owner) : base(owner.IV, owner.BlockSize, owner.BlockSize, CipherMode.CBC, PaddingMode.None)
 			{
 				this.transform = new CipherTransform(owner, false);
-				this.N = true;
+				this.isStream = true;
 				this.transform.SetBuffering(owner.IsAuthenticated());
 			}
 
@@ -310,7 +310,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			protected override void ProcessPending()
 			{
-				this.transform.TransformBlock(this.ak, 0, this.ak.Length, this.ak, 0);
+				this.transform.TransformBlock(this.buffer, 0, this.buffer.Length, this.buffer, 0);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] input, int offset, int count)

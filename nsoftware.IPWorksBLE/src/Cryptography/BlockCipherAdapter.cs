@@ -58,13 +58,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			internal Encryptor(IBlockCipher engine, byte[] iv, int blockSize, int feedbackSize, CipherMode mode, PaddingMode padding) : base(iv, blockSize, feedbackSize, mode, padding)
 			{
 				this.engine = engine;
-				this.ah = true;
-				this.B = true;
+				this.multipleBlocks = true;
+				this.reusable = true;
 			}
 
 			protected override void EncryptBlock()
 			{
-				this.engine.ProcessBlock(this.ak, 0, this.ak, 0);
+				this.engine.ProcessBlock(this.buffer, 0, this.buffer, 0);
 			}
 		}
 
@@ -75,13 +75,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			internal Decryptor(IBlockCipher engine, byte[] iv, int blockSize, int feedbackSize, CipherMode mode, PaddingMode padding) : base(iv, blockSize, feedbackSize, mode, padding)
 			{
 				this.engine = engine;
-				this.ah = true;
-				this.B = true;
+				this.multipleBlocks = true;
+				this.reusable = true;
 			}
 
 			protected override void DecryptBlock()
 			{
-				this.engine.ProcessBlock(this.ak, 0, this.ak, 0);
+				this.engine.ProcessBlock(this.buffer, 0, this.buffer, 0);
 			}
 		}
 	}

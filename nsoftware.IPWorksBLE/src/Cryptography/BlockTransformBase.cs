@@ -4,18 +4,17 @@ using System.Security.Cryptography;
 namespace nsoftware.IPWorksBLE.Cryptography
 {
 	/// <summary>
-	/// State shared by the cipher transforms. The cipher function works on the block <c>ak</c> in place;
-	/// <c>am</c> is the chaining mode, <c>ah</c> and <c>B</c> tell whether the transform takes several
-	/// blocks per call and can be reused, and <c>N</c> marks a stream or AEAD transform, which neither
+	/// State shared by the cipher transforms. The cipher function works on the block in <c>buffer</c> in place;
+	/// <c>mode</c> is the chaining mode, and <c>isStream</c> marks a stream or AEAD transform, which neither
 	/// chains nor pads.
 	/// </summary>
 	internal abstract class BlockTransformBase : ICryptoTransform
 	{
-		protected bool ah;
-		protected byte[] ak;
-		protected CipherMode am;
-		protected bool B;
-		protected bool N;
+		protected bool multipleBlocks;
+		protected byte[] buffer;
+		protected CipherMode mode;
+		protected bool reusable;
+		protected bool isStream;
 		protected int blockSize;
 		protected int segmentSize;
 		protected PaddingMode padding;
@@ -27,16 +26,16 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			this.iv = iv == null ? null : (byte[])iv.Clone();
 			this.blockSize = blockSize;
 			this.segmentSize = mode == CipherMode.CFB || mode == CipherMode.OFB ? feedbackSize : blockSize;
-			this.am = mode;
+			this.mode = mode;
 			this.padding = padding;
-			this.ak = new byte[blockSize];
+			this.buffer = new byte[blockSize];
 		}
 
 		public bool CanReuseTransform
 		{
 			get
 			{
-				return this.B;
+				return this.reusable;
 			}
 		}
 
@@ -44,7 +43,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			get
 			{
-				return this.ah;
+				return this.multipleBlocks;
 			}
 		}
 
@@ -111,7 +110,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		protected virtual void Reset()
 		{
 			this.register = null;
-			this.ak = new byte[this.blockSize];
+			this.buffer = new byte[this.blockSize];
 		}
 
 		public virtual void Dispose()
@@ -121,9 +120,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				Array.Clear(this.register, 0, this.register.Length);
 			}
 
-			if (this.ak != null)
+			if (this.buffer != null)
 			{
-				Array.Clear(this.ak, 0, this.ak.Length);
+				Array.Clear(this.buffer, 0, this.buffer.Length);
 			}
 		}
 	}

@@ -4,7 +4,7 @@ using System.Security.Cryptography;
 namespace nsoftware.IPWorksBLE.Cryptography
 {
 	/// <summary>
-	/// Base of the decrypting AEAD transforms: a stream whose data in <c>ak</c> a subclass processes in ProcessPending.
+	/// Base of the decrypting AEAD transforms: a stream whose data in <c>buffer</c> a subclass processes in ProcessPending.
 	/// </summary>
 	internal abstract class CipherTransformBase : DecryptorBase
 	{

@@ -69,9 +69,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			internal ChaCha20Poly1305Encryptor(byte[] Key, byte[] IV, byte[] AD, int tagLength, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, System.Security.Cryptography.PaddingMode.None)
 			{
-				ah = true;
-				B = true;
-				this.N = true;
+				multipleBlocks = true;
+				reusable = true;
+				this.isStream = true;
 				try
 				{
 					this.engine.Init(Key, IV, AD, null, tagLength, counter, true);
@@ -87,7 +87,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			protected override void FlushBuffer() 
 			{
-				ak = engine.EncryptFinal(ak);
+				buffer = engine.EncryptFinal(buffer);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
@@ -114,9 +114,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			private ChaCha20Poly1305Engine engine = new ChaCha20Poly1305Engine();
 			internal ChaCha20Poly1305Decryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, PaddingMode.None)
 			{
-				ah = true;
-				B = true;
-				this.N = true;
+				multipleBlocks = true;
+				reusable = true;
+				this.isStream = true;
 				try
 				{
 					this.engine.Init(Key, IV, AD, Tag, 16, counter, false);
@@ -132,7 +132,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			protected override void FlushBufferDecrypt() 
 			{
-				ak = engine.DecryptFinal(ak);
+				buffer = engine.DecryptFinal(buffer);
 			}
 
 			public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
@@ -228,14 +228,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			engine.Init(Key, IV, counter);
 
-			this.N = true;
-			ah = true;
-			B = true;
+			this.isStream = true;
+			multipleBlocks = true;
+			reusable = true;
 		}
 
 		protected override void ProcessFinal() 
 		{
-			engine.Encrypt(ak);
+			engine.Encrypt(buffer);
 		}
 	} // ChaCha20Encryptor
 
@@ -248,14 +248,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			this.engine.Init(Key, IV, counter);
 
-			this.N = true;
-			ah = true;
-			B = true;
+			this.isStream = true;
+			multipleBlocks = true;
+			reusable = true;
 		}
 
 		protected override void ProcessFinal() 
 		{
-			engine.Decrypt(ak);
+			engine.Decrypt(buffer);
 		}
 	} // ChaCha20Decryptor
 

@@ -4,8 +4,8 @@ using System.Security.Cryptography;
 namespace nsoftware.IPWorksBLE.Cryptography
 {
 	/// <summary>
-	/// Decrypting transform: ECB, CBC, CFB and OFB with the paddings of PaddingMode, or a stream when <c>N</c> is set.
-	/// A subclass supplies the cipher function on <c>ak</c> by overriding DecryptBlock, ProcessBlock or ProcessFinal
+	/// Decrypting transform: ECB, CBC, CFB and OFB with the paddings of PaddingMode, or a stream when <c>isStream</c> is set.
+	/// A subclass supplies the cipher function on <c>buffer</c> by overriding DecryptBlock, ProcessBlock or ProcessFinal
 	/// (the forward cipher in CFB and OFB), or the stream by ProcessBlocks and FlushBufferDecrypt.
 	/// </summary>
 	internal abstract class DecryptorBase : BlockTransformBase
@@ -32,28 +32,28 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			throw new CryptographicException(this.GetType().Name + " has no cipher function.");
 		}
 
-		// Stream path: decrypts the first count bytes of input into output, a block at a time through ak.
+		// Stream path: decrypts the first count bytes of input into output, a block at a time through the buffer.
 		public virtual void ProcessBlocks(byte[] input, byte[] output, byte[] tag, int count)
 		{
 			for (int offset = 0; offset < count; offset += this.blockSize)
 			{
-				this.ak = Slice(input, offset, Math.Min(this.blockSize, count - offset));
+				this.buffer = Slice(input, offset, Math.Min(this.blockSize, count - offset));
 				this.DecryptBlock();
-				Array.Copy(this.ak, 0, output, offset, this.ak.Length);
+				Array.Copy(this.buffer, 0, output, offset, this.buffer.Length);
 			}
 		}
 
-		// Decrypts the final data held in ak, leaving the result in ak.
+		// Decrypts the final data held in the buffer, leaving the result there.
 		protected virtual void FlushBufferDecrypt()
 		{
-			byte[] data = this.ak;
-			this.ak = this.Decrypt(data, 0, data.Length);
+			byte[] data = this.buffer;
+			this.buffer = this.Decrypt(data, 0, data.Length);
 		}
 
 		public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
 		{
 			byte[] result = this.Decrypt(inputBuffer, inputOffset, inputCount);
-			if (this.N || !this.HoldsBack() || inputCount == 0)
+			if (this.isStream || !this.HoldsBack() || inputCount == 0)
 			{
 				Array.Copy(result, 0, outputBuffer, outputOffset, inputCount);
 				return inputCount;
@@ -74,10 +74,10 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
 		{
-			this.ak = Slice(inputBuffer, inputOffset, inputCount);
+			this.buffer = Slice(inputBuffer, inputOffset, inputCount);
 			this.FlushBufferDecrypt();
-			byte[] result = this.ak;
-			if (!this.N)
+			byte[] result = this.buffer;
+			if (!this.isStream)
 			{
 				if (this.held != null)
 				{
@@ -108,14 +108,14 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		private byte[] Decrypt(byte[] input, int offset, int count)
 		{
 			byte[] result = new byte[count];
-			if (this.N)
+			if (this.isStream)
 			{
 				this.ProcessBlocks(Slice(input, offset, count), result, null, count);
 				return result;
 			}
 
 			this.CheckLength(count);
-			this.ak = new byte[this.blockSize];
+			this.buffer = new byte[this.blockSize];
 			for (int i = 0; i < count; i += this.segmentSize)
 			{
 				this.DecryptSegment(input, offset + i, result, i);
@@ -126,38 +126,38 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		private void DecryptSegment(byte[] input, int inputOffset, byte[] output, int outputOffset)
 		{
-			switch (this.am)
+			switch (this.mode)
 			{
 				case CipherMode.ECB:
 				case CipherMode.CBC:
-					Array.Copy(input, inputOffset, this.ak, 0, this.blockSize);
+					Array.Copy(input, inputOffset, this.buffer, 0, this.blockSize);
 					this.DecryptBlock();
-					if (this.am == CipherMode.CBC)
+					if (this.mode == CipherMode.CBC)
 					{
 						byte[] chain = this.Register();
 						for (int i = 0; i < this.blockSize; i++)
 						{
-							this.ak[i] ^= chain[i];
+							this.buffer[i] ^= chain[i];
 						}
 
 						Array.Copy(input, inputOffset, chain, 0, this.blockSize);
 					}
 
-					Array.Copy(this.ak, 0, output, outputOffset, this.blockSize);
+					Array.Copy(this.buffer, 0, output, outputOffset, this.blockSize);
 					break;
 				case CipherMode.CFB:
 				case CipherMode.OFB:
-					Array.Copy(this.Register(), 0, this.ak, 0, this.blockSize);
+					Array.Copy(this.Register(), 0, this.buffer, 0, this.blockSize);
 					this.DecryptBlock();
-					this.Shift(this.am == CipherMode.CFB ? input : this.ak, this.am == CipherMode.CFB ? inputOffset : 0);
+					this.Shift(this.mode == CipherMode.CFB ? input : this.buffer, this.mode == CipherMode.CFB ? inputOffset : 0);
 					for (int i = 0; i < this.segmentSize; i++)
 					{
-						output[outputOffset + i] = (byte)(input[inputOffset + i] ^ this.ak[i]);
+						output[outputOffset + i] = (byte)(input[inputOffset + i] ^ this.buffer[i]);
 					}
 
 					break;
 				default:
-					throw new CryptographicException("Cipher mode " + this.am + " is not supported.");
+					throw new CryptographicException("Cipher mode " + this.mode + " is not supported.");
 			}
 		}
 

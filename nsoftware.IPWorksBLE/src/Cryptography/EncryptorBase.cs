@@ -4,8 +4,8 @@ using System.Security.Cryptography;
 namespace nsoftware.IPWorksBLE.Cryptography
 {
 	/// <summary>
-	/// Encrypting transform: ECB, CBC, CFB and OFB with the paddings of PaddingMode, or a stream when <c>N</c> is set.
-	/// A subclass supplies the cipher function on <c>ak</c> by overriding EncryptBlock, ProcessBlock or ProcessFinal,
+	/// Encrypting transform: ECB, CBC, CFB and OFB with the paddings of PaddingMode, or a stream when <c>isStream</c> is set.
+	/// A subclass supplies the cipher function on <c>buffer</c> by overriding EncryptBlock, ProcessBlock or ProcessFinal,
 	/// or the stream by ProcessBlocks and FlushBuffer.
 	/// </summary>
 	internal abstract class EncryptorBase : BlockTransformBase
@@ -29,41 +29,41 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			throw new CryptographicException(this.GetType().Name + " has no cipher function.");
 		}
 
-		// Stream path: encrypts the first count bytes of input into output, a block at a time through ak.
+		// Stream path: encrypts the first count bytes of input into output, a block at a time through the buffer.
 		public virtual void ProcessBlocks(byte[] input, byte[] output, int count)
 		{
 			for (int offset = 0; offset < count; offset += this.blockSize)
 			{
-				this.ak = Slice(input, offset, Math.Min(this.blockSize, count - offset));
+				this.buffer = Slice(input, offset, Math.Min(this.blockSize, count - offset));
 				this.EncryptBlock();
-				Array.Copy(this.ak, 0, output, offset, this.ak.Length);
+				Array.Copy(this.buffer, 0, output, offset, this.buffer.Length);
 			}
 		}
 
-		// Encrypts the final data held in ak, leaving the result in ak.
+		// Encrypts the final data held in the buffer, leaving the result there.
 		protected virtual void FlushBuffer()
 		{
-			byte[] data = this.ak;
+			byte[] data = this.buffer;
 			byte[] result = new byte[data.Length];
-			if (this.N)
+			if (this.isStream)
 			{
 				this.ProcessBlocks(data, result, data.Length);
 			}
 			else
 			{
-				this.ak = new byte[this.blockSize];
+				this.buffer = new byte[this.blockSize];
 				for (int offset = 0; offset < data.Length; offset += this.segmentSize)
 				{
 					this.EncryptSegment(data, offset, result, offset);
 				}
 			}
 
-			this.ak = result;
+			this.buffer = result;
 		}
 
 		public override int TransformBlock(byte[] inputBuffer, int inputOffset, int inputCount, byte[] outputBuffer, int outputOffset)
 		{
-			if (this.N)
+			if (this.isStream)
 			{
 				byte[] result = new byte[inputCount];
 				this.ProcessBlocks(Slice(inputBuffer, inputOffset, inputCount), result, inputCount);
@@ -82,9 +82,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override byte[] TransformFinalBlock(byte[] inputBuffer, int inputOffset, int inputCount)
 		{
-			this.ak = this.N ? Slice(inputBuffer, inputOffset, inputCount) : this.Pad(inputBuffer, inputOffset, inputCount);
+			this.buffer = this.isStream ? Slice(inputBuffer, inputOffset, inputCount) : this.Pad(inputBuffer, inputOffset, inputCount);
 			this.FlushBuffer();
-			byte[] result = this.ak;
+			byte[] result = this.buffer;
 			this.Reset();
 			return result;
 		}
@@ -92,46 +92,46 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		private void EncryptSegment(byte[] input, int inputOffset, byte[] output, int outputOffset)
 		{
 			byte[] chain;
-			switch (this.am)
+			switch (this.mode)
 			{
 				case CipherMode.ECB:
-					Array.Copy(input, inputOffset, this.ak, 0, this.blockSize);
+					Array.Copy(input, inputOffset, this.buffer, 0, this.blockSize);
 					this.EncryptBlock();
-					Array.Copy(this.ak, 0, output, outputOffset, this.blockSize);
+					Array.Copy(this.buffer, 0, output, outputOffset, this.blockSize);
 					break;
 				case CipherMode.CBC:
 					chain = this.Register();
 					for (int i = 0; i < this.blockSize; i++)
 					{
-						this.ak[i] = (byte)(input[inputOffset + i] ^ chain[i]);
+						this.buffer[i] = (byte)(input[inputOffset + i] ^ chain[i]);
 					}
 
 					this.EncryptBlock();
-					Array.Copy(this.ak, 0, chain, 0, this.blockSize);
-					Array.Copy(this.ak, 0, output, outputOffset, this.blockSize);
+					Array.Copy(this.buffer, 0, chain, 0, this.blockSize);
+					Array.Copy(this.buffer, 0, output, outputOffset, this.blockSize);
 					break;
 				case CipherMode.CFB:
 				case CipherMode.OFB:
-					Array.Copy(this.Register(), 0, this.ak, 0, this.blockSize);
+					Array.Copy(this.Register(), 0, this.buffer, 0, this.blockSize);
 					this.EncryptBlock();
-					if (this.am == CipherMode.OFB)
+					if (this.mode == CipherMode.OFB)
 					{
-						this.Shift(this.ak, 0);
+						this.Shift(this.buffer, 0);
 					}
 
 					for (int i = 0; i < this.segmentSize; i++)
 					{
-						output[outputOffset + i] = (byte)(input[inputOffset + i] ^ this.ak[i]);
+						output[outputOffset + i] = (byte)(input[inputOffset + i] ^ this.buffer[i]);
 					}
 
-					if (this.am == CipherMode.CFB)
+					if (this.mode == CipherMode.CFB)
 					{
 						this.Shift(output, outputOffset);
 					}
 
 					break;
 				default:
-					throw new CryptographicException("Cipher mode " + this.am + " is not supported.");
+					throw new CryptographicException("Cipher mode " + this.mode + " is not supported.");
 			}
 		}
 

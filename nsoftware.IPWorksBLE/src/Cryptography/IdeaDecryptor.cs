@@ -14,19 +14,19 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		internal IdeaDecryptor(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding)
 		{
-			if ((this.am == CipherMode.CFB) || (this.am == CipherMode.OFB)) {
+			if ((this.mode == CipherMode.CFB) || (this.mode == CipherMode.OFB)) {
 				nsoftware.IPWorksBLE.Cryptography.IdeaCore.ExpandEncryptKey(key, this.keySchedule);
 			}
 			else {
 				nsoftware.IPWorksBLE.Cryptography.IdeaCore.ExpandDecryptKey(key, this.keySchedule);
 			}
-			this.ah = true;
-			this.B = true;
+			this.multipleBlocks = true;
+			this.reusable = true;
 		}
 
 		protected override void ProcessBlock()
 		{
-			nsoftware.IPWorksBLE.Cryptography.IdeaCore.CipherBlock(this.ak, this.keySchedule);
+			nsoftware.IPWorksBLE.Cryptography.IdeaCore.CipherBlock(this.buffer, this.keySchedule);
 		}
 	}
 }

@@ -15,13 +15,13 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		internal IdeaEncryptor(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding)
 		{
 			nsoftware.IPWorksBLE.Cryptography.IdeaCore.ExpandEncryptKey(key, this.keySchedule);
-			this.ah = true;
-			this.B = true;
+			this.multipleBlocks = true;
+			this.reusable = true;
 		}
 
 		protected override void ProcessBlock()
 		{
-			nsoftware.IPWorksBLE.Cryptography.IdeaCore.CipherBlock(this.ak, this.keySchedule);
+			nsoftware.IPWorksBLE.Cryptography.IdeaCore.CipherBlock(this.buffer, this.keySchedule);
 		}
 	}
 }

@@ -182,25 +182,25 @@ namespace nsoftware.IPWorksBLE.Cryptography {
         private uint[] subKeys = new uint[32];
         internal DesEncryptTransform(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding) {
             DesAlgorithm.ExpandKey(key, 0, this.subKeys);
-            ah = true;
-            B = true;
+            multipleBlocks = true;
+            reusable = true;
         }
         protected override void EncryptBlock() {
-            DesAlgorithm.EncryptBlock(ak, this.subKeys);
+            DesAlgorithm.EncryptBlock(buffer, this.subKeys);
         }
     }
     internal sealed class DesDecryptTransform : DecryptorBase {
         private uint[] subKeys = new uint[32];
         internal DesDecryptTransform(byte[] key, byte[] iv, System.Security.Cryptography.CipherMode mode, System.Security.Cryptography.PaddingMode padding) : base(iv, 8, 8, mode, padding) {
             DesAlgorithm.ExpandKey(key, 0, this.subKeys);
-            ah = true;
-            B = true;
+            multipleBlocks = true;
+            reusable = true;
         }
         protected override void DecryptBlock() {
-            if (am == System.Security.Cryptography.CipherMode.CFB || am == System.Security.Cryptography.CipherMode.OFB) {
-                DesAlgorithm.EncryptBlock(ak, this.subKeys);
+            if (mode == System.Security.Cryptography.CipherMode.CFB || mode == System.Security.Cryptography.CipherMode.OFB) {
+                DesAlgorithm.EncryptBlock(buffer, this.subKeys);
             } else {
-                DesAlgorithm.DecryptBlock(ak, this.subKeys);
+                DesAlgorithm.DecryptBlock(buffer, this.subKeys);
             }
         }
     }
