@@ -388,18 +388,18 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			}
 			throw new System.Security.Cryptography.CryptographicException(new System.Text.StringBuilder().Append("Invalid key size: must be a multiple of ").Append(skipSize).Append(" bits between ").Append(minSize).Append(" and ").Append(maxSize).Append(".").ToString());
 		}
-		private static BigNum SearchCandidate(BigNum lower, BigNum upper, BigNum value, BigNum modulus)
+		private static BigNum FindFirstPrime(BigNum lower, BigNum upper, BigNum value, BigNum modulus)
 		{
-			BigNum D = value.Gcd(modulus);
-			BigNum C = BigNum.ValueOf(2);
-			if (!D.Equals(BigNum.One))
+			BigNum gcd = value.Gcd(modulus);
+			BigNum two = BigNum.ValueOf(2);
+			if (!gcd.Equals(BigNum.One))
 			{
-				if (lower.CompareTo(D) > 0 || D.CompareTo(upper) > 0)
+				if (lower.CompareTo(gcd) > 0 || gcd.CompareTo(upper) > 0)
 					return null;
-				return D;
+				return gcd;
 			}
 			if (modulus.TestBit(0))
-				return SearchCandidate(lower, upper, BigNum.One.Subtract(value).Multiply(modulus).Mod(C).Add(value), modulus.Multiply(C));
+				return FindFirstPrime(lower, upper, BigNum.One.Subtract(value).Multiply(modulus).Mod(two).Add(value), modulus.Multiply(two));
 			lower = value.Subtract(lower).Mod(modulus).Add(lower);
 			if (lower.CompareTo(upper) == 1)
 				return null;
@@ -414,7 +414,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			}
 			return null;
 		}
-		public static BigNum FindModularSqrt(BigNum lower, BigNum upper, BigNum value, BigNum modulus, System.Random random)
+		public static BigNum FindRandomPrime(BigNum lower, BigNum upper, BigNum value, BigNum modulus, System.Random random)
 		{
 			int i = 0;
 			while (true)
@@ -422,10 +422,10 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				i++;
 				if (i == 16)
 				{
-					BigNum candidate = SearchCandidate(lower, upper, value, modulus);
+					BigNum candidate = FindFirstPrime(lower, upper, value, modulus);
 					if (candidate == null)
 						return null;
-					if (SearchCandidate(candidate, upper, value, modulus) == null)
+					if (FindFirstPrime(candidate, upper, value, modulus) == null)
 						return candidate;
 				}
 				BigNum range = upper.Subtract(lower);
@@ -439,7 +439,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				BigNum bound = c.Add(modulus.Multiply(BigNum.ValueOf(upper.BitLength())));
 				if (bound.CompareTo(upper) > 0)
 					bound = upper;
-				c = SearchCandidate(c, bound, value, modulus);
+				c = FindFirstPrime(c, bound, value, modulus);
 				if (c != null)
 					return c;
 			}

@@ -157,8 +157,8 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			//generate q and p
 			do {
-				Q = CryptoFactory.FindModularSqrt(minQ, maxQ, BigNum.Zero, BigNum.One, rnd);
-				Prime = CryptoFactory.FindModularSqrt(minP, maxP, BigNum.One, Q, rnd);
+				Q = CryptoFactory.FindRandomPrime(minQ, maxQ, BigNum.Zero, BigNum.One, rnd);
+				Prime = CryptoFactory.FindRandomPrime(minP, maxP, BigNum.One, Q, rnd);
 			} while (Prime == null);
 
 			BigNum h = Two;
