@@ -12,9 +12,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public ChaCha20Poly1305Algorithm()
 		{
-			LegalBlockSizesValue = new KeySizes[]{new KeySizes(2 << 6, 2 << 6, 0)};
+			LegalBlockSizesValue = new KeySizes[]{new KeySizes(128, 128, 0)};
 			LegalKeySizesValue = new KeySizes[]{new KeySizes(256, 256, 0)};
-			legalTagSizes = new KeySizes[]{new KeySizes(2 << 6, 2 << 6, 2 << 5)};
+			legalTagSizes = new KeySizes[]{new KeySizes(128, 128, 64)};
 
 			KeySizeValue = 256;
 			BlockSizeValue = 128;
@@ -162,11 +162,11 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 	    public ChaCha20Algorithm()
 	    {
-	      LegalKeySizesValue = new KeySizes[] { new KeySizes(2<<7, 2<<7, 0) };
-	      LegalBlockSizesValue = new KeySizes[] { new KeySizes(8<<6, 8<<6, 0) };
+	      LegalKeySizesValue = new KeySizes[] { new KeySizes(256, 256, 0) };
+	      LegalBlockSizesValue = new KeySizes[] { new KeySizes(512, 512, 0) };
 
-	      BlockSizeValue = 8<<6;
-	      FeedbackSizeValue = 8<<6;
+	      BlockSizeValue = 512;
+	      FeedbackSizeValue = 512;
 	      KeySizeValue = 256;
 
 	      ModeValue = CipherMode.CBC;
@@ -358,11 +358,11 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			int i = 0;
 			while (i < sizes.Length)
 			{
-				System.Security.Cryptography.KeySizes C = sizes[i];
-				if (size >= GetMinSize(C) && size <= GetMaxSize(C))
+				System.Security.Cryptography.KeySizes current = sizes[i];
+				if (size >= GetMinSize(current) && size <= GetMaxSize(current))
 				{
-					int k = size - GetMinSize(C);
-					if (GetSkipSize(C) == 0 || k % GetSkipSize(C) == 0)
+					int k = size - GetMinSize(current);
+					if (GetSkipSize(current) == 0 || k % GetSkipSize(current) == 0)
 						return true;
 				}
 				i++;
@@ -904,8 +904,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			//Check if AES GCM is supported from that version.
 			if (SecurityProviderBase.IsNonWindowsPlatform())
 			{
-				bool H = System.Environment.OSVersion.Version.Major > 5 && System.Environment.OSVersion.Platform != System.PlatformID.WinCE;
-				if (H)
+				if (System.Environment.OSVersion.Version.Major > 5 && System.Environment.OSVersion.Platform != System.PlatformID.WinCE)
 				{
 					symmetricNames.Add("aes-gcm");
 	   			}
