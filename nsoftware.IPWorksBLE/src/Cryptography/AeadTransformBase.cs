@@ -13,7 +13,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Restarts the transform with a new nonce and associated data.
-		public abstract void ProcessBlock(byte[] nonce, byte[] ad, int tagSize);
+		public abstract void Restart(byte[] nonce, byte[] ad, int tagSize);
 
 		protected abstract void ProcessPending();
 

@@ -268,7 +268,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				this.transform.SetBuffering(owner.IsAuthenticated());
 			}
 
-			public override void ProcessBlock(byte[] nonce, byte[] authData, int tagSize)
+			public override void Restart(byte[] nonce, byte[] authData, int tagSize)
 			{
 				this.transform.Restart(nonce, authData, SecurityProviderBase.EmptyByteArray, tagSize);
 			}
@@ -303,7 +303,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				this.transform.SetBuffering(owner.IsAuthenticated());
 			}
 
-			public override void ProcessBlock(byte[] nonce, byte[] authData, byte[] tag, int tagSize)
+			public override void Restart(byte[] nonce, byte[] authData, byte[] tag, int tagSize)
 			{
 				this.transform.Restart(nonce, authData, tag, tagSize);
 			}

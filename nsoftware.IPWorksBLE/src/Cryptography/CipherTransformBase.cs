@@ -13,7 +13,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		// Restarts the transform with a new nonce, associated data and expected tag.
-		public abstract void ProcessBlock(byte[] nonce, byte[] ad, byte[] tag, int tagSize);
+		public abstract void Restart(byte[] nonce, byte[] ad, byte[] tag, int tagSize);
 
 		protected abstract void ProcessPending();
 
