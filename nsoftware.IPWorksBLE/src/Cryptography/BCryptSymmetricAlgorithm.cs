@@ -377,14 +377,12 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 		public override IPayloadTransform CreateEncryptor(byte[] key, byte[] iv, byte[] authData)
 		{
-			EncryptorTransform encryptor = new EncryptorTransform(this);
-			return encryptor;
+			return new EncryptorTransform(this);
 		}
 
 		public override IPayloadTransform CreateDecryptor(byte[] key, byte[] iv, byte[] authData, byte[] tag)
 		{
-			DecryptorTransform decryptor = new DecryptorTransform(this);
-			return decryptor;
+			return new DecryptorTransform(this);
 		}
 
 		public override void GenerateKey()

@@ -97,7 +97,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				this.KeyValue = new byte[0];
 			}
 			else if (key.Length > this.blockSize) {
-				this.KeyValue = this.innerHash.ComputeHash(((byte[])(key)));
+				this.KeyValue = this.innerHash.ComputeHash(key);
 			}
 			else {
 				this.KeyValue = ((byte[])(key.Clone()));
@@ -105,8 +105,8 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			for (int index = 0; index < this.blockSize; index++) {
 				this.innerPad[index] = this.outerPad[index] = (byte)0x00;
 			}
-			System.Array.Copy(((System.Array)(this.KeyValue)), 0, ((System.Array)(this.innerPad)), 0, this.KeyValue.Length);
-			System.Array.Copy(((System.Array)(this.KeyValue)), 0, ((System.Array)(this.outerPad)), 0, this.KeyValue.Length);
+			System.Array.Copy(this.KeyValue, 0, this.innerPad, 0, this.KeyValue.Length);
+			System.Array.Copy(this.KeyValue, 0, this.outerPad, 0, this.KeyValue.Length);
 			for (int index = 0; index < this.blockSize; index++) {
 				this.innerPad[index] = (byte)(this.innerPad[index] ^ (byte)0x36);
 				this.outerPad[index] = (byte)(this.outerPad[index] ^ (byte)0x5c);

@@ -3,7 +3,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
         private static string Capitalize(string name) {
             char first = name[0];
             if (!char.IsUpper(first)) {
-                name = string.Concat((object)char.ToUpper(first), (object)name.Substring(1));
+                name = string.Concat(char.ToUpper(first), name.Substring(1));
             }
             return name;
         }
