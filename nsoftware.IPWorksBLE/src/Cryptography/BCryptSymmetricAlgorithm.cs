@@ -146,7 +146,6 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 			public byte[] TransformFinalBlock(byte[] input, int offset, int count)
 			{
-				string message;
 				if (this.finalized)
 				{
 					return SecurityProviderBase.EmptyByteArray;
@@ -158,10 +157,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 					{
 						if (this.algorithm.chainingMode == BCryptSymmetricAlgorithm.ChainingModeGcmName)
 						{
-							message = "Failed to decrypt: invalid cipher/tag.";
 							if (this.algorithm.GetTagSize() / 8 != this.Payload().Length)
 							{
-								throw new BleException(2001, message);
+								throw new BleException(2001, "Failed to decrypt: invalid cipher/tag.");
 							}
 
 						}
