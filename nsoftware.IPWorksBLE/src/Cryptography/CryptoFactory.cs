@@ -50,16 +50,16 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 
       // Returns an encryptor.
-      public override IPayloadTransform CreateAeadEncryptor(byte[] Key, byte[] IV, byte[] AD)
+      public override IPayloadTransform CreateAeadEncryptor(byte[] key, byte[] iv, byte[] ad)
       {
-         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(Key, IV, AD, GetTagSize(), initialCounter, legacyMode);
+         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Encryptor(key, iv, ad, GetTagSize(), initialCounter, legacyMode);
       }
 
 
       // Returns a decryptor.
-      public override IPayloadTransform CreateAeadDecryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag)
+      public override IPayloadTransform CreateAeadDecryptor(byte[] key, byte[] iv, byte[] ad, byte[] tag)
       {
-         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Decryptor(Key, IV, AD, Tag, initialCounter, legacyMode);
+         return new ChaCha20Poly1305Algorithm.ChaCha20Poly1305Decryptor(key, iv, ad, tag, initialCounter, legacyMode);
       }
 
 
@@ -67,17 +67,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		{
 			private ChaCha20Poly1305Engine engine = new ChaCha20Poly1305Engine();
 
-			internal ChaCha20Poly1305Encryptor(byte[] Key, byte[] IV, byte[] AD, int tagLength, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, System.Security.Cryptography.PaddingMode.None)
+			internal ChaCha20Poly1305Encryptor(byte[] key, byte[] iv, byte[] ad, int tagLength, long counter, bool legacy) : base(iv, 16, 16, System.Security.Cryptography.CipherMode.CBC, System.Security.Cryptography.PaddingMode.None)
 			{
 				multipleBlocks = true;
 				reusable = true;
 				this.isStream = true;
 				try
 				{
-					this.engine.Init(Key, IV, AD, null, tagLength, counter, true);
+					this.engine.Init(key, iv, ad, null, tagLength, counter, true);
 					this.engine.SetLegacy(legacy);
 				}
-				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
+				catch (System.Exception e) { throw new CryptographicException(e.Message, e); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, int blockSize) 
@@ -100,7 +100,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				return engine.GetTag();
 			}
 
-			public void Payload(byte[] Tag)
+			public void Payload(byte[] tag)
 			{
 				throw new EngineException("Encrypt can not set tag.");
 			}
@@ -112,17 +112,17 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		internal sealed class ChaCha20Poly1305Decryptor : DecryptorBase, IPayloadTransform
 		{
 			private ChaCha20Poly1305Engine engine = new ChaCha20Poly1305Engine();
-			internal ChaCha20Poly1305Decryptor(byte[] Key, byte[] IV, byte[] AD, byte[] Tag, long counter, bool legacy) : base(IV, 16, 16, System.Security.Cryptography.CipherMode.CBC, PaddingMode.None)
+			internal ChaCha20Poly1305Decryptor(byte[] key, byte[] iv, byte[] ad, byte[] tag, long counter, bool legacy) : base(iv, 16, 16, System.Security.Cryptography.CipherMode.CBC, PaddingMode.None)
 			{
 				multipleBlocks = true;
 				reusable = true;
 				this.isStream = true;
 				try
 				{
-					this.engine.Init(Key, IV, AD, Tag, 16, counter, false);
+					this.engine.Init(key, iv, ad, tag, 16, counter, false);
 					this.engine.SetLegacy(legacy);
 				}
-				catch (System.Exception E) { throw new CryptographicException(E.Message, E); }
+				catch (System.Exception e) { throw new CryptographicException(e.Message, e); }
 			}
 
 			public override void ProcessBlocks(byte[] inputBuffer, byte[] outputBuffer, byte[] inputTag, int blockSize)
@@ -145,9 +145,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 				return engine.GetTag();
 			}
 
-			public void Payload(byte[] Tag)
+			public void Payload(byte[] tag)
 			{
-				engine.SetExpectedTag(Tag);
+				engine.SetExpectedTag(tag);
 			}
 		} // ChaCha20Poly1305Decryptor
 	}
@@ -179,9 +179,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			set {SetIvBytes(value);}
 		}
 
-		public override void SetIvBytes(byte[] Value)
+		public override void SetIvBytes(byte[] value)
 		{
-			IVValue = (byte[]) Value.Clone();
+			IVValue = (byte[]) value.Clone();
 		}
 
 		public override byte[] GetIvBytes()
@@ -205,16 +205,16 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 
       // Returns a decryptor
-      public override ICryptoTransform CreateDecryptor(byte[] Key, byte[] iv)
+      public override ICryptoTransform CreateDecryptor(byte[] key, byte[] iv)
       {
-         return new ChaCha20Decryptor(Key, iv, ModeValue, PaddingValue, this.counter);
+         return new ChaCha20Decryptor(key, iv, ModeValue, PaddingValue, this.counter);
       }
 
 
       // Returns an encryptor.
-      public override ICryptoTransform CreateEncryptor(byte[] Key, byte[] iv)
+      public override ICryptoTransform CreateEncryptor(byte[] key, byte[] iv)
       {
-         return new ChaCha20Encryptor(Key, iv, ModeValue, PaddingValue, this.counter);
+         return new ChaCha20Encryptor(key, iv, ModeValue, PaddingValue, this.counter);
       }
 	}
 
@@ -224,9 +224,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		private ChaCha20Engine engine = new ChaCha20Engine();
 
 		// Constructor.
-		internal ChaCha20Encryptor(byte[] Key, byte[] IV, CipherMode Mode, PaddingMode padding, long counter) : base(IV, 64, 64, Mode, padding)
+		internal ChaCha20Encryptor(byte[] key, byte[] iv, CipherMode mode, PaddingMode padding, long counter) : base(iv, 64, 64, mode, padding)
 		{
-			engine.Init(Key, IV, counter);
+			engine.Init(key, iv, counter);
 
 			this.isStream = true;
 			multipleBlocks = true;
@@ -244,9 +244,9 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	{
 		private ChaCha20Engine engine = new ChaCha20Engine();
 
-		internal ChaCha20Decryptor(byte[] Key, byte[] IV, CipherMode mode, PaddingMode padding, long counter) : base(IV, 64, 64, mode, padding)
+		internal ChaCha20Decryptor(byte[] key, byte[] iv, CipherMode mode, PaddingMode padding, long counter) : base(iv, 64, 64, mode, padding)
 		{
-			this.engine.Init(Key, IV, counter);
+			this.engine.Init(key, iv, counter);
 
 			this.isStream = true;
 			multipleBlocks = true;
