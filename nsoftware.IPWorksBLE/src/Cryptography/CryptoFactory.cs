@@ -902,7 +902,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			symmetricNames.Add("tripledes");
 
 			//Check if AES GCM is supported from that version.
-			if (SecurityProviderBase.IsNonWindowsPlatform())
+			if (SecurityProviderBase.IsWindowsPlatform())
 			{
 				if (System.Environment.OSVersion.Version.Major > 5 && System.Environment.OSVersion.Platform != System.PlatformID.WinCE)
 				{

@@ -20,7 +20,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 		}
 
 		public static bool UsePlatformApi = true;
-		public static bool IsNonWindowsPlatform()
+		public static bool IsWindowsPlatform()
 		{
 			return !(Environment.OSVersion.Platform != PlatformID.Win32NT && Environment.OSVersion.Platform != PlatformID.Win32S && Environment.OSVersion.Platform != PlatformID.Win32Windows) || Environment.OSVersion.Platform == PlatformID.WinCE;
 		}
@@ -32,7 +32,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if (enable)
 			{
 				message = "The 'UsePlatformSecurityAPI' functionality is unavailable in current platform.";
-				if (SecurityProviderBase.IsMonoRuntime() && !SecurityProviderBase.IsNonWindowsPlatform())
+				if (SecurityProviderBase.IsMonoRuntime() && !SecurityProviderBase.IsWindowsPlatform())
 				{
 					throw new BleException(702, message);
 				}
@@ -54,7 +54,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if (Type.GetType("Mono.Runtime") != null)
 			{
 				IsMono = true;
-				UsePlatformApi = SecurityProviderBase.IsNonWindowsPlatform();
+				UsePlatformApi = SecurityProviderBase.IsWindowsPlatform();
 			}
 
 		}
