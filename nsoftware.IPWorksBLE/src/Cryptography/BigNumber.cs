@@ -104,7 +104,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				bi.WordCount++;
 			}
 		}
-		public static void ShiftAccumulate(BigNumber bi, int shift, BigNumber ret)
+		public static void ShiftLeftBits(BigNumber bi, int shift, BigNumber ret)
 		{
 			int wordOffset = shift >> 5;
 			int bitOffset = shift % 32;
@@ -287,7 +287,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			}
 
 			BigNumber bigger = ret;
-			if (IsLessThan(bi2, bi1) && !IsEqual(bi2, bi1))
+			if (IsGreaterThan(bi2, bi1) && !IsEqual(bi2, bi1))
 			{
 				Subtract(bi2, bi1, bigger);
 				bigger.IsPositive = false;
@@ -297,19 +297,19 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				var num1 = bi1.Words;
 				var num2 = bi2.Words;
 				int carry = 0;
-				uint n_d_2 = 0;
+				uint word2 = 0;
 				for (int x = 0; x < bi1.WordCount; x++)
 				{
 					if ((x + 1) > bi2.WordCount)
 					{
-						n_d_2 = 0;
+						word2 = 0;
 					}
 					else
 					{
-						n_d_2 = num2[x];
+						word2 = num2[x];
 					}
-					long tmp = (num1[x] & 0xFFFFFFFFL) - (n_d_2 & 0xFFFFFFFFL) - (carry & 0xFFFFFFFFL);
-					if (num1[x] >= (long)n_d_2 + carry)
+					long tmp = (num1[x] & 0xFFFFFFFFL) - (word2 & 0xFFFFFFFFL) - (carry & 0xFFFFFFFFL);
+					if (num1[x] >= (long)word2 + carry)
 					{
 						bigger.Words[x] = (uint)tmp;
 						carry = 0;
@@ -339,7 +339,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			}
 
 			BigNumber[] product = new BigNumber[] { result };
-			if (IsLessThan(bi2, bi1) && !IsEqual(bi1, bi2))
+			if (IsGreaterThan(bi2, bi1) && !IsEqual(bi1, bi2))
 			{
 				Multiply(bi2, bi1, ref product[0]);
 				result = product[0];
@@ -410,7 +410,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (Bit < 0) return false;
 			return ((bi.Words[Bit >> 5] & (1 << (Bit & 31))) != 0);
 		}
-		public static bool IsLessThan(BigNumber bi1, BigNumber bi2)
+		public static bool IsGreaterThan(BigNumber bi1, BigNumber bi2)
 		{
 			if (!(bi1.WordCount <= MaxWords && !(bi2.WordCount > MaxWords))) throw new CryptographicException(TooLargeMessage);
 			int bi1L = bi1.WordCount;
@@ -512,7 +512,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			{
 				ShiftLeftOne(ret);
 				ret.Words[0] = ret.Words[0] | (uint)TestBit(bi1, i);
-				if (IsLessThan(ret, bi2))
+				if (IsGreaterThan(ret, bi2))
 				{
 					Subtract(ret, bi2, tmp);
 					CopyFrom(ref ret, tmp);
