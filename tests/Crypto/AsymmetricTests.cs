@@ -35,9 +35,9 @@ namespace Tests.Crypto
 
 			Assert.Equal(expected, EdDsaKeyOps.DerivePublicKey(secret));
 			Assert.Equal(expected, ImportEd(3, secret).PublicKey);
-			Assert.True(EdDsaKeyOps.VerifyEdSignature(expected, secret, true));
+			Assert.True(EdDsaKeyOps.IsValidKeyPair(expected, secret, true));
 			expected[0] ^= 1;
-			Assert.False(EdDsaKeyOps.VerifyEdSignature(expected, secret, true));
+			Assert.False(EdDsaKeyOps.IsValidKeyPair(expected, secret, true));
 		}
 
 		[Fact]

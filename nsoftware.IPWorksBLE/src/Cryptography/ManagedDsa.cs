@@ -516,7 +516,7 @@ internal sealed class EdDsaKeyOps
             GenerateEd448PublicKey(privateKey, publicKey);
         }
 
-        public static bool VerifyEdSignature(byte[] publicKey, byte[] privateKey, bool priv)
+        public static bool IsValidKeyPair(byte[] publicKey, byte[] privateKey, bool priv)
         {
             bool valid = true;
             bool hasPublic = (publicKey != null && publicKey.Length > 0);
@@ -640,8 +640,8 @@ internal sealed class CngEccKey : EccKeyBase
    private int m_curve;
    private bool m_exportable;
    private byte[] m_d = null;
-   private byte[] m_key = null;
-   private byte[] m_xy = null;
+   private byte[] m_publicX = null;
+   private byte[] m_publicY = null;
    private EccCurve m_domainParameters = null;
    private bool m_fFinalized = true;
    private bool m_privateKey = false;
@@ -678,7 +678,7 @@ internal sealed class CngEccKey : EccKeyBase
       }
 
       // if we don't have a public key, then we need to create one
-      if (m_key == null)
+      if (m_publicX == null)
       {
          if (m_exportable)
          {
@@ -692,8 +692,8 @@ internal sealed class CngEccKey : EccKeyBase
             p.AlgorithmKind = m_curve;
             GenerateManagedKeyPair(p);
 
-            m_key = p.PublicX;
-            m_xy = p.PublicY;
+            m_publicX = p.PublicX;
+            m_publicY = p.PublicY;
             m_d = p.PrivateKey;
             m_domainParameters = p.CurveDefinition;
          }
@@ -701,8 +701,8 @@ internal sealed class CngEccKey : EccKeyBase
 
       EccKeyParameters ecparams = new EccKeyParameters();
       ecparams.AlgorithmKind = m_curve;
-      ecparams.PublicX = m_key;
-      ecparams.PublicY = m_xy;
+      ecparams.PublicX = m_publicX;
+      ecparams.PublicY = m_publicY;
 
       // only include the private key if we were asked to
       if (includePrivateParameters)
@@ -731,10 +731,10 @@ internal sealed class CngEccKey : EccKeyBase
       }
 
       // copy the parameters
-      m_key = new byte[parameters.PublicX.Length];
-      Buffer.BlockCopy(parameters.PublicX, 0, m_key, 0, m_key.Length);
-      m_xy = new byte[parameters.PublicY.Length];
-      Buffer.BlockCopy(parameters.PublicY, 0, m_xy, 0, m_xy.Length);
+      m_publicX = new byte[parameters.PublicX.Length];
+      Buffer.BlockCopy(parameters.PublicX, 0, m_publicX, 0, m_publicX.Length);
+      m_publicY = new byte[parameters.PublicY.Length];
+      Buffer.BlockCopy(parameters.PublicY, 0, m_publicY, 0, m_publicY.Length);
       if (parameters.PrivateKey != null)
       {
          m_d = new byte[parameters.PrivateKey.Length];
@@ -792,7 +792,7 @@ internal sealed class CngEccKey : EccKeyBase
    public void ImportEdKeyParameters(EccKeyParameters parameters)
    {
       // test for validity
-      bool ok = EdDsaKeyOps.VerifyEdSignature(parameters.PublicKey, parameters.PrivateSeed, m_privateKey);
+      bool ok = EdDsaKeyOps.IsValidKeyPair(parameters.PublicKey, parameters.PrivateSeed, m_privateKey);
       if (!ok)
       {
          throw new System.Security.Cryptography.CryptographicException("Specified EdDSA parameters are invalid.");
@@ -826,13 +826,13 @@ internal sealed class CngEccKey : EccKeyBase
 		 throw new EngineException("Invalid CNGKey");
       }
 
-      m_key = new byte[keyLength];
-      m_xy = new byte[keyLength];
+      m_publicX = new byte[keyLength];
+      m_publicY = new byte[keyLength];
 
       i = 8;
-      Buffer.BlockCopy(blob, i, m_key, 0, m_key.Length);
+      Buffer.BlockCopy(blob, i, m_publicX, 0, m_publicX.Length);
       i += keyLength;
-      Buffer.BlockCopy(blob, i, m_xy, 0, m_xy.Length);
+      Buffer.BlockCopy(blob, i, m_publicY, 0, m_publicY.Length);
       if (isPrivate)
       {
          m_d = new byte[keyLength];
