@@ -38,12 +38,12 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		public override byte[] Decrypt(byte[][] data)
 		{
-			return ((byte[])(this.DecryptBlock(((byte[][])(data)))));
+			return this.DecryptBlock(data);
 		}
 
 		public override byte[][] Encrypt(byte[] data)
 		{
-			return ((byte[][])(this.EncryptBlock(((byte[])(data)))));
+			return this.EncryptBlock(data);
 		}
 
 		public override nsoftware.IPWorksBLE.Cryptography.ElGamalParameters ExportParameters(bool includePrivate)
@@ -140,7 +140,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 				throw new System.Security.Cryptography.CryptographicException("No delimiter between padding and encrypted data found.");
 			}
 			byte[] plain = new byte[padded.Length - index - 1];
-			System.Array.Copy(((System.Array)(padded)), index + 1, ((System.Array)(plain)), 0, plain.Length);
+			System.Array.Copy(padded, index + 1, plain, 0, plain.Length);
 			return plain;
 		}
 
@@ -164,7 +164,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 					padded[index] = 0x01;
 				}
 			}
-			System.Array.Copy(((System.Array)(data)), 0, ((System.Array)(padded)), length - data.Length, data.Length);
+			System.Array.Copy(data, 0, padded, length - data.Length, data.Length);
 			BigNum message = new BigNum(1, padded);
 			BigNum ephemeral = new BigNum(1, nsoftware.IPWorksBLE.Cryptography.CryptoFactory.GenerateRandomBytes(this.KeySizeValue - 1));
 			if (ephemeral.CompareTo(this.prime.Subtract(BigNum.One)) > 0) {
