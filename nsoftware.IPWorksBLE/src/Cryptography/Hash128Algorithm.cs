@@ -6,7 +6,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 	internal sealed class Hash128Algorithm : HashAlgorithm
 	{
-		private uint[] bi = new uint[4];
+		private uint[] state = new uint[4];
 		private byte[] data = new byte[64];
 		private uint[] tmp;
 		private int length = 0;
@@ -22,10 +22,10 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		{
 			total = 0;
 			length = 0;
-			bi[0] = 0x67452301;
-			bi[1] = 0xEFCDAB89;
-			bi[2] = 0x98BADCFE;
-			bi[3] = 0x10325476;
+			state[0] = 0x67452301;
+			state[1] = 0xEFCDAB89;
+			state[2] = 0x98BADCFE;
+			state[3] = 0x10325476;
 		}
 
 
@@ -76,18 +76,18 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			int shift = 0, n1 = 0;
 			while (shift < 4)
 			{
-				HashValue[n1++] = (byte)(bi[shift] & 0xFF);
-				HashValue[n1++] = (byte)(bi[shift] >> 8);
-				HashValue[n1++] = (byte)(bi[shift] >> 16);
-				HashValue[n1++] = (byte)(bi[shift] >> 24);
-				bi[shift] = 0;
+				HashValue[n1++] = (byte)(state[shift] & 0xFF);
+				HashValue[n1++] = (byte)(state[shift] >> 8);
+				HashValue[n1++] = (byte)(state[shift] >> 16);
+				HashValue[n1++] = (byte)(state[shift] >> 24);
+				state[shift] = 0;
 				shift++;
 			}
 			return HashValue;
 		}
 		private void ProcessBlock()
 		{
-			uint N = (uint)bi[0], L = (uint)bi[1], I = (uint)bi[2], C = (uint)bi[3];
+			uint N = state[0], L = state[1], I = state[2], C = state[3];
 
 			for (int i = 0, n2 = 0; i < 16; i++)
 				tmp[i] = (uint)
@@ -193,10 +193,10 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			I = I << 11 | I >> 21;
 			L += (I ^ C ^ N) + tmp[15] + 0x6ED9EBA1;
 			L = L << 15 | L >> 17;
-			bi[0] += N;
-			bi[1] += L;
-			bi[2] += I;
-			bi[3] += C;
+			state[0] += N;
+			state[1] += L;
+			state[2] += I;
+			state[3] += C;
 			length = 0;
 		}
 	}
