@@ -57,7 +57,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
                 throw new System.Security.Cryptography.CryptographicException("Cannot sign without a private key.");
             }
 
-            int wwySize = Q.BitLength() / 8;
+            int qSize = Q.BitLength() / 8;
 
             System.Byte[] rndBytes, sigR, sigS;
             BigNum k, r, s;
@@ -66,7 +66,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
             {
                 do
                 {
-                    rndBytes = CryptoFactory.GenerateRandomBytes(wwySize);
+                    rndBytes = CryptoFactory.GenerateRandomBytes(qSize);
 
                     k = new BigNum(1, rndBytes);
                 } while (k.Equals(BigNum.Zero) || k.CompareTo(Q) >= 0);
@@ -84,20 +84,20 @@ namespace nsoftware.IPWorksBLE.Cryptography
                 sigR = CryptoFactory.ToUnsignedBytes(r);
                 sigS = CryptoFactory.ToUnsignedBytes(s);
 
-                if (sigR.Length != wwySize ||
-                    sigS.Length != wwySize)
+                if (sigR.Length != qSize ||
+                    sigS.Length != qSize)
                 {
                     // retry with a new random value
                     continue;
                 }
 
-                System.Byte[] wss = null;
+                System.Byte[] signature = null;
                 if (SigFormat == 0)
                 {
                     // raw r||s
-                    wss = new System.Byte[sigR.Length + sigS.Length];
-                    System.Array.Copy(sigR, 0, wss, 0, sigR.Length);
-                    System.Array.Copy(sigS, 0, wss, sigR.Length, sigS.Length);
+                    signature = new System.Byte[sigR.Length + sigS.Length];
+                    System.Array.Copy(sigR, 0, signature, 0, sigR.Length);
+                    System.Array.Copy(sigS, 0, signature, sigR.Length, sigS.Length);
                 }
                 else if (SigFormat == 1)
                 {
@@ -106,24 +106,24 @@ namespace nsoftware.IPWorksBLE.Cryptography
                     // in big endian order, a leading zero where the top bit is set
                     sigR = r.ToByteArray();
                     sigS = s.ToByteArray();
-                    wss = new System.Byte[sigR.Length + sigS.Length + 2 + 2 + 2];
-                    int wwIndex = 0;
-                    wss[wwIndex++] = (byte)0x30;
-                    wss[wwIndex++] = (byte)((sigR.Length + sigS.Length + (4)) & 0xFF); // length
-                    wss[wwIndex++] = (byte)0x02;
-                    wss[wwIndex++] = (byte)((sigR.Length) & 0xFF);
-                    System.Array.Copy(sigR, 0, wss, wwIndex, sigR.Length);
-                    wwIndex += sigR.Length;
-                    wss[wwIndex++] = (byte)0x02;
-                    wss[wwIndex++] = (byte)((sigS.Length) & 0xFF);
-                    System.Array.Copy(sigS, 0, wss, wwIndex, sigS.Length);
+                    signature = new System.Byte[sigR.Length + sigS.Length + 2 + 2 + 2];
+                    int index = 0;
+                    signature[index++] = (byte)0x30;
+                    signature[index++] = (byte)((sigR.Length + sigS.Length + (4)) & 0xFF); // length
+                    signature[index++] = (byte)0x02;
+                    signature[index++] = (byte)((sigR.Length) & 0xFF);
+                    System.Array.Copy(sigR, 0, signature, index, sigR.Length);
+                    index += sigR.Length;
+                    signature[index++] = (byte)0x02;
+                    signature[index++] = (byte)((sigS.Length) & 0xFF);
+                    System.Array.Copy(sigS, 0, signature, index, sigS.Length);
                 }
                 else
                 {
                     throw new System.Security.Cryptography.CryptographicException("Unknown signature format");
                 }
 
-                return wss;
+                return signature;
             }
         }
 
