@@ -672,7 +672,7 @@ internal sealed class CngEccKey : EccKeyBase
 
    public override EccKeyParameters ExportKeyParameters(bool includePrivateParameters)
    {
-      if (m_curve == 3 || m_curve == 4)
+      if (m_curve == KindEd25519 || m_curve == KindEd448)
       {
          return ExportEdKeyParameters(includePrivateParameters);
       }
@@ -716,7 +716,7 @@ internal sealed class CngEccKey : EccKeyBase
    public override void ImportKeyParameters(EccKeyParameters parameters)
    {
       // parameters are for an edwards curve
-      if (parameters.AlgorithmKind == 3 || parameters.AlgorithmKind == 4)
+      if (parameters.AlgorithmKind == KindEd25519 || parameters.AlgorithmKind == KindEd448)
       {
          ImportEdKeyParameters(parameters);
          return;
@@ -749,10 +749,10 @@ internal sealed class CngEccKey : EccKeyBase
    public EccKeyParameters ExportEdKeyParameters(bool includePrivateParameters)
    {
       // verify that we are an edwards curve
-      if (m_curve != 3 && m_curve != 4)
+      if (m_curve != KindEd25519 && m_curve != KindEd448)
          throw new System.Security.Cryptography.CryptographicException("Invalid Curve.");
 
-      bool ed25 = (m_curve == 3);
+      bool ed25 = (m_curve == KindEd25519);
 
       // if we don't have the public key, then create it
       if (m_edPublicKey == null && m_edSecretKey != null)
@@ -806,7 +806,7 @@ internal sealed class CngEccKey : EccKeyBase
 		 // derive the public key
          m_edPublicKey = EdDsaKeyOps.DerivePublicKey(m_edSecretKey);
       }
-      m_curve = (m_edPublicKey.Length == 32) ? 3 : 4;
+      m_curve = (m_edPublicKey.Length == 32) ? KindEd25519 : KindEd448;
    }
 
 /// <summary>
@@ -816,8 +816,8 @@ internal sealed class CngEccKey : EccKeyBase
    public void ImportCngBlob(byte[] blob)
    {
       bool isPrivate = ((blob[3] % 2) == 0);
-      int offset = (isPrivate) ? 3 : 2;
-      int keyLength = ((blob.Length - 8) / offset);
+      int parts = (isPrivate) ? 3 : 2;
+      int keyLength = ((blob.Length - 8) / parts);
       int i;
 
       // sanity check the blob
@@ -843,15 +843,15 @@ internal sealed class CngEccKey : EccKeyBase
 
    string GetAlgorithmName()
    {
-      if (m_curve == 0)
+      if (m_curve == KindP256)
       {
          return AlgP256;
       }
-      else if (m_curve == 1)
+      else if (m_curve == KindP384)
       {
          return AlgP384;
       }
-      else if (m_curve == 2)
+      else if (m_curve == KindP521)
       {
          return AlgP521;
       }
@@ -864,10 +864,10 @@ internal sealed class CngEccKey : EccKeyBase
       // get a provider handle
       if (providerHandle.Equals(System.IntPtr.Zero))
       {
-         uint ss = NCryptOpenStorageProvider(out providerHandle, StorageProviderName, 0);
-         if (ss != SUCCESS)
+         uint status = NCryptOpenStorageProvider(out providerHandle, StorageProviderName, 0);
+         if (status != SUCCESS)
          {
-            this.CheckStatus(ss);
+            this.CheckStatus(status);
          }
       }
    }
