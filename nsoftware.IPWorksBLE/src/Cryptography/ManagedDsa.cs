@@ -283,21 +283,21 @@ namespace nsoftware.IPWorksBLE.Cryptography
             // in big endian order
             if(IsDerSignature(rgbSignature))
             {
-                 int wwLength = rgbSignature[1];
-                 int wwIndex = 3;
+                 int length = rgbSignature[1];
+                 int index = 3;
 
-                 sigR = new byte[rgbSignature[wwIndex++]];
-                 Array.Copy(rgbSignature, wwIndex, sigR, 0, sigR.Length);
-                 wwIndex += sigR.Length + 1;
+                 sigR = new byte[rgbSignature[index++]];
+                 Array.Copy(rgbSignature, index, sigR, 0, sigR.Length);
+                 index += sigR.Length + 1;
 
-                 int wwSLength = rgbSignature[wwIndex++];
+                 int sLength = rgbSignature[index++];
 
-                 if(wwSLength <= 0)
+                 if(sLength <= 0)
                     return false;
-                 sigS = new byte[wwSLength];
-                 Array.Copy(rgbSignature, wwIndex, sigS, 0, sigS.Length);
+                 sigS = new byte[sLength];
+                 Array.Copy(rgbSignature, index, sigS, 0, sigS.Length);
 
-                 if (wwLength != sigS.Length + sigR.Length + 4)
+                 if (length != sigS.Length + sigR.Length + 4)
                      return false;
             }
             // raw r||s
@@ -305,10 +305,10 @@ namespace nsoftware.IPWorksBLE.Cryptography
             {
                 sigR = new byte[rgbSignature.Length / 2];
                 Array.Copy(rgbSignature, 0, sigR, 0, sigR.Length);
-                int wwLen = rgbSignature.Length - sigR.Length;
-                if (wwLen <= 0)
+                int sLength = rgbSignature.Length - sigR.Length;
+                if (sLength <= 0)
                     return false;
-                sigS = new byte[wwLen];
+                sigS = new byte[sLength];
                 System.Array.Copy(rgbSignature, sigR.Length, sigS, 0, rgbSignature.Length - sigR.Length);
             }
 
@@ -372,26 +372,26 @@ namespace nsoftware.IPWorksBLE.Cryptography
 
 private static bool IsDerSignature(byte[] signature)
 {
-    int wwIndex = 0;
+    int index = 0;
     if (signature == null || signature.Length < 6)
         return false;
-    if (signature[wwIndex++] != (byte)0x30)
+    if (signature[index++] != (byte)0x30)
         return false;
     // len of byte[] = totallen, totallen = data_length + 2 + 2
-    if (wwIndex + (signature[wwIndex++] & 0xFF) > signature.Length)
+    if (index + (signature[index++] & 0xFF) > signature.Length)
         return false;
-    if (signature[wwIndex++] != (byte)0x02)
+    if (signature[index++] != (byte)0x02)
         return false;
-    int wwDataLength = (signature[wwIndex] & 0xFF);
-    wwIndex+=wwDataLength;
-    wwIndex++;
+    int dataLength = (signature[index] & 0xFF);
+    index+=dataLength;
+    index++;
 
-    if (wwIndex >= signature.Length)
+    if (index >= signature.Length)
         return false;
-    if (signature[wwIndex++] != (byte)0x02)
+    if (signature[index++] != (byte)0x02)
         return false;
-    wwDataLength = (signature[wwIndex] & 0xFF);
-    if (wwIndex + wwDataLength >= signature.Length)
+    dataLength = (signature[index] & 0xFF);
+    if (index + dataLength >= signature.Length)
         return false;
 
     return true;
