@@ -404,13 +404,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if (lower.CompareTo(upper) == 1)
 				return null;
 
-			CandidateSequence candidates = new CandidateSequence(lower, upper, modulus);
-			lower = candidates.Next();
+			MillerRabinTester tester = new MillerRabinTester(lower, upper, modulus);
+			lower = tester.Next();
 			while (lower != null)
 			{
 				if (lower.IsProbablePrime(20))
 					return lower;
-				lower = candidates.Next();
+				lower = tester.Next();
 			}
 			return null;
 		}

@@ -5,13 +5,13 @@ namespace nsoftware.IPWorksBLE.Cryptography
 	/// <summary>
 	/// Steps through the candidates lower, lower + step, ... up to upper.
 	/// </summary>
-	internal sealed class CandidateSequence
+	internal sealed class MillerRabinTester
 	{
 		private BigNum next;
 		private BigNum upper;
 		private BigNum step;
 
-		public CandidateSequence(BigNum lower, BigNum upper, BigNum step)
+		public MillerRabinTester(BigNum lower, BigNum upper, BigNum step)
 		{
 			this.next = lower;
 			this.upper = upper;
