@@ -152,7 +152,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (!(bi.WordCount <= MaxWords)) throw new CryptographicException(TooLargeMessage);
 			var nMod32 = n & 31;
 			var nDiv32 = n >> 5;
-			if (nDiv32 > bi.WordCount)
+			if (nDiv32 >= bi.WordCount)
 			{
 				bi.WordCount = 1;
 				bi.Words[0] = 0;

@@ -296,7 +296,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		public override bool Equals(object b) {
 			BleCharacteristic d = b as BleCharacteristic; 
 			
-			return (d != null) ? Label.Equals(d.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(b);
+			return (d != null) ? String.Equals(Label, d.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(b);
 		}
 
 		public object CloneUnsupported() {

@@ -41,7 +41,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		
 		public override bool Equals(object other){
 			BleDescriptor descriptor = other as BleDescriptor;
-			return (descriptor != null) ? Label.Equals(descriptor.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other); 
+			return (descriptor != null) ? String.Equals(Label, descriptor.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other); 
 		}
 
 		public object CloneUnsupported() {

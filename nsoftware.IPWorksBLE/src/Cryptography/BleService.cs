@@ -45,7 +45,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 		public override bool Equals(object other) {
 			BleService service = other as BleService;
 			
-			return (service != null) ? Label.Equals(service.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other);
+			return (service != null) ? String.Equals(Label, service.Label, StringComparison.OrdinalIgnoreCase) : base.Equals(other);
 		}
 
 		public object CloneUnsupported() {

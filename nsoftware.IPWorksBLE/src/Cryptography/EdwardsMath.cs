@@ -53,7 +53,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			SetBlock(point.Quad0, r[0]);
 			SetBlock(point.Quad1, r[1]);
 			SetBlock(point.Quad2, r[2]);
-			SetBlock(point.Quad3, r[3] * r[4]);
+			SetBlock(point.Quad3, Mod(r[3] * r[4], P25519));
 		}
 
 		public static void Encode25519(byte[] output, IntBlockQuad point)

@@ -76,6 +76,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (parameters.PublicKey != null) {
 				this.publicKey = new BigNum(1, parameters.PublicKey);
 			}
+			this.privateKey = null;
 			if (parameters.PrivateKey != null) {
 				this.privateKey = new BigNum(1, parameters.PrivateKey);
 			}

@@ -328,6 +328,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			HashSet<string> visited = new HashSet<string>();
 			foreach (GattDeviceService s in ListServices(d, parent))
 				if (Matches(filter, s.Uuid)) DiscoverService(s, parent, filter, characteristicUuids, discoverDescriptors, visited);
+				else s.Dispose();
 			ThrowPendingErrors();
 		}
 
@@ -339,6 +340,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 			if (characteristicUuids != null) DiscoverCharacteristics(s, characteristicUuids, discoverDescriptors);
 			foreach (GattDeviceService included in ListServices(null, s))
 				if (Matches(filter, included.Uuid)) DiscoverService(included, s, filter, characteristicUuids, discoverDescriptors, visited);
+				else included.Dispose();
 		}
 
 		private void DiscoverCharacteristics(BleService s, List<Guid> filter, bool discoverDescriptors) {
@@ -378,6 +380,7 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 					services.Add(s);
 					characteristics[label] = new List<BleCharacteristic>();
 				}
+				else gs.Dispose();
 				if (parent != null && !parent.IncludedServices.Contains(label)) {
 					parent.IncludedServices.Add(label);
 					// the ids of the including services, read back as Service.ParentSvcIds

@@ -115,6 +115,10 @@ namespace nsoftware.IPWorksBLE.Cryptography {
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing) {
+				this.innerHash.Dispose();
+				this.outerHash.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

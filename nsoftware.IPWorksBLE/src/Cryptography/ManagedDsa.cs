@@ -237,6 +237,7 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			this.Prime = P;
 			this.Q = Q;
 			this.G = new BigNum(1, parameters.G);
+			this.X = null;
 			if(parameters.Y != null)
 			{
 				this.Y = new BigNum(1, parameters.Y);
@@ -244,6 +245,10 @@ namespace nsoftware.IPWorksBLE.Cryptography
 			if(parameters.X != null)
 			{
 				this.X = new BigNum(1, parameters.X);
+			}
+			if(parameters.Y == null)
+			{
+				this.Y = this.G.ModPow(this.X, this.Prime);
 			}
         }
 
@@ -735,6 +740,7 @@ internal sealed class CngEccKey : EccKeyBase
       Buffer.BlockCopy(parameters.PublicX, 0, m_publicX, 0, m_publicX.Length);
       m_publicY = new byte[parameters.PublicY.Length];
       Buffer.BlockCopy(parameters.PublicY, 0, m_publicY, 0, m_publicY.Length);
+      m_d = null;
       if (parameters.PrivateKey != null)
       {
          m_d = new byte[parameters.PrivateKey.Length];
@@ -792,7 +798,7 @@ internal sealed class CngEccKey : EccKeyBase
    public void ImportEdKeyParameters(EccKeyParameters parameters)
    {
       // test for validity
-      bool ok = EdDsaKeyOps.IsValidKeyPair(parameters.PublicKey, parameters.PrivateSeed, m_privateKey);
+      bool ok = EdDsaKeyOps.IsValidKeyPair(parameters.PublicKey, parameters.PrivateSeed, true);
       if (!ok)
       {
          throw new System.Security.Cryptography.CryptographicException("Specified EdDSA parameters are invalid.");
@@ -833,6 +839,7 @@ internal sealed class CngEccKey : EccKeyBase
       Buffer.BlockCopy(blob, i, m_publicX, 0, m_publicX.Length);
       i += keyLength;
       Buffer.BlockCopy(blob, i, m_publicY, 0, m_publicY.Length);
+      m_d = null;
       if (isPrivate)
       {
          m_d = new byte[keyLength];

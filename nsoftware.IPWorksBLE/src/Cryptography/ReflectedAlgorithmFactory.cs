@@ -20,8 +20,8 @@ namespace nsoftware.IPWorksBLE.Cryptography {
                 System.Type type = target.GetType();
                 System.Reflection.MethodInfo method = type.GetMethod(methodName, argTypes);
                 return method.Invoke(target, args);
-            } catch (System.Exception) {
-                throw new System.Security.Cryptography.CryptographicException("Could not call method \"" + methodName + "\": method does not exist.");
+            } catch (System.Exception ex) {
+                throw new System.Security.Cryptography.CryptographicException("Could not call method \"" + methodName + "\": " + (ex is System.Reflection.TargetInvocationException ? EngineException.GetMessage(ex) : "method does not exist."), ex);
             }
         }
         private static object CreateNamedInstance(object target, string methodName, string name, string kind) {
