@@ -77,7 +77,7 @@ namespace nsoftware.Demos
 
                 Array.Copy(bytes, pos, subBytes, 0, subBytes.Length);
                 pos += subBytes.Length;
-                values.Add(string.Format("{{{0}}}", ValueFormatter.BytesToFormattedValue(subBytes, part.DisplayType).Replace("}", @"\}")));
+                values.Add(string.Format("{{{0}}}", ValueFormatter.BytesToFormattedValue(subBytes, part.DisplayType).Replace(@"\", @"\\").Replace("}", @"\}")));
             }
 
             return string.Join(" ", values);
@@ -177,7 +177,9 @@ namespace nsoftware.Demos
                 }
                 else if (currPart != null)
                 {
-                    if (c == '}' && chars[i - 1] != '\\')
+                    if (c == '\\' && i + 1 < chars.Length && (chars[i + 1] == '}' || chars[i + 1] == '\\'))
+                        currPart.Append(chars[++i]);
+                    else if (c == '}')
                     {
                         parts.Add(currPart.ToString());
                         currPart = null;

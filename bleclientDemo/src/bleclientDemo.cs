@@ -420,6 +420,7 @@ namespace nsoftware.Demos
 
         private void ResetBrowseTab()
         {
+            this.treeGattObjects.SelectedNode = this.GetServerNode(); // A selected child would be looked up again as it is removed
             this.GetServerNode().Nodes.Clear();
             this.UpdateServerName();
             cboCharaNumberType.SelectedItem = "SInt32";
@@ -461,7 +462,7 @@ namespace nsoftware.Demos
                 discoveredNode = new TreeNode() { Name = e.CharacteristicId, Text = GattUuidUtils.GetNiceName(chara.Uuid) };
                 parentNode = this.GetNodeById(e.ServiceId, null, null); // Get the node for the service
             }
-            else if (!String.IsNullOrEmpty(e.ServiceId)) // It's a service
+            else if (String.IsNullOrEmpty(e.CharacteristicId) && !String.IsNullOrEmpty(e.ServiceId)) // It's a service
             {
                 if (discoveredNode == null)
                 {
@@ -489,7 +490,7 @@ namespace nsoftware.Demos
                 if (!parentNode.IsExpanded)
                     parentNode.Expand();
             }
-            if(magicIndex > 1)    
+            if(magicIndex > 1 && parentNode != null)    
             try
             {
                 this.SetMainTabsEnabled(false);
@@ -602,16 +603,36 @@ namespace nsoftware.Demos
 
         private void btnSrvDiscoverServices_Click(object sender, EventArgs e)
         {
-            this.SetMainTabsEnabled(false);
-            bleclient1.DiscoverServices(GetUuidListStrFromListbox(lbSrvServiceUuids), "");
-            this.SetMainTabsEnabled(true);
+            try
+            {
+                this.SetMainTabsEnabled(false);
+                bleclient1.DiscoverServices(GetUuidListStrFromListbox(lbSrvServiceUuids), "");
+            }
+            catch (nsoftware.IPWorksBLE.IPWorksBLEException ex)
+            {
+                this.HandleEx(ex);
+            }
+            finally
+            {
+                this.SetMainTabsEnabled(true);
+            }
         }
 
         private void btnSrvDiscoverEverything_Click(object sender, EventArgs e)
         {
-            this.SetMainTabsEnabled(false);
-            bleclient1.Discover("", "", true, "");
-            this.SetMainTabsEnabled(true);
+            try
+            {
+                this.SetMainTabsEnabled(false);
+                bleclient1.Discover("", "", true, "");
+            }
+            catch (nsoftware.IPWorksBLE.IPWorksBLEException ex)
+            {
+                this.HandleEx(ex);
+            }
+            finally
+            {
+                this.SetMainTabsEnabled(true);
+            }
         }
 
         private void UpdateServiceDataTab(TreeNode node)
@@ -631,9 +652,19 @@ namespace nsoftware.Demos
 
         private void btnSvcDiscoverCharacteristics_Click(object sender, EventArgs e)
         {
-            this.SetMainTabsEnabled(false);
-            bleclient1.DiscoverCharacteristics(this.tbServiceId.Text, GetUuidListStrFromListbox(lbSvcCharacteristicUuids));
-            this.SetMainTabsEnabled(true);
+            try
+            {
+                this.SetMainTabsEnabled(false);
+                bleclient1.DiscoverCharacteristics(this.tbServiceId.Text, GetUuidListStrFromListbox(lbSvcCharacteristicUuids));
+            }
+            catch (nsoftware.IPWorksBLE.IPWorksBLEException ex)
+            {
+                this.HandleEx(ex);
+            }
+            finally
+            {
+                this.SetMainTabsEnabled(true);
+            }
         }
         
         private void btnSvcChooseInclServices_Click(object sender, EventArgs e)
@@ -643,9 +674,19 @@ namespace nsoftware.Demos
 
         private void btnSvcDiscoverInclServices_Click(object sender, EventArgs e)
         {
-            this.SetMainTabsEnabled(false);
-            bleclient1.DiscoverServices(GetUuidListStrFromListbox(lbSvcInclServiceUuids), this.tbServiceId.Text);
-            this.SetMainTabsEnabled(true);
+            try
+            {
+                this.SetMainTabsEnabled(false);
+                bleclient1.DiscoverServices(GetUuidListStrFromListbox(lbSvcInclServiceUuids), this.tbServiceId.Text);
+            }
+            catch (nsoftware.IPWorksBLE.IPWorksBLEException ex)
+            {
+                this.HandleEx(ex);
+            }
+            finally
+            {
+                this.SetMainTabsEnabled(true);
+            }
         }
 
         private void UpdateCharacteristicDataTab(TreeNode node)
