@@ -47,7 +47,14 @@ namespace KerberosSupport
 			{
 				return String.Empty;
 			}
-			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
+			try
+			{
+				return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
+			}
+			finally
+			{
+				if (names.UserName != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(names.UserName.ToPointer());
+			}
 		}
 		static unsafe internal string GetCredentialUserName(nsoftware.Sys.Internal.Public.SecHandle credential)
 		{
@@ -59,7 +66,14 @@ namespace KerberosSupport
 			{
 				return String.Empty;
 			}
-			return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
+			try
+			{
+				return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(names.UserName);
+			}
+			finally
+			{
+				if (names.UserName != System.IntPtr.Zero) nsoftware.Sys.Internal.Public.SecurityBase.FreeContextBuffer(names.UserName.ToPointer());
+			}
 		}
 		static internal byte[] NextToken(string packageName, string target, string userName, string domain, string password, byte[] input, bool
 			 useTargetName, ref nsoftware.Sys.Internal.Public.SecHandle credential, ref nsoftware.Sys.Internal.Public.SecHandle context, ref nsoftware.Sys.Internal.Public.SecHandle auxHandle, bool extraFlag, int contextFlags)
